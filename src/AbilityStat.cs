@@ -227,7 +227,7 @@ public class AbilityStat : MonoBehaviour {
 		return _myElement.ToString();
 	}
 
-	private enum Element {Fire, Water, Leaf, Dark, Light, Non};
+	public enum Element {Fire, Water, Leaf, Dark, Light, Non};
 
 	public float MoveSpeed {
 		get{return _moveSpeed;}

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// Coroutine state machine: each ObjectState runs a method named "&lt;STATE&gt;_Update" on the
 /// subclass, found by reflection.
 /// </summary>
-public class BaseFsm : MonoBehaviour
+public class BaseObject : MonoBehaviour
 {
     protected enum ObjectState  
     {
@@ -20,7 +20,8 @@ public class BaseFsm : MonoBehaviour
         STUN,
         AIRBORN,
         KNOCKBACK,
-        DEFEAT
+        DEFEAT,
+        DISABLED
     }
 
     [SerializeField]

@@ -264,17 +264,17 @@ public class BaseTower : BaseFsm
         {
             // Effects are registered by prefab name, so two towers sharing one prefab share one
             // pool entry.
-            Singleton<EffectPoolManager>.Instance.AddEffectDic("SkillEffect", _eff.name, _eff);
+            Singleton<EffectPoolManager>.Instance.AddEffectDic("SkillEffect", _eff.name, _eff, 1);
         }
 
         if (_hiteff != null)
         {
-            Singleton<EffectPoolManager>.Instance.AddEffectDic("NormalEffect", _hiteff.name, _hiteff);
+            Singleton<EffectPoolManager>.Instance.AddEffectDic("NormalEffect", _hiteff.name, _hiteff, 1);
         }
 
         if(_shoteff != null)
         {
-            Singleton<EffectPoolManager>.Instance.AddEffectDic("NormalEffect", _shoteff.name, _shoteff);
+            Singleton<EffectPoolManager>.Instance.AddEffectDic("NormalEffect", _shoteff.name, _shoteff, 1);
         }
 
         _oriabil = _ability;

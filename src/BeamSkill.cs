@@ -141,12 +141,12 @@ public class BeamSkill : BaseSkill
 
         if (_eff != null)
         {
-            Singleton<EffectPoolManager>.Instance.AddEffectDic("NormalEffect", _eff.name, _eff);
+            Singleton<EffectPoolManager>.Instance.AddEffectDic("NormalEffect", _eff.name, _eff, 1);
         }
 
         if (_hiteff != null)
         {
-            Singleton<EffectPoolManager>.Instance.AddEffectDic("NormalEffect", _hiteff.name, _hiteff);
+            Singleton<EffectPoolManager>.Instance.AddEffectDic("NormalEffect", _hiteff.name, _hiteff, 1);
         }
         // The inspector value is saved here because InitBeamSkill overwrites _hitCnt on every use.
         _orihitCnt = _hitCnt;

@@ -2,6 +2,8 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using ECM.Effects;
+using Element = AbilityStat.Element;
+using AtkType = BaseTower.AttackType;
 
 public class BuffSkill : BaseSkill
 {
@@ -839,7 +841,7 @@ public class BuffSkill : BaseSkill
         {
             // Registers two pooled copies of the effect, keyed by BuffName, so BuffName must be
             // set before Awake.
-            Singleton<EffectPoolManager>.Instance.AddEffectDic(nameof(EffectName.NormalEffect), BuffName, _eff, 2);
+            Singleton<EffectPoolManager>.Instance.AddEffectDic("NormalEffect", BuffName, _eff, 2);
         }
     }
 

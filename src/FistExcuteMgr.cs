@@ -8,11 +8,8 @@ public class FistExcuteMgr : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        Singleton<TowerManager>.Instance.AwakeTowerManager();
-        Singleton<WaveManager>.Instance.AwakeWaveManager();
-        Singleton<StageManager>.Instance.AwakeStageManager();
-        Singleton<PoolObjectManager>.Instance.AwakePoolObject();
-        Singleton<EffectPoolManager>.Instance.AwakeEffectPool();
+        Singleton<EffectPoolManager>.Instance.InitEffectManager();
+        Singleton<TowerManager>.Instance.InitTowerManager();
         Singleton<BuffManager>.Instance.InitBuffManager();
     }
 

@@ -685,16 +685,16 @@ public class MonsterManager : Singleton<MonsterManager>
 		// sees the death state from this frame.
 		for (int i = monList.Count -1; i >= 0; i--)
         {
-            monList[i].CheckDeath();
+            ((BaseMonster)monList[i]).CheckDeath();
         }
 
         // 다 죽은 것 리스트.에서 제거.
         for (int i = monList.Count-1 ; i >= 0 ; i--)
         {
-            if (monList[i].DownMonster)
+            if (((BaseMonster)monList[i]).DownMonster)
             {
                 monList[i].gameObject.SetActive(false);
-                monList[i].DeActivateMonster();
+                ((BaseMonster)monList[i]).DeActivateMonster();
                 monList.RemoveAt(i);
                 // Every monster taken out of monList here counts as one kill, including bosses,
                 // which is why the end check adds one per wave.
@@ -708,7 +708,7 @@ public class MonsterManager : Singleton<MonsterManager>
         // the monsters active in the field.
         for (int i = monList.Count - 1; i >= 0; i--)
         {
-			monList[i].DeActivateMonster();
+			((BaseMonster)monList[i]).DeActivateMonster();
             monList[i].gameObject.SetActive(false);
         }
         // The kill count is not touched here; StopWave resets it through InitWave afterwards.
@@ -899,11 +899,11 @@ public class MonsterManager : Singleton<MonsterManager>
             {
                 // Both checks are needed: a monster can be marked dead while still active, and it
                 // must not be handed out again until it is reset.
-                if (!mondiclist[i].DownMonster && !mondiclist[i].gameObject.activeSelf)
+                if (!((BaseMonster)mondiclist[i]).DownMonster && !mondiclist[i].gameObject.activeSelf)
                 {
                     mondiclist[i].gameObject.SetActive(true);
                     mondiclist[i].transform.position = position;
-                    mondiclist[i].ActivateMonster();
+                    ((BaseMonster)mondiclist[i]).ActivateMonster();
                     // Adding to monList is what makes the monster count for kills and show up to
                     // the targeting queries.
                     monList.Add(mondiclist[i]);

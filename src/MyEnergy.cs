@@ -91,6 +91,7 @@ public class MyEnergy : BaseUI
 	protected override void Awake()
 	{
 		base.Awake();
+		Singleton<UIManager>.Instance.AddUI(this.gameObject, "MyEnergy");
 		this._energyValue = base.transform.Find("Label - Value").GetComponent<UILabel>();
 		this.timeLabel = base.transform.Find("Label - Time").GetComponent<UILabel>();
 		this._maxEnergy = 30;

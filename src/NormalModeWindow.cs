@@ -42,6 +42,7 @@ public class NormalModeWindow : BaseUI
     /// Stays in 0..3 when changed through UpdateDifficulty. The setter does no range check.
     /// </summary>
     private int _difficultyCnt = 0;
+    enum Difficult { Normal, Hard, Nightmare, Special, Hell }
 
     // drop Item slot...
     private ItemSlot[] _dropItemSlot = new ItemSlot[4];

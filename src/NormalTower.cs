@@ -26,14 +26,14 @@ public class NormalTower : BaseTower {
                 {
                     // Search radius is half of FixedAtkRange; e.g. a range of 10 searches 5 units.
                     _attackTarget = Singleton<MonsterManager>.Instance.GetNearMonster(gameObject,
-                            Ability.FixedAtkRange / 2.0f);
+                            (float)Ability.FixedAtkRange / 2.0f);
                     if (_attackTarget != null
                         && NotAtk == false)
                     {
                         // Stats are refreshed before each attack so the animation speed multiplier
                         // matches the current attack speed.
                         Ability.UpdateFixedStat();
-                        _ani.SetFloat("Multi", Ability.FixedAtkSpd);
+                        _ani.SetFloat("Multi", (float)Ability.FixedAtkSpd);
                         SetCurrentState("ATTACK", "Attack");
                     }
                 }
@@ -45,12 +45,12 @@ public class NormalTower : BaseTower {
                     if (_attackTarget.GetComponent<BaseMonster>().Ability.Life == false)
                     {
                         _attackTarget = Singleton<MonsterManager>.Instance.GetNearMonster(gameObject,
-                            Ability.FixedAtkRange / 2.0f);
+                            (float)Ability.FixedAtkRange / 2.0f);
                         if (_attackTarget != null
                             && NotAtk == false)
                         {
                             Ability.UpdateFixedStat();
-                            _ani.SetFloat("Multi", Ability.FixedAtkSpd);
+                            _ani.SetFloat("Multi", (float)Ability.FixedAtkSpd);
                             SetCurrentState("ATTACK", "Attack");
                         }
                     }
@@ -61,7 +61,7 @@ public class NormalTower : BaseTower {
                         if (NotAtk == false)
                         {
                             Ability.UpdateFixedStat();
-                            _ani.SetFloat("Multi", Ability.FixedAtkSpd);
+                            _ani.SetFloat("Multi", (float)Ability.FixedAtkSpd);
                             SetCurrentState("ATTACK", "Attack");
                         }
                     }

@@ -288,8 +288,8 @@ public class PlayerData : Singleton<PlayerData> {
 
 
     /// <summary>
-    /// Caps gold at 10,000,000,000,000. The value is saved under "MyGold", but LoadPlayerData reads
-    /// "_myGold", which SavePlayerData writes.
+    /// Caps gold at 10,000,000,000,000. The value is saved under "_myGold", the key SavePlayerData
+    /// writes and LoadPlayerData reads.
     /// </summary>
     public ulong MyGold
     {
@@ -299,12 +299,12 @@ public class PlayerData : Singleton<PlayerData> {
             _myGold = value;
             if ( _myGold > 10000000000000 )
                 _myGold = 10000000000000;
-            PlayerPrefs.SetString( "MyGold", _myGold.ToString( "F0" ) );
+            PlayerPrefs.SetString( "_myGold", _myGold.ToString( "F0" ) );
         }
     }
 
     /// <summary>
-    /// Saved under "MyGem". Loading reads "_myGem" instead, which is written by SavePlayerData.
+    /// Saved under "_myGem", the key SavePlayerData writes and LoadPlayerData reads.
     /// </summary>
     public int MyGem
     {
@@ -312,7 +312,7 @@ public class PlayerData : Singleton<PlayerData> {
         set
         {
             _myGem = value;
-            PlayerPrefs.SetString( "MyGem", _myGem.ToString( "F0" ) );
+            PlayerPrefs.SetString( "_myGem", _myGem.ToString( "F0" ) );
         }
     }
     

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class QuestManager : Singleton<QuestManager> {
 
+    public enum DayQuest { StageClear, MonsterKill, AdView, RaidBossKill }
     private List<int> _dayQuestValue;
     public List<int> DayQuestList
     {

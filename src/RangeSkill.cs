@@ -108,7 +108,7 @@ public class RangeSkill : BaseSkill {
 
     protected override void Awake() {
         if(_hiteff != null) {
-            Singleton<EffectPoolManager>.Instance.AddEffectDic("NormalEffect", _hiteff.name, _hiteff);
+            Singleton<EffectPoolManager>.Instance.AddEffectDic("NormalEffect", _hiteff.name, _hiteff, 1);
         }
         // The search radius is read once from the collider, so later changes to the collider are
         // not picked up.

@@ -52,7 +52,7 @@ public class TowerInfo : BaseUI {
 	private UILabel			_enchantCntLabel;
 
 	// SideInfo
-	private PotenSlot[]		_potenSlot			= new PotenSlot[4];
+	private UnitInventory.PotenSlot[]		_potenSlot			= new UnitInventory.PotenSlot[4];
 
 	public BaseTower SelectedTower {
 		get { return _selectedTower; }
@@ -75,7 +75,7 @@ public class TowerInfo : BaseUI {
 		}
 	} // struct PotenSlot 의 _obj (대입)
 
-	public PotenSlot[] GetPotenSlot () {
+	public UnitInventory.PotenSlot[] GetPotenSlot () {
 		return _potenSlot;
 	}
 

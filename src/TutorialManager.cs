@@ -176,7 +176,7 @@ public class TutorialManager : Singleton<TutorialManager> {
             case "OpenUnitInventory": {
                 Singleton<UIManager>.Instance.ActivePopUp("UnitInventory");
                 Singleton<UIManager>.Instance.ExportUI("UnitInventory").GetComponent<UnitInventory>().InitNewCnt();
-                Singleton<UIManager>.Instance.ExportUI("UnitInventory").GetComponent<UnitInventory>().SortInven();
+                Singleton<UIManager>.Instance.ExportUI("UnitInventory").GetComponent<UnitInventory>().StartCoroutine("SortInven");
             }
             break;
             case "UnitClick": {
