@@ -180,11 +180,25 @@ public abstract class UnitWindowsPlay : Play
         return go;
     }
 
+    /// <summary>One unit prefab under every number a summon can give (0 to 54).</summary>
+    protected static void AllTowers()
+    {
+        Tower(0, "Non", Enumerable.Range(1, 54).Select(i => "Tower/TowerPrefabs/Tower_" + i).ToArray());
+    }
+
+    /// <summary>Units saved in the unit inventory ("number_enchant_class_awaken"), loaded as the game loads them.</summary>
+    protected static void SavedUnits(params string[] units)
+    {
+        PlayerPrefs.SetInt("UnitInventoryCnt", units.Length);
+        for (int i = 0; i < units.Length; i++) PlayerPrefs.SetString("UnitInvSlot" + i, units[i]);
+        Singleton<PlayerData>.Instance.LoadUnitInventory();
+    }
+
     /// <summary>The field: ten slots and the tower pool (TowerManager's own start).</summary>
     protected static void Field()
     {
         Asset("Tower/TowerPlace", p => { Make("Select", p); p.tag = "TowerPlace"; }, typeof(TowerPlace));
-        Tower(0, "Non", Enumerable.Range(1, 30).Select(i => "Tower/TowerPrefabs/Tower_" + i).ToArray());
+        AllTowers();
         Singleton<EffectPoolManager>.Instance.InitEffectManager();
         Singleton<TowerManager>.Instance.InitTowerManager();
     }
