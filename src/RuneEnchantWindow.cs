@@ -43,9 +43,9 @@ public class RuneEnchantWindow : BaseUI {
 		BaseTower temptower = Singleton<TowerManager>.Instance.SelectedTower.GetComponent<BaseTower>();
 		RuneItem temprune = temptower.Ability.ItemList[Singleton<UIManager>.Instance.ExportUI("ItemSlotWindow").GetComponent<ItemSlotWindow>().SelectNumber];
 		
-		// Shown cost is 100 + 25 per level, but Enchant charges 200 + 50 per level. Example: at
-		// level 2 it shows 150 and takes 300.
-		int tempcost = 100 + temprune.EnchantCnt * 25;
+		// Shows the cost Enchant charges, 200 + 50 per level. Example: at level 2 it shows and
+		// takes 300.
+		int tempcost = 200 + temprune.EnchantCnt * 50;
 		
 		_curEnchantCntLabel.text = temprune.EnchantCnt.ToString();
 		_nextEnchantCntLabel.text = (temprune.EnchantCnt + 1).ToString();

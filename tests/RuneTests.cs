@@ -81,12 +81,12 @@ public class RuneTests : UnitWindowsPlay
         Click(_panel);
 
         Click(_enchant);
-        Assert.Equal("100", Cost("RuneEnchantWindow"));
+        Assert.Equal("200", Cost("RuneEnchantWindow"));
         Click(_enchantYes);
         Assert.Equal(300, Count(6));
         Assert.Contains("[00FF00]+1 룬 강화 성공!!", Said());
         Assert.Equal(110.5d, tower.Ability.FixedAtkDmg, 6);
-        Assert.Equal("125", Cost("RuneEnchantWindow"));
+        Assert.Equal("250", Cost("RuneEnchantWindow"));
         Click(_enchantYes);
         Assert.Equal(50, Count(6));
         Click(_enchantYes);
