@@ -64,7 +64,8 @@ public class UnitInventoryTests : UnitWindowsPlay
         Click(_use);
         Assert.Equal(11, Units.ItemList.Count);
         Assert.Equal(1, Count(3));
-        Units.UpdateInventory();
+        Click(Button<MaterialInventoryWindowBtn>("Exit", "_type"));
+        Click(_open);
         Assert.Equal("BOX ( 11 / 11 )", Shown("Label - BoxCnt"));
     }
 
