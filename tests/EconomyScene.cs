@@ -1,0 +1,157 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Threading.Tasks;
+using BitBenderGames;
+using UnityEngine;
+
+/// <summary>
+/// The main-scene pieces the economy jobs look up: UI Root with its camera, the main camera, the
+/// notice text, the gold and gem HUD, the pop-up fade, the sounds, the quest counters, and the
+/// material inventory with its button.
+/// </summary>
+public abstract class EconomyScene : Play, IDisposable
+{
+    protected readonly UIManager Ui;
+    protected readonly PlayerData Data;
+    protected readonly MaterialInventoryWindow Materials;
+    private HttpListener _server;
+
+    private static readonly string[] Sounds =
+    {
+        "SummonUnit", "WindAttack", "DropIce", "Earthquake", "LeafAttack", "ShadowAttack", "DropFire", "DropLightning",
+        "ChainLightning", "ShadowLoop", "FireLoop", "WindLoop", "HolyAttack", "HitSound", "ArrowSound", "HeartSound",
+        "SuriSound", "BackIdle", "BackWar",
+    };
+
+    protected EconomyScene()
+    {
+        Node(Make("UI Root"), "UI Camera", typeof(Camera));
+        Make("Main Camera", null, typeof(Camera), typeof(MobileTouchCamera)).tag = "MainCamera";
+        foreach (var s in Sounds) Prefab("Sound/" + s, typeof(AudioSource), typeof(SoundEffect));
+        Ui = Singleton<UIManager>.Instance;
+        Data = Singleton<PlayerData>.Instance;
+        Singleton<QuestManager>.Instance.InitQuestManager();
+
+        var fade = Make("Fade");
+        fade.SetActive(false);
+        Ui.AddUI(fade, "Fade");
+
+        var text = Off("SystemText", typeof(SystemText));
+        Set(text.GetComponent<SystemText>(), "_textobj", Prefab("SystemTextLabel", typeof(UILabel), typeof(SystemTextLabel)));
+        text.SetActive(true);
+        Ui.AddUI(text, "SystemText");
+
+        var gold = Make("MyGold");
+        foreach (var n in new[] { "Sprite", "Icon", "Label - Value", "Label - AmountValue" }) Node(gold, n, typeof(UILabel));
+        gold.AddComponent<CurrentGoldUI>();
+        Ui.AddUI(gold, "MyGold");
+        var gem = Make("MyGem");
+        foreach (var n in new[] { "Sprite", "Icon", "Label - Value" }) Node(gem, n, typeof(UILabel));
+        gem.AddComponent<CurrentGemUI>();
+
+        for (int i = 1; i <= 4; i++) MaterialPrefab(i);
+        var matBtn = Make("Material Inventory Button");
+        Node(matBtn, "NewCnt");
+        matBtn.AddComponent<MaterialInventoryWindowBtn>();
+        var cell = Prefab("UI/Prefabs/Material Inventory Item", typeof(ToolTipObject), typeof(MaterialInventoryItem));
+        Node(cell, "Sprite - Item", typeof(UISprite));
+        Node(cell, "Label - Cnt", typeof(UILabel));
+        var inv = Off("Material Inventory Window", typeof(MaterialInventoryWindow));
+        Node(inv, "ItemSlot/Panel/ItemParent", typeof(UITable));
+        Node(inv, "ItemSlot/Panel/ItemSelect");
+        Node(inv, "ItemExplan/Label - Explan", typeof(UILabel));
+        inv.SetActive(true);
+        Ui.AddUI(inv, "MaterialInventoryWindow");
+        Materials = inv.GetComponent<MaterialInventoryWindow>();
+    }
+
+    void IDisposable.Dispose()
+    {
+        _server?.Close();
+        Environment.SetEnvironmentVariable("UNITY_WWW_SERVER", null);
+        Dispose();
+    }
+
+    /// <summary>A scene object built inactive, so its components wake only when it is shown.</summary>
+    protected static GameObject Off(string name, params Type[] components)
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        foreach (var t in components) go.AddComponent(t);
+        return go;
+    }
+
+    /// <summary>The object at a child path under root, made where missing, with components added to it.</summary>
+    protected static GameObject Node(GameObject root, string path, params Type[] components)
+    {
+        Transform t = root.transform;
+        foreach (var part in path.Split('/'))
+            t = t.Find(part) ?? Make(part, t.gameObject).transform;
+        foreach (var c in components) t.gameObject.AddComponent(c);
+        return t.gameObject;
+    }
+
+    /// <summary>MaterialItem{n} under Resources, its serial number n as the inspector gives it.</summary>
+    protected static GameObject MaterialPrefab(int serial)
+    {
+        var p = Prefab("MaterialItem/MaterialItem" + serial, typeof(MaterialItem));
+        Set(p.GetComponent<MaterialItem>(), "_serialNumber", serial);
+        Set(p.GetComponent<MaterialItem>(), "_spriteName", "Item_" + serial);
+        return p;
+    }
+
+    /// <summary>Sets a serialised enum field by its number, as the inspector stores it.</summary>
+    protected static void SetEnum(object target, string field, int value)
+    {
+        var f = target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        f.SetValue(target, Enum.ToObject(f.FieldType, value));
+    }
+
+    protected int Held(int serial)
+    {
+        var cell = Materials.FindItem(serial);
+        return cell == null ? 0 : cell.Item.ItemCnt;
+    }
+
+    /// <summary>The newest notice shown by SystemText.</summary>
+    protected string Said()
+    {
+        var labels = GameObject.Find("SystemText").GetComponentsInChildren<SystemTextLabel>();
+        return labels.Length == 0 ? null : labels.OrderBy(l => l.transform.localPosition.y).First().GetComponent<UILabel>().text;
+    }
+
+    protected static string Text(GameObject root, string path) { return root.transform.Find(path).GetComponent<UILabel>().text; }
+
+    /// <summary>
+    /// TimeManager's clock taken from a server on this machine (its Date header), so that the
+    /// game's time then runs with the frames.
+    /// </summary>
+    protected void ServerClock()
+    {
+        for (int port = 18000 + new System.Random().Next(2000); ; port++)
+        {
+            try
+            {
+                _server = new HttpListener();
+                _server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                _server.Start();
+                Environment.SetEnvironmentVariable("UNITY_WWW_SERVER", "http://127.0.0.1:" + port + "/");
+                break;
+            }
+            catch (HttpListenerException) { _server.Close(); }
+        }
+        var server = _server;
+        Task.Run(async () =>
+        {
+            while (server.IsListening)
+            {
+                var ctx = await server.GetContextAsync();
+                ctx.Response.Headers["Date"] = DateTime.UtcNow.ToString("r");
+                ctx.Response.Close();
+            }
+        });
+        Singleton<TimeManager>.Instance.Init(false);
+        Frames(2);
+    }
+}
