@@ -12,9 +12,9 @@ using UnityEngine;
 /// </summary>
 public abstract class EconomyScene : Play, IDisposable
 {
-    protected readonly UIManager Ui;
-    protected readonly PlayerData Data;
-    protected readonly MaterialInventoryWindow Materials;
+    protected UIManager Ui;
+    protected PlayerData Data;
+    protected MaterialInventoryWindow Materials;
     private HttpListener _server;
 
     private static readonly string[] Sounds =
@@ -24,7 +24,10 @@ public abstract class EconomyScene : Play, IDisposable
         "SuriSound", "BackIdle", "BackWar",
     };
 
-    protected EconomyScene()
+    protected EconomyScene() { Scene(); }
+
+    /// <summary>Builds the scene; called again after a restart of the game.</summary>
+    protected void Scene()
     {
         Node(Make("UI Root"), "UI Camera", typeof(Camera));
         Make("Main Camera", null, typeof(Camera), typeof(MobileTouchCamera)).tag = "MainCamera";
@@ -33,6 +36,7 @@ public abstract class EconomyScene : Play, IDisposable
         Data = Singleton<PlayerData>.Instance;
         Singleton<QuestManager>.Instance.InitQuestManager();
 
+        Ui.AddUI(Off("RewardWindow", typeof(RewardWindow)), "RewardWindow");
         var fade = Make("Fade");
         fade.SetActive(false);
         Ui.AddUI(fade, "Fade");
@@ -54,9 +58,10 @@ public abstract class EconomyScene : Play, IDisposable
         var matBtn = Make("Material Inventory Button");
         Node(matBtn, "NewCnt");
         matBtn.AddComponent<MaterialInventoryWindowBtn>();
-        var cell = Prefab("UI/Prefabs/Material Inventory Item", typeof(ToolTipObject), typeof(MaterialInventoryItem));
+        var cell = Off("Material Inventory Item", typeof(ToolTipObject), typeof(MaterialInventoryItem));
         Node(cell, "Sprite - Item", typeof(UISprite));
         Node(cell, "Label - Cnt", typeof(UILabel));
+        Resources.Put("UI/Prefabs/Material Inventory Item", cell);
         var inv = Off("Material Inventory Window", typeof(MaterialInventoryWindow));
         Node(inv, "ItemSlot/Panel/ItemParent", typeof(UITable));
         Node(inv, "ItemSlot/Panel/ItemSelect");
@@ -120,6 +125,8 @@ public abstract class EconomyScene : Play, IDisposable
         var labels = GameObject.Find("SystemText").GetComponentsInChildren<SystemTextLabel>();
         return labels.Length == 0 ? null : labels.OrderBy(l => l.transform.localPosition.y).First().GetComponent<UILabel>().text;
     }
+
+    protected static void NoErrors() { Xunit.Assert.True(Errors().Length == 0, string.Join("\n", Errors())); }
 
     protected static string Text(GameObject root, string path) { return root.transform.Find(path).GetComponent<UILabel>().text; }
 

@@ -51,7 +51,7 @@ public class StatusTests : EconomyScene
     [Fact]
     public void BuyingStatsChargesGoldOrGemsByLevelPushesThemIntoPlacedUnitsAndSaves()
     {
-        var tower = Make("Tower_1", null, typeof(Animator), typeof(AbilityStat), typeof(NormalTower));
+        var tower = Make("Tower_1", null, typeof(AbilityStat), typeof(BaseTower));
         Singleton<TowerManager>.Instance.SettingTower.Add(tower);
         Data.MyGold = 12000;
         Data.MyGem = 80;
@@ -77,7 +77,7 @@ public class StatusTests : EconomyScene
         var ability = tower.GetComponent<AbilityStat>();
         Assert.Equal(0.01, ability.GetMultiStat("BaseDamage"), 6);
         Assert.Equal(0.01, ability.GetMultiStat("GemStatus"), 6);
-        Assert.Empty(Errors());
+        NoErrors();
 
         PlayerPrefs.Save();
         EngineLoop.Restart();
@@ -105,7 +105,7 @@ public class StatusTests : EconomyScene
         EngineLoop.Frames(2, 100f);
         Assert.Equal("31 / 31", Text(_energy, "Label - Value"));
         Assert.False(_energy.transform.Find("Label - Time").GetComponent<UILabel>().enabled);
-        Assert.Empty(Errors());
+        NoErrors();
     }
 
     [Theory]
@@ -140,6 +140,6 @@ public class StatusTests : EconomyScene
         Assert.Equal("최대레벨 입니다.", Said());
         Assert.Equal(cap, level.GetValue(Data));
         Assert.Equal(funds - shown, (long)Data.MyGold + Data.MyGem);
-        Assert.Empty(Errors());
+        NoErrors();
     }
 }
