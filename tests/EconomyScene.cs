@@ -106,6 +106,44 @@ public abstract class EconomyScene : Play, IDisposable
         return p;
     }
 
+    /// <summary>The unit inventory window, its button, the inventory card prefab and unit prefabs of the given numbers.</summary>
+    protected UnitInventory Units(params int[] towers)
+    {
+        foreach (var n in towers)
+        {
+            var tower = Off("Tower_" + n, typeof(AbilityStat), typeof(BaseTower));
+            Set(tower.GetComponent<BaseTower>(), "_towerNumber", n);
+            Set(tower.GetComponent<BaseTower>(), "_towerName", "Unit " + n);
+            Resources.Put("Tower/TowerPrefabs/Tower_" + n, tower);
+        }
+        var card = Off("UnitInvenItem", typeof(UnitInventoryItem));
+        foreach (var p in new[] { "Top/Sprite - Tower", "Top/Sprite - Tear", "Top/Elements Icon/Sprite - Elements", "Bottom/Enchant/Sprite - MaxEnc" })
+            Node(card, p, typeof(UISprite));
+        foreach (var p in new[] { "Top/Elements Icon/Label - Elements", "Bottom/Label - TowerClass", "Bottom/Label - TowerName", "Bottom/Enchant/Label - EnchantCnt" })
+            Node(card, p, typeof(UILabel));
+        Resources.Put("UI/Prefabs/UnitInvenItem", card);
+
+        Node(Make("Unit Inventory Button"), "NewCnt/Label", typeof(UILabel));
+        var inv = Off("Unit Inventory", typeof(UnitInventory));
+        Node(inv, "ItemSlot/Panel/ItemTable", typeof(UITable));
+        Node(inv, "ItemSlot/Panel/SelectSquare");
+        Node(inv, "Label - BoxCnt", typeof(UILabel));
+        const string info = "SelectTowerInfo/";
+        foreach (var p in new[] { "StatInfo/Stat/ATK/Label - Value", "StatInfo/Stat/ATK Speed/Label - Value", "StatInfo/Stat/Range/Label - Value",
+                     "StatInfo/Stat/Critical/Label - Value", "StatInfo/Stat/Critical Damage/Label - Value", "MainInfo/Top/Elements Icon/Label - Elements",
+                     "MainInfo/Top/Elements Icon/Label - Race", "MainInfo/Top/Elements Icon/Label - Awaken", "MainInfo/Bottom/Label - TowerClass",
+                     "MainInfo/Bottom/Label - TowerName", "MainInfo/Bottom/Enchant/Label - EnchantCnt", "SideInfoTop/BaseAttackInfo/Label - Explan",
+                     "SideInfoBtm/SpePoten/Label - Explan" })
+            Node(inv, info + p, typeof(UILabel));
+        foreach (var p in new[] { "MainInfo/Top/Sprite - Tower", "MainInfo/Top/Elements Icon/Sprite - Elements", "MainInfo/Bottom/Enchant/Sprite - MaxEnc",
+                     "SideInfoBtm/SpePoten/Sprite - PotenSelect", "SideInfoBtm/SpePoten/Slot_1/Sprite - Icon", "SideInfoBtm/SpePoten/Slot_2/Sprite - Icon",
+                     "SideInfoBtm/SpePoten/Slot_3/Sprite - Icon", "SideInfoBtm/SpePoten/Slot_4/Sprite - Icon" })
+            Node(inv, info + p, typeof(UISprite));
+        inv.SetActive(true);
+        Ui.AddUI(inv, "UnitInventory");
+        return inv.GetComponent<UnitInventory>();
+    }
+
     /// <summary>Sets a serialised enum field by its number, as the inspector stores it.</summary>
     protected static void SetEnum(object target, string field, int value)
     {
