@@ -36,7 +36,18 @@ public abstract class EconomyScene : Play, IDisposable
         Data = Singleton<PlayerData>.Instance;
         Singleton<QuestManager>.Instance.InitQuestManager();
 
-        Ui.AddUI(Off("RewardWindow", typeof(RewardWindow)), "RewardWindow");
+        var reward = Off("RewardWindow", typeof(RewardWindow));
+        foreach (var p in new[] { "Reward/Panel/ItemTable", "Base/BtnGroup/admultibtn" }) Node(reward, p);
+        foreach (var p in new[] { "Stage/Label - ClearDungeon", "Stage/Label - ClearMon" }) Node(reward, p, typeof(UILabel));
+        for (int i = 0; i < 10; i++)
+        {
+            var row = Node(reward, "Dps/Panel/ItemTable/Item" + i, typeof(ResultDmgItem));
+            Node(row, "Char/Sprite - Sprite", typeof(UISprite));
+            Node(row, "Char/Label", typeof(UILabel));
+            Node(row, "Label - Dmg", typeof(UILabel));
+        }
+        reward.SetActive(true);
+        Ui.AddUI(reward, "RewardWindow");
         var fade = Make("Fade");
         fade.SetActive(false);
         Ui.AddUI(fade, "Fade");
@@ -104,6 +115,32 @@ public abstract class EconomyScene : Play, IDisposable
         Set(p.GetComponent<MaterialItem>(), "_serialNumber", serial);
         Set(p.GetComponent<MaterialItem>(), "_spriteName", "Item_" + serial);
         return p;
+    }
+
+    // StatusItem's element numbers of the six entries on the status window's second tab.
+    protected static readonly int[] EtcTypes = { 11, 13, 14, 15, 16, 17 };
+
+    /// <summary>The status window with its two tabs of upgrade entries and stat labels.</summary>
+    protected GameObject StatusWindowUi()
+    {
+        var window = Off("StatusWindow", typeof(StatusWindow));
+        for (int i = 0; i < 17; i++)
+        {
+            var item = Node(window, (i < 11 ? "Panel/ItemTable/StatusItem" + i : "Panel2/ItemTable/StatusItem" + (i - 11)), typeof(StatusItem));
+            SetEnum(item.GetComponent<StatusItem>(), "_eleType", i < 11 ? i : EtcTypes[i - 11]);
+            Node(item, "Main/Label - Explan", typeof(UILabel));
+            Node(item, "Main/Btn/Label - Cost", typeof(UILabel));
+        }
+        SetEnum(Node(window, "BtnGroup/AttackBtn/Label", typeof(UILabel)).transform.parent.gameObject.AddComponent<StatusBtn>(), "_state", 2);
+        SetEnum(Node(window, "BtnGroup/EtcBtn/Label", typeof(UILabel)).transform.parent.gameObject.AddComponent<StatusBtn>(), "_state", 3);
+        foreach (var s in new[] { "ATK", "ATK Speed", "Range", "Critical", "Critical Damage", "Element/Fire Element", "Element/Water Element",
+                     "Element/Leaf Element", "Element/Light Element", "Element/Dark Element", "Element/Non Element" })
+            Node(window, "Stat/" + s + "/Label - Value", typeof(UILabel));
+        foreach (var s in new[] { "PlusGold", "PlusHp", "PlusRepeatCnt", "PlusInventoryCnt", "ATK", "Critical Damage" })
+            Node(window, "EtcStat/" + s + "/Label - Value", typeof(UILabel));
+        window.SetActive(true);
+        Ui.AddUI(window, "StatusWindow");
+        return window;
     }
 
     /// <summary>The unit inventory window, its button, the inventory card prefab and unit prefabs of the given numbers.</summary>

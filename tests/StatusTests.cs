@@ -4,8 +4,6 @@ using Xunit;
 
 public class StatusTests : EconomyScene
 {
-    // StatusItem's element numbers of the six entries on the second tab.
-    private static readonly int[] EtcTypes = { 11, 13, 14, 15, 16, 17 };
     private readonly GameObject _window;
     private readonly GameObject _energy;
 
@@ -17,28 +15,9 @@ public class StatusTests : EconomyScene
         _energy.AddComponent<MyEnergy>();
         Ui.AddUI(Off("TowerInfo", typeof(TowerInfo)), "TowerInfo");
 
-        _window = Off("StatusWindow", typeof(StatusWindow));
-        for (int i = 0; i < 11; i++) Item("Panel/ItemTable/StatusItem" + i, i);
-        for (int i = 0; i < 6; i++) Item("Panel2/ItemTable/StatusItem" + i, EtcTypes[i]);
-        SetEnum(Node(_window, "BtnGroup/AttackBtn/Label", typeof(UILabel)).transform.parent.gameObject.AddComponent<StatusBtn>(), "_state", 2);
-        SetEnum(Node(_window, "BtnGroup/EtcBtn/Label", typeof(UILabel)).transform.parent.gameObject.AddComponent<StatusBtn>(), "_state", 3);
-        foreach (var s in new[] { "ATK", "ATK Speed", "Range", "Critical", "Critical Damage", "Element/Fire Element", "Element/Water Element",
-                     "Element/Leaf Element", "Element/Light Element", "Element/Dark Element", "Element/Non Element" })
-            Node(_window, "Stat/" + s + "/Label - Value", typeof(UILabel));
-        foreach (var s in new[] { "PlusGold", "PlusHp", "PlusRepeatCnt", "PlusInventoryCnt", "ATK", "Critical Damage" })
-            Node(_window, "EtcStat/" + s + "/Label - Value", typeof(UILabel));
-        _window.SetActive(true);
-        Ui.AddUI(_window, "StatusWindow");
+        _window = StatusWindowUi();
         Frames(1);
         Click(Make("StatusBtn", null, typeof(StatusBtn)));
-    }
-
-    private void Item(string path, int type)
-    {
-        var item = Node(_window, path, typeof(StatusItem));
-        SetEnum(item.GetComponent<StatusItem>(), "_eleType", type);
-        Node(item, "Main/Label - Explan", typeof(UILabel));
-        Node(item, "Main/Btn/Label - Cost", typeof(UILabel));
     }
 
     private GameObject Entry(int type)
