@@ -9,10 +9,11 @@ public class StatusTests : EconomyScene
 
     public StatusTests()
     {
-        _energy = Make("MyEnergy");
+        _energy = Off("MyEnergy", typeof(MyEnergy));
         Node(_energy, "Label - Value", typeof(UILabel));
         Node(_energy, "Label - Time", typeof(UILabel));
-        _energy.AddComponent<MyEnergy>();
+        Set(_energy.GetComponent<MyEnergy>(), "_currentEnergy", 30);
+        _energy.SetActive(true);
         Ui.AddUI(Off("TowerInfo", typeof(TowerInfo)), "TowerInfo");
 
         _window = StatusWindowUi();
@@ -69,9 +70,8 @@ public class StatusTests : EconomyScene
     public void TheEnergyUpgradeBoughtInTheStatusWindowRaisesTheEnergyCapShownAndCharges()
     {
         ServerClock();
-        var energy = _energy.GetComponent<MyEnergy>();
-        energy.CurrentEnergy = 30;
         Data.MyGem = 200;
+        Assert.Equal("30 / 30", Text(_energy, "Label - Value"));
 
         Click(Entry(13));
 

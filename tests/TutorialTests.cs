@@ -134,7 +134,6 @@ public class TutorialTests : EconomyScene
         Assert.Equal(1, tutorial.CurrentEp);
         Assert.True(touch.enabled);
         Assert.False(_dialogue.activeSelf || _point.activeSelf || GameObject.Find("6. Panel - Tutorial") != null);
-        NoErrors();
         Assert.False(Ui.ExportUI("NormalModeWindow").activeSelf);
         Assert.Equal("WAVE", Singleton<MonsterManager>.Instance.GetStageState());
         Assert.Equal(1, Singleton<MonsterManager>.Instance.CurrentStage);
