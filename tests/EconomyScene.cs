@@ -7,8 +7,8 @@ using UnityEngine;
 
 /// <summary>
 /// The main-scene pieces the economy jobs look up: UI Root with its camera, the main camera, the
-/// notice text, the gold and gem HUD, the pop-up fade, the sounds, the quest counters, and the
-/// material inventory with its button.
+/// notice text, the gold and gem HUD, the pop-up fade, the reward window, the sounds, the quest
+/// counters, and the material inventory with its button; the other windows are built on demand.
 /// </summary>
 public abstract class EconomyScene : Play, IDisposable
 {
