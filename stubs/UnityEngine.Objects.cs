@@ -107,6 +107,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return (T)(object)components.FirstOrDefault(c => c is T && !c.destroyed); }
+        public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
         public T[] GetComponentsInChildren<T>() { return transform.Walk(false).SelectMany(t => t.gameObject.components).OfType<T>().ToArray(); }
 
         /// <summary>Calls the named method on every behaviour of this active object, as Unity does.</summary>
@@ -129,6 +130,7 @@ namespace UnityEngine
         public override string name { get { return _gameObject.name; } set { _gameObject.name = value; } }
 
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
         public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
         public bool CompareTag(string t) { return _gameObject.CompareTag(t); }
     }
@@ -197,7 +199,7 @@ namespace UnityEngine
 
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 forward { get { return rotation * new Vector3(0f, 0f, 1f); } }
-        internal int childCount { get { return children.Count; } }
+        public int childCount { get { return children.Count; } }
         internal Transform root { get { return _parent == null ? this : _parent.root; } }
 
         public Transform parent
