@@ -29,3 +29,82 @@ public class SummonTests : FieldScene
         Assert.Equal(3, Inventory.ItemList.Count);
     }
 }
+
+public class PlaceTests : FieldScene
+{
+    [Fact]
+    public void InventoryUnitsStandOnFreeSlotsSavedUntilTheFieldLimitOrADuplicateRefuses()
+    {
+        Inventory.AddItem(5, 3, "NormalTower");
+        Inventory.AddItem(600, 0, "MagicTower");
+        Inventory.AddItem(600, 0, "MagicTower");
+        var open = Button(typeof(InventoryBtn), "_type", 0);
+        var addTeam = Button(typeof(InventoryBtn), "_type", 5);
+
+        for (int slot = 0; slot < 2; slot++)
+        {
+            Click(open);
+            Click(addTeam);
+            Click(Slot(slot));
+        }
+
+        var first = Slot(0).GetComponent<TowerPlace>().MyTower;
+        Assert.Equal(5, first.GetComponent<BaseTower>().TowerNumber);
+        Assert.True(first.activeSelf);
+        Assert.Equal("IDLE", first.GetComponent<BaseTower>().GetCurrentState());
+        Assert.Equal("5_3_NormalTower_0", Pref("TowerPlace0"));
+        Assert.Equal("600_0_MagicTower_0", Pref("TowerPlace1"));
+        Assert.Single(Inventory.ItemList);
+        Assert.Equal(1, PlayerPrefs.GetInt("UnitInventoryCnt"));
+
+        Click(open);
+        Click(addTeam);
+        Assert.Contains("해당 유닛은 중복설치 할 수 없습니다.", Notices());
+        Assert.Equal("IDLE", Towers.GetTowerState());
+
+        for (int slot = 2; slot < 10; slot++) Place(slot, slot);
+        Inventory.AddItem(8, 0, "NormalTower");
+        Click(Inventory.ItemList[1].gameObject);
+        Click(addTeam);
+        Assert.Contains("자리없다", Notices());
+        Assert.Equal("IDLE", Towers.GetTowerState());
+        Assert.Equal(2, Inventory.ItemList.Count);
+        Assert.Empty(Errors());
+    }
+}
+
+public class SelectReturnTests : FieldScene
+{
+    [Fact]
+    public void APlacedUnitShowsItsInfoAndRangeAndGoesBackToTheInventorySaved()
+    {
+        Place(0, 4);
+        var unit = Place(1, 7, 2);
+        Click(Slot(1));
+        Frames(40);
+
+        var circle = Get<GameObject>(Towers, "_rangeCircle");
+        Assert.True(circle.activeSelf);
+        Assert.Equal((float)unit.Ability.FixedAtkRange, circle.transform.localScale.x);
+        Assert.Equal(unit, Info.SelectedTower);
+        Assert.Equal("Unit7", Text(Info.gameObject, "MainInfo/Bottom/Label - TowerName"));
+        Assert.Equal("+2", Text(Info.gameObject, "MainInfo/Bottom/Enchant/Label - EnchantCnt"));
+        Assert.Equal("121", Text(Info.gameObject, "StatInfo/Stat/ATK/Label - Value"));
+
+        var toInventory = Button(typeof(TowerInfoBtn), "_state", 1);
+        Inventory.MaxBoxCnt = 0;
+        Click(toInventory);
+        Assert.Contains("유닛 인벤토리가 가득 찼습니다.", Notices());
+        Assert.Equal(unit.gameObject, Slot(1).GetComponent<TowerPlace>().MyTower);
+
+        Inventory.MaxBoxCnt = 10;
+        Click(toInventory);
+        Assert.Null(Slot(1).GetComponent<TowerPlace>().MyTower);
+        Assert.False(unit.gameObject.activeSelf || circle.activeSelf);
+        Assert.Equal(7, Inventory.ItemList.Single().BaseObj.TowerNumber);
+        Assert.Equal("7_2_NormalTower_0", Pref("UnitInvSlot0"));
+        Assert.False(PlayerPrefs.HasKey("TowerPlace1"));
+        Assert.Equal("4_0_NormalTower_0", Pref("TowerPlace0"));
+        Assert.Empty(Errors());
+    }
+}

@@ -20,6 +20,8 @@ public abstract class FieldScene : Play
 
     protected FieldScene()
     {
+        foreach (var sound in "SummonUnit WindAttack DropIce Earthquake LeafAttack ShadowAttack DropFire DropLightning ChainLightning ShadowLoop FireLoop WindLoop HolyAttack HitSound ArrowSound HeartSound SuriSound BackIdle BackWar".Split(' '))
+            Asset("Sound/" + sound, typeof(AudioSource), typeof(SoundEffect));
         var root = Make("UI Root");
         Child(root, "UI Camera", typeof(Camera));
         Child(root, "1. InGameEffect - Panel");
