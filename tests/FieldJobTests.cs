@@ -108,3 +108,37 @@ public class SelectReturnTests : FieldScene
         Assert.Empty(Errors());
     }
 }
+
+public class SellTests : FieldScene
+{
+    [Fact]
+    public void SellingRemovesTheUnitAndPaysMaterialAndAnEmptyInventoryOpensNoSellWindow()
+    {
+        Inventory.AddItem(5, 0, "NormalTower");
+        Inventory.AddItem(9, 4, "NormalTower");
+        PlayerData.Instance.SaveUnitInventory();
+        var open = Button(typeof(InventoryBtn), "_type", 0);
+        var sell = Button(typeof(InventoryBtn), "_type", 4);
+        var yes = Button(typeof(SellBtn), "_type", 0);
+        var sellWindow = Ui.ExportUI("SellWindow");
+
+        Click(open);
+        for (int sold = 1; sold <= 2; sold++)
+        {
+            Click(sell);
+            Assert.True(sellWindow.activeSelf);
+            Click(yes);
+            Frames(2);
+            Assert.False(sellWindow.activeSelf);
+            Assert.Equal(2 - sold, Inventory.ItemList.Count);
+            Assert.Equal(40 * sold, Materials.FindItem(2).Item.ItemCnt);
+            Assert.Equal(2 - sold, PlayerPrefs.GetInt("UnitInventoryCnt"));
+            if (sold == 1) Assert.Equal("9_4_NormalTower_0", Pref("UnitInvSlot0"));
+        }
+
+        Click(sell);
+        Assert.False(sellWindow.activeSelf);
+        Assert.Equal(80, Materials.FindItem(2).Item.ItemCnt);
+        Assert.Empty(Errors());
+    }
+}
