@@ -142,3 +142,54 @@ public class SellTests : FieldScene
         Assert.Empty(Errors());
     }
 }
+
+public class EnchantTests : FieldScene
+{
+    private GameObject Window => Ui.ExportUI("EnchantWindow");
+
+    [Fact]
+    public void EnchantCostsGoldByClassAndRaisesAttackOnSuccessOnly()
+    {
+        Data.MyGold = 10000;
+        var normal = Place(0, 3);
+        var unique = Place(1, 6, 0, "UniqueTower");
+        var enchant = Button(typeof(TowerInfoBtn), "_state", 0);
+        var yes = Button(typeof(EnchantBtn), "_type", 0);
+        var no = Button(typeof(EnchantBtn), "_type", 1);
+
+        Click(Slot(0));
+        Click(enchant);
+        Assert.Equal("2,400 Gold", Text(Window, "Content/Label - Cost/Detail/Label"));
+        Assert.Equal("100 %", Text(Window, "Content/Label - SuccessPer/Detail/Label"));
+        Assert.Equal("110(+10)", Text(Window, "Content/Label - Atk/Detail/Label - Next"));
+        Click(yes);
+        Assert.Equal(7600UL, Data.MyGold);
+        Assert.Equal("7600", Pref("_myGold"));
+        Assert.Equal(1, normal.Ability.EnchantCnt);
+        Assert.Equal(110d, normal.Ability.OriAtkDmg);
+        Assert.Equal("110", Text(Info.gameObject, "StatInfo/Stat/ATK/Label - Value"));
+        Assert.Contains("[00FF00]+1 강화 성공!!", Notices());
+        Click(no);
+
+        Click(Slot(1));
+        Click(enchant);
+        Assert.Equal("72,000 Gold", Text(Window, "Content/Label - Cost/Detail/Label"));
+        Assert.Equal("40 %", Text(Window, "Content/Label - SuccessPer/Detail/Label"));
+        double attack = unique.Ability.OriAtkDmg;
+        Click(yes);
+        Assert.Contains("강화에 필요한 골드가 부족합니다.", Notices());
+        Assert.Equal(7600UL, Data.MyGold);
+
+        Data.MyGold = 1000000;
+        Click(yes);
+        Assert.Equal(928000UL, Data.MyGold);
+        Assert.Equal(attack + 102, unique.Ability.OriAtkDmg);
+        Assert.Equal("80,000 Gold", Text(Window, "Content/Label - Cost/Detail/Label"));
+        Click(yes);
+        Assert.Equal(848000UL, Data.MyGold);
+        Assert.Equal(1, unique.Ability.EnchantCnt);
+        Assert.Equal(attack + 102, unique.Ability.OriAtkDmg);
+        Assert.Contains("[FF0000]+2 강화 실패 ㅠㅠ", Notices());
+        Assert.Empty(Errors());
+    }
+}

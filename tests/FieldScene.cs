@@ -34,8 +34,7 @@ public abstract class FieldScene : Play
             Ui.AddUI(fade, key);
         }
 
-        var label = Make("Label - System", null, typeof(UILabel), typeof(SystemTextLabel));
-        label.SetActive(false);
+        var label = Asset("UI/Prefabs/Label - System", typeof(UILabel), typeof(SystemTextLabel));
         Window("SystemText", typeof(SystemText), go => Set(go.GetComponent<SystemText>(), "_textobj", label));
         Window("MyGold", typeof(CurrentGoldUI), go => Leaves(go, "Icon", "Back", "Label - Gold", "Label - AmountValue"));
         Window("GemUI", typeof(CurrentGemUI), go => Leaves(go, "Icon", "Back", "Label - Gem"));
