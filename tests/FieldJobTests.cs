@@ -193,3 +193,54 @@ public class EnchantTests : FieldScene
         Assert.Empty(Errors());
     }
 }
+
+public class UpgradeTests : FieldScene
+{
+    [Fact]
+    public void UpgradeAtMaxEnchantPaysMaterialRaisesTheClassAddsAPotentialAndSaves()
+    {
+        var normal = Place(0, 3, 10);
+        Place(1, 8, 9, "MagicTower");
+        Materials.AddItem(2, 29);
+        var upgrade = Button(typeof(TowerInfoBtn), "_state", 2);
+        var yes = Button(typeof(UpgradeBtn), "_type", 0);
+        var window = Ui.ExportUI("UpgradeWindow");
+
+        Click(Slot(1));
+        Click(upgrade);
+        Assert.False(window.activeSelf);
+        Assert.Contains("[FBFF00]레어[FFFFFF]등급으로 업그레이드는 [0076FF]매직[FFFFFF]등급 [FF8400]10[FFFFFF]강화 달성 시 가능합니다", Notices());
+
+        Click(Slot(0));
+        Click(upgrade);
+        Assert.True(window.activeSelf);
+        Assert.Equal("30", Text(window, "Content/Label - Cost/Detail/Label"));
+        Click(yes);
+        Assert.Contains("재료가 부족합니다.", Notices());
+        Assert.Equal(0, normal.GetClass());
+
+        Materials.AddItem(2, 1);
+        Click(upgrade);
+        Click(yes);
+        Assert.Equal("MagicTower", normal.GetClassName());
+        Assert.Equal(0, normal.Ability.EnchantCnt);
+        Assert.Single(normal.Ability.GetPotenList());
+        Assert.Null(Materials.FindItem(2));
+        Assert.Equal("[ 매직 ]", Text(Info.gameObject, "MainInfo/Bottom/Label - TowerClass"));
+        Assert.Equal("3_0_MagicTower_0", Pref("TowerPlace0"));
+        Assert.Equal(normal.Ability.GetPotenList()[0].SerialNumber + "_", Pref("TowerPlace0Poten"));
+        Assert.Equal("8_9_MagicTower_0", Pref("TowerPlace1"));
+
+        var unique = Place(2, 10, 15, "UniqueTower");
+        Data.MyGem = 500;
+        Click(Slot(2));
+        Click(upgrade);
+        Assert.Equal("500", Text(window, "Content/Label - Cost/Detail/Label"));
+        Assert.Equal("status_gem", window.transform.Find("Content/Label - Cost/Detail/Sprite").GetComponent<UISprite>().spriteName);
+        Click(yes);
+        Assert.Equal(0, Data.MyGem);
+        Assert.Equal("EpicTower", unique.GetClassName());
+        Assert.Equal("10_0_EpicTower_0", Pref("TowerPlace2"));
+        Assert.Empty(Errors());
+    }
+}

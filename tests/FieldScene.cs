@@ -107,6 +107,16 @@ public abstract class FieldScene : Play
                 Leaves(go, "Content/" + row + "/Detail/Label - Current", "Content/" + row + "/Detail/Label - Next");
             Leaves(go, "Content/Label - Cost/Detail/Label", "Content/Label - Cost/Detail/Sprite");
         });
+        Window("Option Window", typeof(GameOption), go =>
+        {
+            foreach (var (field, type) in new[] { ("_baseSoundObj", typeof(OnOffButton)), ("_effectSoundObj", typeof(OnOffButton)), ("_eff", typeof(EffectOnOff)), ("_touchScroll", typeof(OptionScrollBar)) })
+            {
+                var part = Child(go, field);
+                part.SetActive(false);
+                part.AddComponent(type);
+                Set(go.GetComponent<GameOption>(), field, part);
+            }
+        });
 
         PutPrefabs();
         Singleton<EffectPoolManager>.Instance.InitEffectManager();
