@@ -18,7 +18,10 @@ public abstract class FieldScene : Play
     protected MaterialInventoryWindow Materials => Ui.ExportUI("MaterialInventoryWindow").GetComponent<MaterialInventoryWindow>();
     protected TowerInfo Info => Ui.ExportUI("TowerInfo").GetComponent<TowerInfo>();
 
-    protected FieldScene()
+    protected FieldScene() { Build(); }
+
+    /// <summary>The scene as a start of the game builds it (again after EngineLoop.Restart).</summary>
+    protected void Build()
     {
         foreach (var sound in "SummonUnit WindAttack DropIce Earthquake LeafAttack ShadowAttack DropFire DropLightning ChainLightning ShadowLoop FireLoop WindLoop HolyAttack HitSound ArrowSound HeartSound SuriSound BackIdle BackWar".Split(' '))
             Asset("Sound/" + sound, typeof(AudioSource), typeof(SoundEffect));
