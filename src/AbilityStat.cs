@@ -843,6 +843,9 @@ public class AbilityStat : MonoBehaviour {
 		//공격 속도
 		value = 1.0d;
 		value1 = 1.0d;
+		foreach(string key in _multiStat["AtkSpd"].Keys) {
+			value += _multiStat["AtkSpd"][key];
+		}
 		foreach(string key in _buffStat["AtkSpd"].Keys) {
 			value1 += _buffStat["AtkSpd"][key];
 		}
