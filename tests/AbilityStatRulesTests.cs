@@ -31,8 +31,7 @@ public class AbilityStatRulesTests : FieldScene
     [Fact]
     public void AwakeningAndGemStatusShareOneMultiplier()
     {
-        Towers.AddTower(Slot(0), 3, 0, "NormalTower", 2);
-        var a = Slot(0).GetComponent<TowerPlace>().MyTower.GetComponent<BaseTower>().Ability;
+        var a = Place(0, 3, 0, "NormalTower", 2).Ability;
         Assert.Equal(180, Stat(a, "Atk"), 0.001);
 
         Data.MyGemDmg = 10;
@@ -123,8 +122,7 @@ public class AbilityStatRulesTests : FieldScene
     [Fact]
     public void PlacedAndInventoryUnitsComeBackFromTheirSaveStrings()
     {
-        Towers.AddTower(Slot(0), 3, 4, "MagicTower", 2);
-        var unit = Slot(0).GetComponent<TowerPlace>().MyTower.GetComponent<BaseTower>().Ability;
+        var unit = Place(0, 3, 4, "MagicTower", 2).Ability;
         unit.CreatePoten(1);
         unit.CreatePoten(4);
         unit.CreateRune();
@@ -150,7 +148,7 @@ public class AbilityStatRulesTests : FieldScene
         Data.LoadTower(Towers.GetTPList());
         Data.LoadUnitInventory();
 
-        var placed = Slot(0).GetComponent<TowerPlace>().MyTower.GetComponent<BaseTower>();
+        var placed = Unit(0);
         Assert.Equal(new[] { 3, 4, 2 }, new[] { placed.TowerNumber, placed.Ability.EnchantCnt, placed.Ability.AwakenCnt });
         Assert.Equal("MagicTower", placed.GetClassName());
         Assert.Equal(new[] { 1, 4 }, placed.Ability.GetPotenList().Select(p => p.SerialNumber));

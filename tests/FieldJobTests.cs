@@ -48,10 +48,10 @@ public class PlaceTests : FieldScene
             Click(Slot(slot));
         }
 
-        var first = Slot(0).GetComponent<TowerPlace>().MyTower;
-        Assert.Equal(5, first.GetComponent<BaseTower>().TowerNumber);
-        Assert.True(first.activeSelf);
-        Assert.Equal("IDLE", first.GetComponent<BaseTower>().GetCurrentState());
+        var first = Unit(0);
+        Assert.Equal(5, first.TowerNumber);
+        Assert.True(first.gameObject.activeSelf);
+        Assert.Equal("IDLE", first.GetCurrentState());
         Assert.Equal("5_3_NormalTower_0", Pref("TowerPlace0"));
         Assert.Equal("600_0_MagicTower_0", Pref("TowerPlace1"));
         Assert.Single(Inventory.ItemList);
@@ -95,11 +95,11 @@ public class SelectReturnTests : FieldScene
         Inventory.MaxBoxCnt = 0;
         Click(toInventory);
         Assert.Contains("유닛 인벤토리가 가득 찼습니다.", Notices());
-        Assert.Equal(unit.gameObject, Slot(1).GetComponent<TowerPlace>().MyTower);
+        Assert.Equal(unit, Unit(1));
 
         Inventory.MaxBoxCnt = 10;
         Click(toInventory);
-        Assert.Null(Slot(1).GetComponent<TowerPlace>().MyTower);
+        Assert.Null(Unit(1));
         Assert.False(unit.gameObject.activeSelf || circle.activeSelf);
         Assert.Equal(7, Inventory.ItemList.Single().BaseObj.TowerNumber);
         Assert.Equal("7_2_NormalTower_0", Pref("UnitInvSlot0"));

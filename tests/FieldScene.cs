@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using BitBenderGames;
 using UnityEngine;
 
@@ -32,9 +31,9 @@ public abstract class FieldScene : Play
         Node(Make("2. BG - Panel"), "Top UI/Right");
         foreach (var key in new[] { "Fade", "Fade2", "Fade3", "SellWindow" })
         {
-            var fade = Make(key);
-            fade.SetActive(false);
-            Ui.AddUI(fade, key);
+            var layer = Make(key);
+            layer.SetActive(false);
+            Ui.AddUI(layer, key);
         }
 
         var label = Asset("UI/Prefabs/Label - System", typeof(UILabel), typeof(SystemTextLabel));
@@ -258,13 +257,8 @@ public abstract class FieldScene : Play
         Leaves(Node(go, path, typeof(StatusItem)), "Main/Label - Explan", "Main/Btn/Label - Cost");
     }
 
-    protected static void SetEnum(object target, string field, int value)
-    {
-        FieldInfo f = null;
-        for (var t = target.GetType(); f == null && t != null; t = t.BaseType)
-            f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-        f.SetValue(target, Enum.ToObject(f.FieldType, value));
-    }
+    protected static void SetEnum(object target, string field, int value) =>
+        Set(target, field, Enum.ToObject(Get<object>(target, field).GetType(), value));
 
     protected static string Text(GameObject root, string path) => root.transform.Find(path).GetComponent<UILabel>().text;
 
@@ -278,10 +272,12 @@ public abstract class FieldScene : Play
 
     protected GameObject Slot(int i) => Towers.GetTPList()[i].gameObject;
 
+    protected BaseTower Unit(int i) => Slot(i).GetComponent<TowerPlace>().MyTower?.GetComponent<BaseTower>();
+
     /// <summary>Puts a unit on slot i the way saved data is loaded (TowerManager.AddTower).</summary>
-    protected BaseTower Place(int i, int number, int enchant = 0, string towerClass = "NormalTower")
+    protected BaseTower Place(int i, int number, int enchant = 0, string towerClass = "NormalTower", int awaken = 0)
     {
-        Towers.AddTower(Slot(i), number, enchant, towerClass);
-        return Slot(i).GetComponent<TowerPlace>().MyTower.GetComponent<BaseTower>();
+        Towers.AddTower(Slot(i), number, enchant, towerClass, awaken);
+        return Unit(i);
     }
 }
