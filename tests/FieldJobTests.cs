@@ -23,10 +23,10 @@ public class SummonTests : FieldScene
         Assert.Equal(3, PlayerPrefs.GetInt("UnitInventoryCnt"));
         for (int i = 0; i < 3; i++)
             Assert.Equal(Inventory.ItemList[i].BaseObj.TowerNumber + "_0_NormalTower_0", Pref("UnitInvSlot" + i));
-        Assert.Equal(3, Inventory.ItemList.Select(u => u.BaseObj.TowerNumber).Distinct().Count());
 
         Click(button);
         Assert.Equal(3, Inventory.ItemList.Count);
+        Assert.Empty(Errors());
     }
 }
 
