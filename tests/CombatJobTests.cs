@@ -59,4 +59,59 @@ public class CombatJobTests : CombatScene
         Assert.Equal(0, Monsters.CurrentRewardGold);
         Assert.Empty(Errors());
     }
+
+    [Fact]
+    public void PlayingAStageSpawnsWavesPaysKillsWithTheGoldBonusAndClearsWithRewards()
+    {
+        var w = NormalWindow();
+        var tower = Place(TowerPrefab("Tower/Fire", 2000), 2);
+        Data.MyPlusGold = 20;
+        Hp.CurrentLife = 10;
+        Click(UI.ExportUI("NormalModeBtn"));
+        Tap(w, "Btn - Spawn");
+        Assert.True(UI.ExportUI("ReadyGo").GetComponent<ReadyGoUI>().CheckAnim);
+        Assert.Empty(Field());
+
+        Seconds(2.5f);
+        var board = UI.ExportUI("WaveBoard");
+        Assert.False(UI.ExportUI("ReadyGo").GetComponent<ReadyGoUI>().CheckAnim);
+        var first = Assert.Single(Field());
+        Assert.True(board.activeSelf);
+        Assert.Equal(new[] { "STAGE 1", " Wave < 1 / 1 >", "Normal Mode" }, new[] { "Stage/Label - StageCnt", "Label - RepeatCnt", "Difficult/Label - Mode" }.Select(p => Text(board, p)));
+
+        first.transform.position = new Vector3(6, 0, 8);
+        Frames(2);
+        Assert.Equal("ATTACK", tower.GetCurrentState());
+        Assert.Same(first.gameObject, tower.AttackTarget);
+        Call(tower, "HitEvent");
+        Assert.False(first.Ability.Life);
+        first.StartDead();
+        Assert.Equal(120ul, Data.MyGold);
+
+        Seconds(30);
+        var field = Field();
+        Assert.Equal(20, field.Count);
+        Assert.Single(field, m => m.name.StartsWith("Stage1boss"));
+        foreach (var m in field) m.Ability.CurrentHp = 0;
+        Frames(1);
+        foreach (var m in field) m.StartDead();
+        Seconds(3);
+
+        var reward = UI.ExportUI("RewardWindow");
+        Assert.True(reward.activeSelf);
+        Assert.Equal("클리어한 던전 : Normal 1", Text(reward, "Stage/Label - ClearDungeon"));
+        Assert.Equal("잡은 몬스터 수 : 21", Text(reward, "Stage/Label - ClearMon"));
+        Assert.Equal("1000", Text(reward, "Dps/Panel/ItemTable/Item4/Label - Dmg"));
+        Assert.Equal(20 * 120ul + 1200ul, Data.MyGold);
+        Assert.Equal(3600, Singleton<DropItemManager>.Instance.CurrentGetItemDic[0]);
+        Assert.Equal(3, Singleton<DropItemManager>.Instance.CurrentGetItemDic[2]);
+        Assert.Equal(2, reward.transform.Find("Reward/Panel/ItemTable").childCount);
+        Assert.Equal(new[] { 1, 21, 0, 0 }, Quests.DayQuestList);
+        Assert.Equal(1, Quests.StageClearList[0]);
+        Assert.Equal(2, Data.MyCurrentStateNumber);
+        Assert.Equal(25, Hp.CurrentLife);
+        Assert.Equal("IDLE", Monsters.GetStageState());
+        Assert.False(board.activeSelf);
+        Assert.Empty(Errors());
+    }
 }
