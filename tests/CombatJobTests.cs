@@ -114,4 +114,43 @@ public class CombatJobTests : CombatScene
         Assert.False(board.activeSelf);
         Assert.Empty(Errors());
     }
+
+    [Fact]
+    public void HpAtZeroOpensTheDefeatWindowWhoseButtonStopsTheWave()
+    {
+        var tower = Place(TowerPrefab("Tower/Fire", 100), 2);
+        Monsters.SetStageInfo("Stage1mon", "Stage1boss", 1, 1, 20, 100, false, 0, "Normal Mode");
+        Monsters.StartWave("Basic");
+        Frames(2);
+        var mon = Assert.Single(Field());
+        Call(mon, "OnTriggerEnter", Trigger("DeadLine"));
+        Assert.Equal("ATTACK", mon.GetCurrentState());
+        for (int i = 0; i < 12; i++) Call(mon, "HitEvent", "");
+        Assert.Equal(1, Hp.CurrentLife);
+        Assert.False(UI.ExportUI("DefeatUI").activeSelf);
+
+        Call(mon, "HitEvent", "");
+        var defeat = UI.ExportUI("DefeatUI");
+        Assert.True(defeat.activeSelf);
+        Assert.True(Hp.Defeating);
+        Assert.True(tower.NotAtk);
+        Frames(2);
+        Assert.Equal("DEFEAT", tower.GetCurrentState());
+
+        Click(defeat.transform.Find("Btn").gameObject);
+        Assert.False(defeat.activeSelf);
+        Assert.False(Hp.Defeating);
+        Assert.Empty(Field());
+        Assert.False(mon.gameObject.activeSelf);
+        Assert.Equal("IDLE", Monsters.GetStageState());
+        Assert.True(Said("웨이브가 중지되었습니다."));
+        Assert.Equal("25 / 25", Text(Hp.gameObject, "Label - Value"));
+        Assert.Equal("노말 던전", Text(UI.ExportUI("NormalModeBtn"), "Label"));
+        Assert.False(UI.ExportUI("WaveBoard").activeSelf);
+        Assert.True(Monsters.RightUI.activeSelf);
+        Assert.False(tower.NotAtk);
+        Seconds(6);
+        Assert.Empty(Field());
+        Assert.Empty(Errors());
+    }
 }
