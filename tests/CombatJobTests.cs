@@ -153,4 +153,59 @@ public class CombatJobTests : CombatScene
         Assert.Empty(Field());
         Assert.Empty(Errors());
     }
+
+    private BaseMonster StartRaid(RaidModeWindow raid)
+    {
+        UI.ActivePopUp("RaidModeWindow");
+        Tap(raid, "Btn - Spawn");
+        Seconds(2.5f);
+        return Assert.Single(Field());
+    }
+
+    [Fact]
+    public void ARaidIsCountedAgainstTheDailyLimitAndItsBossPaysGemsAndTheRaidQuest()
+    {
+        var raid = RaidWindow();
+        Data.MyDayRaidCnt = 19;
+        var boss = StartRaid(raid);
+        Assert.Equal(20, Data.MyDayRaidCnt);
+        Assert.Equal("Raid1", boss.name.Substring(0, 5));
+        var bar = UI.ExportUI("RaidHpBar");
+        Assert.True(bar.activeSelf);
+        Assert.Equal("HP 500만 / 500만", Text(bar, "Label - Hp"));
+        Assert.StartsWith("0 : 5", Text(bar, "Time/Label - Time"));
+        Assert.Equal("Raid Mode", Text(UI.ExportUI("WaveBoard"), "Difficult/Label - Mode"));
+
+        Kill(boss);
+        Assert.Equal(30, Data.MyGem);
+        Assert.Equal(0ul, Data.MyGold);
+        Assert.Equal(new[] { 0, 0, 0, 1 }, Quests.DayQuestList);
+        Seconds(3);
+        var reward = UI.ExportUI("RewardWindow");
+        Assert.Equal("클리어한 던전 : Raid 1", Text(reward, "Stage/Label - ClearDungeon"));
+        Assert.Equal(0, Quests.StageClearList[0]);
+        Assert.Equal(0, Data.MyCurrentStateNumber);
+
+        UI.DeActivePopUp("RewardWindow");
+        UI.ActivePopUp("RaidModeWindow");
+        Tap(raid, "Btn - Spawn");
+        Assert.True(Said("던전 입장 한도 초과"));
+        Assert.Equal(20, Data.MyDayRaidCnt);
+        Assert.False(UI.ExportUI("ReadyGo").GetComponent<ReadyGoUI>().CheckAnim);
+        Assert.Equal("IDLE", Monsters.GetStageState());
+        Assert.Empty(Errors());
+    }
+
+    [Fact]
+    public void ARaidBossLeftAliveForSixtySecondsIsADefeat()
+    {
+        var boss = StartRaid(RaidWindow());
+        Seconds(55, 0.5f);
+        Assert.False(UI.ExportUI("DefeatUI").activeSelf);
+        Seconds(5, 0.5f);
+        Assert.True(UI.ExportUI("DefeatUI").activeSelf);
+        Assert.Equal(0, Hp.CurrentLife);
+        Assert.True(boss.Ability.Life);
+        Assert.Empty(Errors());
+    }
 }
