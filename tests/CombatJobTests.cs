@@ -208,4 +208,55 @@ public class CombatJobTests : CombatScene
         Assert.True(boss.Ability.Life);
         Assert.Empty(Errors());
     }
+
+    private static GameObject Buff(string type, float per)
+    {
+        var go = Asset("Buff/" + type, null, typeof(BuffSkill));
+        var b = go.GetComponent<BuffSkill>();
+        SetEnum(b, "_type", type);
+        b.BuffName = type;
+        b.SkillPer = per;
+        return go;
+    }
+
+    private static GameObject Poten<T>(int number, string kind, float value) where T : BasePoten
+    {
+        var go = Asset("Poten/Poten_" + number, null, typeof(T));
+        var p = go.GetComponent<T>();
+        Set(p, "_serialNumber", number); Set(p, "_titleStr", kind);
+        if (p is StatPoten) { SetEnum(p, "_statType", kind); Set(p, "_statValue", value); }
+        else { SetEnum(p, "_potenType", "ATTACK"); SetEnum(p, "_atkType", kind); Set(p, "_skillPer", value); Set(p, "_maxAttackCnt", 2); Set(p, "_delayTime", 5f); }
+        return go;
+    }
+
+    private static double Damage(BaseTower t)
+    {
+        t.Ability.UpdateFixedStat();
+        return t.Ability.FixedAtkDmg;
+    }
+
+    [Fact]
+    public void TeamBuffsGoToPlacedUnitsByElementAndRaceAndPotentialsRaiseAUnitsStats()
+    {
+        var fireLeader = Place(TowerPrefab("Tower/FireLeader", 100, buff: Buff("FireUp", 0.5f)), 0);
+        var snakeLeader = Place(TowerPrefab("Tower/SnakeLeader", 100, "Water", "Snake", buff: Buff("Auriarre", 0.3f)), 1);
+        var fireSnake = Place(TowerPrefab("Tower/FireSnake", 100, "Fire", "Snake"), 2);
+        var waterDragon = Place(TowerPrefab("Tower/WaterDragon", 100, "Water", "Dragon"), 3);
+        Seconds(0.5f);
+        Assert.Equal(new[] { 150.0, 130.0, 180.0, 100.0 }, new[] { fireLeader, snakeLeader, fireSnake, waterDragon }.Select(t => System.Math.Round(Damage(t), 3)));
+
+        Poten<StatPoten>(0, "AtkDmg", 0.5f);
+        Poten<StatPoten>(1, "FireDmg", 1f);
+        Poten<AttackPoten>(500, "AttackStackStat", 10f);
+        waterDragon.Ability.CreatePoten(0);
+        waterDragon.Ability.CreatePoten(1);
+        fireLeader.Ability.CreatePoten(1);
+        Assert.Equal(150.0, Damage(waterDragon), 3);
+        Assert.Equal(300.0, Damage(fireLeader), 3);
+
+        waterDragon.Ability.CreatePoten(500);
+        for (int i = 0; i < 3; i++) waterDragon.Ability.CheckAttack();
+        Assert.Equal(180.0, Damage(waterDragon), 3);
+        Assert.Empty(Errors());
+    }
 }
