@@ -259,4 +259,34 @@ public class CombatJobTests : CombatScene
         Assert.Equal(180.0, Damage(waterDragon), 3);
         Assert.Empty(Errors());
     }
+
+    [Fact]
+    public void TheWaveBoardCountsWavesAndTheSkipButtonOpensTheStopWindowOutsideTheTutorial()
+    {
+        var w = NormalWindow();
+        w.UpdateRepeatCnt(true);
+        w.SelectItem.SetStageInfo();
+        w.SelectItem.SpawnMonster();
+        var board = UI.ExportUI("WaveBoard");
+        Assert.Equal(" Wave < 1 / 2 >", Text(board, "Label - RepeatCnt"));
+
+        Seconds(27);
+        Assert.Equal(21, Field().Count);
+        Assert.Equal(2, Monsters.CurrentWave);
+        Assert.Equal(" Wave < 1 / 2 >", Text(board, "Label - RepeatCnt"));
+        Assert.InRange(board.GetComponent<WaveBoard>().WaveTick, 0f, 5f);
+        Seconds(5);
+        Assert.Equal(" Wave < 2 / 2 >", Text(board, "Label - RepeatCnt"));
+        Assert.True(Field().Count > 21);
+
+        var skip = At(board, "Btn - Skip", typeof(WaveSkipBtn));
+        Click(skip);
+        Assert.True(UI.ExportUI("WaveStopWindow").activeSelf);
+        UI.DeActivePopUp("WaveStopWindow");
+        board.GetComponent<WaveBoard>().Tutorial = true;
+        Click(skip);
+        Assert.True(Said("튜토리얼중엔 할 수 없습니다."));
+        Assert.False(UI.ExportUI("WaveStopWindow").activeSelf);
+        Assert.Empty(Errors());
+    }
 }
