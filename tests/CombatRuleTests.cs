@@ -1,0 +1,131 @@
+using UnityEngine;
+using Xunit;
+
+public class CombatRuleTests : CombatScene
+{
+    private static BaseMonster Spawn(float x, float z = 0)
+    {
+        Monsters.ExportToMonsterDic("Stage1mon", new Vector3(x, 0, z));
+        return Field()[Field().Count - 1];
+    }
+
+    private static bool Hurt(BaseMonster m) { return m.Ability.CurrentHp < m.Ability.MaxHp; }
+
+    [Theory]
+    [InlineData(0, 1, false, "Fire", 0, 90, 100)]
+    [InlineData(100, 3, false, "Fire", 0, 270, 300)]
+    [InlineData(0, 1, true, "Fire", 0, 180, 200)]
+    [InlineData(0, 1, false, "Fire", 1, 180, 200)]
+    [InlineData(0, 1, false, "Water", 1, 90, 100)]
+    public void SetDamageRollsCritsScalesHinderedMonstersAndCountsOnlyTheUnitsOwnElement(double criPer, double criDmg, bool slowed, string element, double fireBonus, double low, double high)
+    {
+        var prefab = TowerPrefab("Tower/T", 100, element);
+        Set(prefab.GetComponent<AbilityStat>(), "_oriCriPer", criPer);
+        Set(prefab.GetComponent<AbilityStat>(), "_oriCriDmg", criDmg);
+        var tower = Place(prefab, 0);
+        tower.Ability.AddMultiStat("FireDamage", "Test", fireBonus);
+        var mon = Spawn(5);
+        mon.SlowCheck = slowed;
+
+        mon.SetDamage(tower.gameObject, "", 1f, 2f);
+
+        Assert.InRange(1000 - mon.Ability.CurrentHp, low - 0.01, high + 0.01);
+    }
+
+    [Fact]
+    public void AKillIsPaidAndCountedOnceAndPaidAgainOnlyWhenThePooledMonsterComesBack()
+    {
+        Monsters.SetStageInfo("Stage1mon", "Stage1boss", 1, 1, 5, 100, false, 0, "Normal Mode");
+        var mon = Spawn(43);
+        Kill(mon);
+        mon.StartDead();
+        Assert.Equal(100ul, Data.MyGold);
+        Assert.Equal(1, Quests.DayQuestList[1]);
+        Seconds(3);
+        Assert.Equal(1, Monsters.CurrentKillMon);
+        Assert.False(mon.gameObject.activeSelf);
+        Seconds(1);
+        Assert.Equal(1, Monsters.CurrentKillMon);
+
+        Assert.Same(mon, Spawn(43));
+        Kill(mon);
+        Seconds(3);
+        Assert.Equal(200ul, Data.MyGold);
+        Assert.Equal(2, Monsters.CurrentKillMon);
+        Assert.Empty(Errors());
+    }
+
+    [Fact]
+    public void AMonsterRunsAttacksAtTheDeadLineRecoversFromCrowdControlAndDies()
+    {
+        var mon = Spawn(43);
+        Frames(2);
+        Assert.Equal("RUN", mon.GetCurrentState());
+        Assert.True(mon.transform.position.x < 43);
+
+        Call(mon, "OnTriggerEnter", Trigger("DeadLine"));
+        Assert.Equal("ATTACK", mon.GetCurrentState());
+        Call(mon, "EndMotion", "");
+        Frames(2);
+        Assert.Equal("IDLE", mon.GetCurrentState());
+        Seconds(1.2f);
+        Assert.Equal("ATTACK", mon.GetCurrentState());
+
+        mon.StunMonster(1f);
+        mon.KnockbackMonster(10f);
+        Frames(2);
+        Assert.Equal("STUN", mon.GetCurrentState());
+        Assert.False(mon.KnockbackCheck);
+        Seconds(1.2f);
+        Assert.False(mon.StunCheck);
+        Assert.NotEqual("STUN", mon.GetCurrentState());
+
+        float x = mon.transform.position.x;
+        mon.KnockbackMonster(10f);
+        Seconds(0.5f);
+        Assert.True(mon.transform.position.x > x);
+        Assert.Equal("RUN", mon.GetCurrentState());
+
+        mon.Ability.CurrentHp = 0;
+        Frames(2);
+        Assert.Equal("DEATH", mon.GetCurrentState());
+        Assert.Empty(Errors());
+    }
+
+    [Fact]
+    public void TowersAndSkillsPickOnlyTheMonstersTheirRangeAndCountAllow()
+    {
+        var tower = Place(TowerPrefab("Tower/T", 100), 0);
+        Monsters.SetStageInfo("Stage1mon", "Stage1boss", 1, 1, 5, 100, false, 0, "Normal Mode");
+        var far = Spawn(30);
+        Frames(2);
+        Assert.Equal("IDLE", tower.GetCurrentState());
+        var near = Spawn(8);
+        Frames(2);
+        Assert.Equal("ATTACK", tower.GetCurrentState());
+        Assert.Same(near.gameObject, tower.AttackTarget);
+
+        var others = new[] { Spawn(20), Spawn(21), Spawn(22) };
+        far.transform.position = new Vector3(20, 0, 9);
+        var range = Asset("Skill/Range", null, typeof(SphereCollider), typeof(RangeSkill));
+        range.GetComponent<SphereCollider>().radius = 5;
+        var r = range.GetComponent<RangeSkill>();
+        Set(r, "_targetCnt", 2); Set(r, "_oriCnt", 1); Set(r, "_oritic", 1f); SetEnum(r, "_type", "Dot"); Set(r, "_lifeTime", 5f); Set(r, "_sfx", "HitSound");
+        ((GameObject)Object.Instantiate(range)).GetComponent<RangeSkill>().InitRangeSkill(tower.gameObject, new Vector3(20, 0, 0), Quaternion.identity);
+        Assert.Equal(2, System.Array.FindAll(others, Hurt).Length);
+        Assert.False(Hurt(far));
+
+        var arrowPrefab = Asset("Skill/Arrow", null, typeof(ArrowSkill));
+        var a = arrowPrefab.GetComponent<ArrowSkill>();
+        SetEnum(a, "_arrowType", "T_TYPE"); Set(a, "_lifeTime", 5f); Set(a, "_sfx", "ArrowSound"); Set(a, "_hiteff", HitEffect);
+        var arrow = ((GameObject)Object.Instantiate(arrowPrefab)).GetComponent<ArrowSkill>();
+        arrow.InitArrowSkill(tower.gameObject, Vector3.zero, far.gameObject, null);
+        Call(arrow, "OnTriggerEnter", near.GetComponent<Collider>());
+        Assert.False(Hurt(near));
+        Assert.True(arrow.gameObject.activeSelf);
+        Call(arrow, "OnTriggerEnter", far.GetComponent<Collider>());
+        Assert.True(Hurt(far));
+        Assert.False(arrow.gameObject.activeSelf);
+        Assert.Empty(Errors());
+    }
+}
