@@ -12,24 +12,42 @@ public class CombatRuleTests : CombatScene
     private static bool Hurt(BaseMonster m) { return m.Ability.CurrentHp < m.Ability.MaxHp; }
 
     [Theory]
-    [InlineData(0, 1, false, "Fire", 0, 90, 100)]
-    [InlineData(100, 3, false, "Fire", 0, 270, 300)]
-    [InlineData(0, 1, true, "Fire", 0, 180, 200)]
-    [InlineData(0, 1, false, "Fire", 1, 180, 200)]
-    [InlineData(0, 1, false, "Water", 1, 90, 100)]
-    public void SetDamageRollsCritsScalesHinderedMonstersAndCountsOnlyTheUnitsOwnElement(double criPer, double criDmg, bool slowed, string element, double fireBonus, double low, double high)
+    [InlineData(0, 1, false, "Fire", 0, 0, 90, 100)]
+    [InlineData(100, 3, false, "Fire", 0, 0, 270, 300)]
+    [InlineData(0, 1, true, "Fire", 0, 0, 180, 200)]
+    [InlineData(0, 1, false, "Fire", 1, 0, 180, 200)]
+    [InlineData(0, 1, false, "Water", 1, 0, 90, 100)]
+    [InlineData(0, 1, false, "Fire", 0, 50, 185, 200)]
+    public void SetDamageRollsCritsScalesHinderedMonstersCountsOnlyTheUnitsOwnElementAndAddsBonusDamage(double criPer, double criDmg, bool slowed, string element, double fireBonus, double plus, double low, double high)
     {
         var prefab = TowerPrefab("Tower/T", 100, element);
         Set(prefab.GetComponent<AbilityStat>(), "_oriCriPer", criPer);
         Set(prefab.GetComponent<AbilityStat>(), "_oriCriDmg", criDmg);
         var tower = Place(prefab, 0);
         tower.Ability.AddMultiStat("FireDamage", "Test", fireBonus);
+        tower.Ability.FixedPlusAtkDmg = plus;
+        tower.Ability.FixedMultiAtkDmg = plus / 100;
         var mon = Spawn(5);
         mon.SlowCheck = slowed;
 
         mon.SetDamage(tower.gameObject, "", 1f, 2f);
 
         Assert.InRange(1000 - mon.Ability.CurrentHp, low - 0.01, high + 0.01);
+    }
+
+    [Fact]
+    public void DamageNumbersTakeTheSkillsElementOrElseTheUnitsAndShowTheBonusDamage()
+    {
+        var tower = Place(TowerPrefab("Tower/T", 100, "Fire"), 0);
+        tower.Ability.FixedPlusAtkDmg = 7;
+        var mon = Spawn(5);
+        mon.SetDamage(tower.gameObject);
+        mon.SetDamage(tower.gameObject, "Water");
+        var fonts = Get<System.Collections.Generic.List<GameObject>>(mon, "_fontList").ConvertAll(f => f.GetComponent<UILabel>().text);
+        Assert.Equal(2, fonts.Count);
+        Assert.Matches(@"^\[FF005A\](9\d|100)\[B2B2B2\] \+ 7$", fonts[0]);
+        Assert.Matches(@"^\[3FA5FD\](9\d|100)\[B2B2B2\] \+ 7$", fonts[1]);
+        Assert.Empty(Errors());
     }
 
     [Fact]
@@ -126,6 +144,33 @@ public class CombatRuleTests : CombatScene
         Call(arrow, "OnTriggerEnter", far.GetComponent<Collider>());
         Assert.True(Hurt(far));
         Assert.False(arrow.gameObject.activeSelf);
+        Assert.Empty(Errors());
+    }
+
+    [Fact]
+    public void WaypointsSendAMonsterOnwardNeverBackAndTheLastOneEndsIt()
+    {
+        var path = Built("DestPoints", go =>
+        {
+            for (int i = 0; i <= 10; i++)
+            {
+                var p = At(go, "Point" + i, typeof(DestPoint));
+                p.transform.position = new Vector3(40 - 4 * i, 0, 8);
+                Set(p.GetComponent<DestPoint>(), "_myNumber", i);
+            }
+        });
+        var mon = Spawn(43);
+        var hit = mon.GetComponent<Collider>();
+        Call(path.transform.Find("Point3").GetComponent<DestPoint>(), "OnTriggerEnter", hit);
+        Assert.Equal(4, mon.CurrentDestNumber);
+        Assert.Equal(new Vector3(24, 0, 8), mon.NavAgent.destination);
+        Call(path.transform.Find("Point1").GetComponent<DestPoint>(), "OnTriggerEnter", hit);
+        Assert.Equal(4, mon.CurrentDestNumber);
+
+        Call(path.transform.Find("Point10").GetComponent<DestPoint>(), "OnTriggerEnter", hit);
+        Frames(2);
+        Assert.False(mon.Ability.Life);
+        Assert.Equal("DEATH", mon.GetCurrentState());
         Assert.Empty(Errors());
     }
 }
