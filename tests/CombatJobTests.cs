@@ -9,20 +9,21 @@ public class CombatJobTests : CombatScene
     [Fact]
     public void ChoosingAStageStepsDifficultyAndRepeatsShowsItsDetailsAndChargesTheSpecialCost()
     {
+        const string name = "Side/Left/MonsterMainInfo/Label - Name", hp = "Side/Left/MonsterDetailInfo/Label - Hp", drops = "Side/Left/DropItemList/", level = "Side/Right/Difficulty/RLBtn/Label - Level";
         var w = NormalWindow();
         var go = w.gameObject;
         Click(UI.ExportUI("NormalModeBtn"));
         Assert.True(go.activeSelf);
-        Assert.Equal("슬라임", Text(go, "Side/Left/MonsterMainInfo/Label - Name"));
-        Assert.Equal("체력 : 1000", Text(go, "Side/Left/MonsterDetailInfo/Label - Hp"));
-        Assert.Equal("일반 몬스터 : 100 골드\n보스 몬스터 : 1000 골드", go.transform.Find("Side/Left/DropItemList/Slot1").GetComponent<ToolTipObject>().Text);
-        Assert.Equal("3", Text(go, "Side/Left/DropItemList/Slot2/Label - Cnt"));
-        Assert.False(go.transform.Find("Side/Left/DropItemList/Slot3").gameObject.activeSelf);
+        Assert.Equal("슬라임", Text(go, name));
+        Assert.Equal("체력 : 1000", Text(go, hp));
+        Assert.Equal("일반 몬스터 : 100 골드\n보스 몬스터 : 1000 골드", go.transform.Find(drops + "Slot1").GetComponent<ToolTipObject>().Text);
+        Assert.Equal("3", Text(go, drops + "Slot2/Label - Cnt"));
+        Assert.False(go.transform.Find(drops + "Slot3").gameObject.activeSelf);
         Assert.Equal("없 음", Text(go, "Side/Right/Cost/Label - Cost"));
 
         Click(w.FindItem("Normal", 1).gameObject);
-        Assert.Equal("슬라임 병사", Text(go, "Side/Left/MonsterMainInfo/Label - Name"));
-        Assert.Equal("체력 : 2500", Text(go, "Side/Left/MonsterDetailInfo/Label - Hp"));
+        Assert.Equal("슬라임 병사", Text(go, name));
+        Assert.Equal("체력 : 2500", Text(go, hp));
 
         Tap(w, "Btn - RepeatLeft");
         Assert.Equal("5", Text(go, "Side/Right/RepeatCnt/RLBtn/Label - Cnt"));
@@ -31,14 +32,14 @@ public class CombatJobTests : CombatScene
         Assert.Equal(2, w.RepeatCnt);
 
         Tap(w, "Btn - Right");
-        Assert.Equal("[FF0000]Hard", Text(go, "Side/Right/Difficulty/RLBtn/Label - Level"));
+        Assert.Equal("[FF0000]Hard", Text(go, level));
         Tap(w, "Btn - Left");
         Tap(w, "Btn - Left");
-        Assert.Equal("[FFB900]Special", Text(go, "Side/Right/Difficulty/RLBtn/Label - Level"));
+        Assert.Equal("[FFB900]Special", Text(go, level));
         Assert.True(go.transform.Find("Panel - Special").gameObject.activeSelf);
         Assert.False(go.transform.Find("Panel - Normal").gameObject.activeSelf);
         Assert.Equal("Special", w.SelectItem.Type());
-        Assert.Equal("체력 : 2억", Text(go, "Side/Left/MonsterDetailInfo/Label - Hp"));
+        Assert.Equal("체력 : 2억", Text(go, hp));
         Assert.Equal("30억", Text(go, "Side/Right/Cost/Label - Cost"));
         Assert.Equal("status_icon_coin", go.transform.Find("Side/Right/Cost/Sprite - Cost").GetComponent<UISprite>().spriteName);
 
