@@ -173,6 +173,8 @@ public abstract class MainSceneSetup : Play, IDisposable
             });
         }
         Asset("MaterialItem/RuneItem", null, typeof(RuneItem));
+        Asset("Particle/Prefabs/AwakenEff", null, typeof(BuffEffect));
+        Asset("Particle/Prefabs/AwakenEffectFull", null, typeof(BuffEffect));
         for (int i = 0; i < 10; i++)
         {
             int n = i;
