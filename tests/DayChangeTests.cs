@@ -7,11 +7,6 @@ public class DayChangeTests : MainSceneSetup
 {
     private static QuestManager Quests { get { return Singleton<QuestManager>.Instance; } }
 
-    private static string[] Notices()
-    {
-        return GameObject.Find("SystemText").GetComponentsInChildren<UILabel>().Select(l => l.text).Where(t => t != "").ToArray();
-    }
-
     /// <summary>A later launch whose last save was at the given time, with today's counts used.</summary>
     private static void LaunchAfter(string logoutTime)
     {

@@ -214,9 +214,9 @@ public abstract class MainSceneSetup : Play, IDisposable
         Asset("UI/Prefabs/StoreWindow", r =>
         {
             Nodes(r, "1. Panel - Stone", "2. Panel - Unit/ItemTable/StoreItem4/BuyBtn/Label - Cnt", "3. Panel - Ad/ItemTable/StoreItem0/BuyBtn/Label");
-            Node(r, "3. Panel - Ad/ItemTable/StoreItem0", typeof(AdStoreItem));
+            SetEnum(Node(r, "3. Panel - Ad/ItemTable/StoreItem0", typeof(AdStoreItem)).GetComponent<AdStoreItem>(), "_type", "Gem");
             foreach (var b in new[] { "GemBtn:GemStore", "UnitBtn:UnitStore", "AdBtn:Ad" })
-                SetEnum(Node(Node(r, "Main/BtnGroup/" + b.Split(':')[0] + "/Label").transform.parent.gameObject, "", typeof(StoreWindowBtn)).GetComponent<StoreWindowBtn>(), "_type", b.Split(':')[1]);
+                SetEnum(Nodes(Node(r, "Main/BtnGroup/" + b.Split(':')[0], typeof(StoreWindowBtn)), "Label").GetComponent<StoreWindowBtn>(), "_type", b.Split(':')[1]);
         }, typeof(StoreWindow));
         Asset("UI/Prefabs/RewardWindow", r =>
         {
@@ -291,6 +291,12 @@ public abstract class MainSceneSetup : Play, IDisposable
             go.AddComponent<TweenPosition>();
             go.AddComponent<TowerInfo>();
         });
+    }
+
+    /// <summary>The texts of the notices SystemText has shown.</summary>
+    protected static string[] Notices()
+    {
+        return GameObject.Find("SystemText").GetComponentsInChildren<UILabel>().Select(l => l.text).Where(t => t != "").ToArray();
     }
 
     /// <summary>The player opening MainScene: scene, prefabs, BaseManager, first frame.</summary>
