@@ -9,7 +9,7 @@ public class RewardedAdTests : MainSceneSetup
     private static string StoreAdLabel { get { return StoreAd.transform.Find("BuyBtn/Label").GetComponent<UILabel>().text; } }
     private static int AdQuest { get { return Singleton<QuestManager>.Instance.DayQuestList[2]; } }
 
-    public RewardedAdTests()
+    private static void Launch()
     {
         PlayerPrefs.SetInt("_startgame", 1);
         StartGame();
@@ -34,6 +34,7 @@ public class RewardedAdTests : MainSceneSetup
     [Fact]
     public void AFinishedAdPaysByTypeAndCountsTheAdQuestWhileNoneReadyOrSkippedPaysNothing()
     {
+        Launch();
         WatchStoreAd();
         Assert.Contains("아직 광고가 준비되지 않았습니다.", Notices());
         Assert.Equal((0, 0), (Data.MyGem, AdQuest));
@@ -58,6 +59,7 @@ public class RewardedAdTests : MainSceneSetup
     [Fact]
     public void TheStoreAdCooldownCountsOnItsLabelAndResumesFromRewardedAdTimeAfterARestart()
     {
+        Launch();
         Advertisement.ReadyForTest("rewardedVideo", ShowResult.Finished);
         WatchStoreAd();
         Assert.Equal((30, 1), (Data.MyGem, AdQuest));
@@ -71,13 +73,22 @@ public class RewardedAdTests : MainSceneSetup
         Assert.Matches("^0 : 5\\d$", StoreAdLabel);
         Assert.NotEqual("", PlayerPrefs.GetString("RewardedAdTime"));
 
-        PlayerPrefs.SetString("_logoutTime", DateTime.Now.AddMinutes(-3).ToString());
-        PlayerPrefs.Save();
-        Restart();
-        Frames(1);
-        Assert.Equal("시청하기", StoreAdLabel);
         Advertisement.ReadyForTest("rewardedVideo", ShowResult.Finished);
         WatchStoreAd();
-        Assert.Equal(60, Data.MyGem);
+        Assert.Equal(30, Data.MyGem);
+    }
+
+    [Theory]
+    [InlineData(150, 100, "^0 : (48|49|50)$")]
+    [InlineData(150, 180, "^시청하기$")]
+    [InlineData(40, 100, "^시청하기$")]
+    public void ASavedCooldownResumesLessTheTimeAwayAndIsOverAfterThreeMinutesAway(int remaining, int away, string label)
+    {
+        PlayerPrefs.SetString("RewardedAdTime", new DateTime(2026, 12, 13, 0, remaining / 60, remaining % 60).ToString());
+        PlayerPrefs.SetString("_logoutTime", DateTime.Now.AddSeconds(-away).ToString());
+        Launch();
+        Frames(1);
+
+        Assert.Matches(label, StoreAdLabel);
     }
 }

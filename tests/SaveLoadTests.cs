@@ -51,8 +51,7 @@ public class SaveLoadTests : MainSceneSetup
         Singleton<QuestManager>.Instance.StageClear(2, 3);
         Singleton<QuestManager>.Instance.DayQuestList[1] = 17;
 
-        Data.SavePlayerData();
-        PlayerPrefs.Save();
+        EngineLoop.Pause(true);
         Restart();
 
         Assert.Equal(12345UL, Data.MyGold);
@@ -82,5 +81,38 @@ public class SaveLoadTests : MainSceneSetup
 
         Assert.Equal(4321UL, Data.MyGold);
         Assert.Equal(89, Data.MyGem);
+    }
+
+    [Fact]
+    public void ClaimedQuestsStayClaimedAndTheirRowsAreGoneAfterTheNextLoad()
+    {
+        StartGame();
+        Singleton<QuestManager>.Instance.StageClearCheck[0] = true;
+        Singleton<QuestManager>.Instance.DayQuestClearCheck[1] = true;
+        Data.SavePlayerData();
+        PlayerPrefs.Save();
+        Restart();
+        Frames(1);
+
+        var rows = UI.ExportUI("QuestWindow").GetComponent<QuestWindow>().QuestDic;
+        Assert.Equal((19, 3), (rows["Main"].Count, rows["DayDay"].Count));
+        Assert.True(Singleton<QuestManager>.Instance.StageClearCheck[0] && Singleton<QuestManager>.Instance.DayQuestClearCheck[1]);
+        Assert.Empty(Errors());
+    }
+
+    [Fact]
+    public void AUnitWithoutPotentialsSavedInAReusedSlotLoadsWithoutTheOldOnes()
+    {
+        StartGame();
+        Units.ItemList[0].BaseObj.Ability.CreatePoten(4, true);
+        Data.SaveUnitInventory();
+        Units.AddItem(2, 0, "NormalTower");
+        Units.PickItem(Units.ItemList[0]);
+        Units.DeleteItem();
+        PlayerPrefs.Save();
+        Restart();
+
+        Assert.Equal(2, Units.ItemList.Single().BaseObj.TowerNumber);
+        Assert.Empty(Units.ItemList.Single().BaseObj.Ability.GetPotenList());
     }
 }
