@@ -10,7 +10,7 @@ using UnityEngine;
 /// <summary>
 /// Plays the Unity player's part for MainScene: the scene's root objects that the managers find by
 /// name, and the prefabs that UIManager, TowerManager, QuestWindow and the inventories load from
-/// Resources, each with the children its Awake looks up. Start() adds BaseManager and runs a frame.
+/// Resources, each with the children its Awake looks up. StartGame() adds BaseManager and runs a frame.
 /// </summary>
 public abstract class MainSceneSetup : Play, IDisposable
 {
@@ -138,14 +138,15 @@ public abstract class MainSceneSetup : Play, IDisposable
         "Bottom/Enchant/Label - EnchantCnt", "Bottom/Enchant/Sprite - MaxEnc"
     };
 
-    private static readonly string[] InfoPaths =
+    /// <summary>The selected unit's panel, as both the unit inventory and TowerInfo hold it.</summary>
+    private static readonly string[] InfoPaths = UnitPaths.Select(p => "MainInfo/" + p).Concat(new[]
     {
         "StatInfo/Stat/ATK/Label - Value", "StatInfo/Stat/ATK Speed/Label - Value", "StatInfo/Stat/Range/Label - Value",
         "StatInfo/Stat/Critical/Label - Value", "StatInfo/Stat/Critical Damage/Label - Value",
         "SideInfoTop/BaseAttackInfo/Label - Explan", "SideInfoBtm/SpePoten/Sprite - PotenSelect", "SideInfoBtm/SpePoten/Label - Explan",
         "SideInfoBtm/SpePoten/Slot_1/Sprite - Icon", "SideInfoBtm/SpePoten/Slot_2/Sprite - Icon",
         "SideInfoBtm/SpePoten/Slot_3/Sprite - Icon", "SideInfoBtm/SpePoten/Slot_4/Sprite - Icon"
-    };
+    }).ToArray();
 
     /// <summary>The prefabs MainScene's start loads; those that only need to exist load as blank placeholders.</summary>
     protected static void PutPrefabs()
@@ -184,10 +185,7 @@ public abstract class MainSceneSetup : Play, IDisposable
         Asset("UI/Prefabs/Material Inventory Item", r => Nodes(r, "Sprite - Item", "Label - Cnt"), typeof(ToolTipObject), typeof(MaterialInventoryItem));
         Asset("UI/Prefabs/QuestItem", r => Nodes(r, "Main/Label - Explan", "Main/ComplateBar/Label - Cnt", "Main/ComplateBar/Sprite - Bar", "Main/Label"), typeof(QuestItem));
         Asset("UI/Prefabs/Unit Inventory", r => Nodes(r, new[] { "ItemSlot/Panel/ItemTable", "ItemSlot/Panel/SelectSquare", "Label - BoxCnt" }
-            .Concat(InfoPaths.Concat(new[] { "MainInfo/Top/Sprite - Tower", "MainInfo/Top/Elements Icon/Sprite - Elements",
-                "MainInfo/Top/Elements Icon/Label - Elements", "MainInfo/Top/Elements Icon/Label - Race", "MainInfo/Top/Elements Icon/Label - Awaken",
-                "MainInfo/Bottom/Label - TowerClass", "MainInfo/Bottom/Label - TowerName", "MainInfo/Bottom/Enchant/Label - EnchantCnt",
-                "MainInfo/Bottom/Enchant/Sprite - MaxEnc" }).Select(p => "SelectTowerInfo/" + p)).ToArray()), typeof(UnitInventory));
+            .Concat(InfoPaths.Select(p => "SelectTowerInfo/" + p)).ToArray()), typeof(UnitInventory));
         Asset("UI/Prefabs/Material Inventory Window", r => Nodes(r, "ItemSlot/Panel/ItemParent", "ItemSlot/Panel/ItemSelect", "ItemExplan/Label - Explan"), typeof(MaterialInventoryWindow));
         Asset("UI/Prefabs/QuestWindow", r =>
         {
@@ -284,10 +282,7 @@ public abstract class MainSceneSetup : Play, IDisposable
         SceneObject("WaveBoard", root, go => { Nodes(go, "Stage/Label - StageCnt", "Label - RepeatCnt", "Difficult/Label - Mode"); go.AddComponent<WaveBoard>(); });
         SceneObject("TowerInfo", root, go =>
         {
-            Nodes(go, InfoPaths.Concat(new[] { "BottomBtn/ItemSlotBtn", "BottomBtn/UpgradeBtn", "MainInfo/Top/Sprite - Tower",
-                "MainInfo/Top/Elements Icon/Sprite - Elements", "MainInfo/Top/Elements Icon/Label - Elements", "MainInfo/Top/Elements Icon/Label - Race",
-                "MainInfo/Top/Elements Icon/Label - Awaken", "MainInfo/Bottom/Label - TowerClass", "MainInfo/Bottom/Label - TowerName",
-                "MainInfo/Bottom/Enchant/Label - EnchantCnt", "MainInfo/Bottom/Enchant/Sprite - MaxEnc" }).ToArray());
+            Nodes(go, InfoPaths.Concat(new[] { "BottomBtn/ItemSlotBtn", "BottomBtn/UpgradeBtn" }).ToArray());
             go.AddComponent<TweenPosition>();
             go.AddComponent<TowerInfo>();
         });
