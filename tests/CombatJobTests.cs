@@ -212,9 +212,9 @@ public class CombatJobTests : CombatScene
 
     private static GameObject Buff(string type, float per)
     {
-        var go = Asset("Buff/" + type, null, typeof(BuffSkill));
+        var go = Prefab("Buff/" + type, typeof(BuffSkill));
         var b = go.GetComponent<BuffSkill>();
-        SetEnum(b, "_type", type);
+        Set(b, "_type", type);
         b.BuffName = type;
         b.SkillPer = per;
         return go;
@@ -222,11 +222,11 @@ public class CombatJobTests : CombatScene
 
     private static GameObject Poten<T>(int number, string kind, float value) where T : BasePoten
     {
-        var go = Asset("Poten/Poten_" + number, null, typeof(T));
+        var go = Prefab("Poten/Poten_" + number, typeof(T));
         var p = go.GetComponent<T>();
         Set(p, "_serialNumber", number); Set(p, "_titleStr", kind);
-        if (p is StatPoten) { SetEnum(p, "_statType", kind); Set(p, "_statValue", value); }
-        else { SetEnum(p, "_potenType", "ATTACK"); SetEnum(p, "_atkType", kind); Set(p, "_skillPer", value); Set(p, "_maxAttackCnt", 2); Set(p, "_delayTime", 5f); }
+        if (p is StatPoten) { Set(p, "_statType", kind); Set(p, "_statValue", value); }
+        else { Set(p, "_potenType", "ATTACK"); Set(p, "_atkType", kind); Set(p, "_skillPer", value); Set(p, "_maxAttackCnt", 2); Set(p, "_delayTime", 5f); }
         return go;
     }
 

@@ -125,17 +125,17 @@ public class CombatRuleTests : CombatScene
 
         var others = new[] { Spawn(20), Spawn(21), Spawn(22) };
         far.transform.position = new Vector3(20, 0, 9);
-        var range = Asset("Skill/Range", null, typeof(SphereCollider), typeof(RangeSkill));
+        var range = Prefab("Skill/Range", typeof(SphereCollider), typeof(RangeSkill));
         range.GetComponent<SphereCollider>().radius = 5;
         var r = range.GetComponent<RangeSkill>();
-        Set(r, "_targetCnt", 2); Set(r, "_oriCnt", 1); Set(r, "_oritic", 1f); SetEnum(r, "_type", "Dot"); Set(r, "_lifeTime", 5f); Set(r, "_sfx", "HitSound");
+        Set(r, "_targetCnt", 2); Set(r, "_oriCnt", 1); Set(r, "_oritic", 1f); Set(r, "_type", "Dot"); Set(r, "_lifeTime", 5f); Set(r, "_sfx", "HitSound");
         ((GameObject)Object.Instantiate(range)).GetComponent<RangeSkill>().InitRangeSkill(tower.gameObject, new Vector3(20, 0, 0), Quaternion.identity);
         Assert.Equal(2, System.Array.FindAll(others, Hurt).Length);
         Assert.False(Hurt(far));
 
-        var arrowPrefab = Asset("Skill/Arrow", null, typeof(ArrowSkill));
+        var arrowPrefab = Prefab("Skill/Arrow", typeof(ArrowSkill));
         var a = arrowPrefab.GetComponent<ArrowSkill>();
-        SetEnum(a, "_arrowType", "T_TYPE"); Set(a, "_lifeTime", 5f); Set(a, "_sfx", "ArrowSound"); Set(a, "_hiteff", HitEffect);
+        Set(a, "_arrowType", "T_TYPE"); Set(a, "_lifeTime", 5f); Set(a, "_sfx", "ArrowSound"); Set(a, "_hiteff", HitEffect);
         var arrow = ((GameObject)Object.Instantiate(arrowPrefab)).GetComponent<ArrowSkill>();
         arrow.InitArrowSkill(tower.gameObject, Vector3.zero, far.gameObject, null);
         Call(arrow, "OnTriggerEnter", near.GetComponent<Collider>());

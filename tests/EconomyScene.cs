@@ -10,12 +10,11 @@ using UnityEngine;
 /// notice text, the gold and gem HUD, the pop-up fade, the reward window, the sounds, the quest
 /// counters, and the material inventory with its button; the other windows are built on demand.
 /// </summary>
-public abstract class EconomyScene : Play, IDisposable
+public abstract class EconomyScene : Play
 {
     protected UIManager Ui;
     protected PlayerData Data;
     protected MaterialInventoryWindow Materials;
-    private HttpListener _server;
 
     private static readonly string[] Sounds =
     {
@@ -29,7 +28,7 @@ public abstract class EconomyScene : Play, IDisposable
     /// <summary>Builds the scene; called again after a restart of the game.</summary>
     protected void Scene()
     {
-        Node(Make("UI Root"), "UI Camera", typeof(Camera));
+        At(Make("UI Root"), "UI Camera", typeof(Camera));
         Make("Main Camera", null, typeof(Camera), typeof(MobileTouchCamera)).tag = "MainCamera";
         foreach (var s in Sounds) Prefab("Sound/" + s, typeof(AudioSource), typeof(SoundEffect));
         Ui = Singleton<UIManager>.Instance;
@@ -37,14 +36,14 @@ public abstract class EconomyScene : Play, IDisposable
         Singleton<QuestManager>.Instance.InitQuestManager();
 
         var reward = Off("RewardWindow", typeof(RewardWindow));
-        foreach (var p in new[] { "Reward/Panel/ItemTable", "Base/BtnGroup/admultibtn" }) Node(reward, p);
-        foreach (var p in new[] { "Stage/Label - ClearDungeon", "Stage/Label - ClearMon" }) Node(reward, p, typeof(UILabel));
+        foreach (var p in new[] { "Reward/Panel/ItemTable", "Base/BtnGroup/admultibtn" }) At(reward, p);
+        foreach (var p in new[] { "Stage/Label - ClearDungeon", "Stage/Label - ClearMon" }) At(reward, p, typeof(UILabel));
         for (int i = 0; i < 10; i++)
         {
-            var row = Node(reward, "Dps/Panel/ItemTable/Item" + i, typeof(ResultDmgItem));
-            Node(row, "Char/Sprite - Sprite", typeof(UISprite));
-            Node(row, "Char/Label", typeof(UILabel));
-            Node(row, "Label - Dmg", typeof(UILabel));
+            var row = At(reward, "Dps/Panel/ItemTable/Item" + i, typeof(ResultDmgItem));
+            At(row, "Char/Sprite - Sprite", typeof(UISprite));
+            At(row, "Char/Label", typeof(UILabel));
+            At(row, "Label - Dmg", typeof(UILabel));
         }
         reward.SetActive(true);
         Ui.AddUI(reward, "RewardWindow");
@@ -58,35 +57,28 @@ public abstract class EconomyScene : Play, IDisposable
         Ui.AddUI(text, "SystemText");
 
         var gold = Make("MyGold");
-        foreach (var n in new[] { "Sprite", "Icon", "Label - Value", "Label - AmountValue" }) Node(gold, n, typeof(UILabel));
+        foreach (var n in new[] { "Sprite", "Icon", "Label - Value", "Label - AmountValue" }) At(gold, n, typeof(UILabel));
         gold.AddComponent<CurrentGoldUI>();
         Ui.AddUI(gold, "MyGold");
         var gem = Make("MyGem");
-        foreach (var n in new[] { "Sprite", "Icon", "Label - Value" }) Node(gem, n, typeof(UILabel));
+        foreach (var n in new[] { "Sprite", "Icon", "Label - Value" }) At(gem, n, typeof(UILabel));
         gem.AddComponent<CurrentGemUI>();
 
         for (int i = 1; i <= 4; i++) MaterialPrefab(i);
         var matBtn = Make("Material Inventory Button");
-        Node(matBtn, "NewCnt");
+        At(matBtn, "NewCnt");
         matBtn.AddComponent<MaterialInventoryWindowBtn>();
         var cell = Off("Material Inventory Item", typeof(ToolTipObject), typeof(MaterialInventoryItem));
-        Node(cell, "Sprite - Item", typeof(UISprite));
-        Node(cell, "Label - Cnt", typeof(UILabel));
+        At(cell, "Sprite - Item", typeof(UISprite));
+        At(cell, "Label - Cnt", typeof(UILabel));
         Resources.Put("UI/Prefabs/Material Inventory Item", cell);
         var inv = Off("Material Inventory Window", typeof(MaterialInventoryWindow));
-        Node(inv, "ItemSlot/Panel/ItemParent", typeof(UITable));
-        Node(inv, "ItemSlot/Panel/ItemSelect");
-        Node(inv, "ItemExplan/Label - Explan", typeof(UILabel));
+        At(inv, "ItemSlot/Panel/ItemParent", typeof(UITable));
+        At(inv, "ItemSlot/Panel/ItemSelect");
+        At(inv, "ItemExplan/Label - Explan", typeof(UILabel));
         inv.SetActive(true);
         Ui.AddUI(inv, "MaterialInventoryWindow");
         Materials = inv.GetComponent<MaterialInventoryWindow>();
-    }
-
-    void IDisposable.Dispose()
-    {
-        _server?.Close();
-        Environment.SetEnvironmentVariable("UNITY_WWW_SERVER", null);
-        Dispose();
     }
 
     /// <summary>A scene object built inactive, so its components wake only when it is shown.</summary>
@@ -96,16 +88,6 @@ public abstract class EconomyScene : Play, IDisposable
         go.SetActive(false);
         foreach (var t in components) go.AddComponent(t);
         return go;
-    }
-
-    /// <summary>The object at a child path under root, made where missing, with components added to it.</summary>
-    protected static GameObject Node(GameObject root, string path, params Type[] components)
-    {
-        Transform t = root.transform;
-        foreach (var part in path.Split('/'))
-            t = t.Find(part) ?? Make(part, t.gameObject).transform;
-        foreach (var c in components) t.gameObject.AddComponent(c);
-        return t.gameObject;
     }
 
     /// <summary>MaterialItem{n} under Resources, its serial number n as the inspector gives it.</summary>
@@ -126,18 +108,18 @@ public abstract class EconomyScene : Play, IDisposable
         var window = Off("StatusWindow", typeof(StatusWindow));
         for (int i = 0; i < 17; i++)
         {
-            var item = Node(window, (i < 11 ? "Panel/ItemTable/StatusItem" + i : "Panel2/ItemTable/StatusItem" + (i - 11)), typeof(StatusItem));
-            SetEnum(item.GetComponent<StatusItem>(), "_eleType", i < 11 ? i : EtcTypes[i - 11]);
-            Node(item, "Main/Label - Explan", typeof(UILabel));
-            Node(item, "Main/Btn/Label - Cost", typeof(UILabel));
+            var item = At(window, (i < 11 ? "Panel/ItemTable/StatusItem" + i : "Panel2/ItemTable/StatusItem" + (i - 11)), typeof(StatusItem));
+            Set(item.GetComponent<StatusItem>(), "_eleType", i < 11 ? i : EtcTypes[i - 11]);
+            At(item, "Main/Label - Explan", typeof(UILabel));
+            At(item, "Main/Btn/Label - Cost", typeof(UILabel));
         }
-        SetEnum(Node(window, "BtnGroup/AttackBtn/Label", typeof(UILabel)).transform.parent.gameObject.AddComponent<StatusBtn>(), "_state", 2);
-        SetEnum(Node(window, "BtnGroup/EtcBtn/Label", typeof(UILabel)).transform.parent.gameObject.AddComponent<StatusBtn>(), "_state", 3);
+        Set(At(window, "BtnGroup/AttackBtn/Label", typeof(UILabel)).transform.parent.gameObject.AddComponent<StatusBtn>(), "_state", 2);
+        Set(At(window, "BtnGroup/EtcBtn/Label", typeof(UILabel)).transform.parent.gameObject.AddComponent<StatusBtn>(), "_state", 3);
         foreach (var s in new[] { "ATK", "ATK Speed", "Range", "Critical", "Critical Damage", "Element/Fire Element", "Element/Water Element",
                      "Element/Leaf Element", "Element/Light Element", "Element/Dark Element", "Element/Non Element" })
-            Node(window, "Stat/" + s + "/Label - Value", typeof(UILabel));
+            At(window, "Stat/" + s + "/Label - Value", typeof(UILabel));
         foreach (var s in new[] { "PlusGold", "PlusHp", "PlusRepeatCnt", "PlusInventoryCnt", "ATK", "Critical Damage" })
-            Node(window, "EtcStat/" + s + "/Label - Value", typeof(UILabel));
+            At(window, "EtcStat/" + s + "/Label - Value", typeof(UILabel));
         window.SetActive(true);
         Ui.AddUI(window, "StatusWindow");
         return window;
@@ -155,37 +137,30 @@ public abstract class EconomyScene : Play, IDisposable
         }
         var card = Off("UnitInvenItem", typeof(UnitInventoryItem));
         foreach (var p in new[] { "Top/Sprite - Tower", "Top/Sprite - Tear", "Top/Elements Icon/Sprite - Elements", "Bottom/Enchant/Sprite - MaxEnc" })
-            Node(card, p, typeof(UISprite));
+            At(card, p, typeof(UISprite));
         foreach (var p in new[] { "Top/Elements Icon/Label - Elements", "Bottom/Label - TowerClass", "Bottom/Label - TowerName", "Bottom/Enchant/Label - EnchantCnt" })
-            Node(card, p, typeof(UILabel));
+            At(card, p, typeof(UILabel));
         Resources.Put("UI/Prefabs/UnitInvenItem", card);
 
-        Node(Make("Unit Inventory Button"), "NewCnt/Label", typeof(UILabel));
+        At(Make("Unit Inventory Button"), "NewCnt/Label", typeof(UILabel));
         var inv = Off("Unit Inventory", typeof(UnitInventory));
-        Node(inv, "ItemSlot/Panel/ItemTable", typeof(UITable));
-        Node(inv, "ItemSlot/Panel/SelectSquare");
-        Node(inv, "Label - BoxCnt", typeof(UILabel));
+        At(inv, "ItemSlot/Panel/ItemTable", typeof(UITable));
+        At(inv, "ItemSlot/Panel/SelectSquare");
+        At(inv, "Label - BoxCnt", typeof(UILabel));
         const string info = "SelectTowerInfo/";
         foreach (var p in new[] { "StatInfo/Stat/ATK/Label - Value", "StatInfo/Stat/ATK Speed/Label - Value", "StatInfo/Stat/Range/Label - Value",
                      "StatInfo/Stat/Critical/Label - Value", "StatInfo/Stat/Critical Damage/Label - Value", "MainInfo/Top/Elements Icon/Label - Elements",
                      "MainInfo/Top/Elements Icon/Label - Race", "MainInfo/Top/Elements Icon/Label - Awaken", "MainInfo/Bottom/Label - TowerClass",
                      "MainInfo/Bottom/Label - TowerName", "MainInfo/Bottom/Enchant/Label - EnchantCnt", "SideInfoTop/BaseAttackInfo/Label - Explan",
                      "SideInfoBtm/SpePoten/Label - Explan" })
-            Node(inv, info + p, typeof(UILabel));
+            At(inv, info + p, typeof(UILabel));
         foreach (var p in new[] { "MainInfo/Top/Sprite - Tower", "MainInfo/Top/Elements Icon/Sprite - Elements", "MainInfo/Bottom/Enchant/Sprite - MaxEnc",
                      "SideInfoBtm/SpePoten/Sprite - PotenSelect", "SideInfoBtm/SpePoten/Slot_1/Sprite - Icon", "SideInfoBtm/SpePoten/Slot_2/Sprite - Icon",
                      "SideInfoBtm/SpePoten/Slot_3/Sprite - Icon", "SideInfoBtm/SpePoten/Slot_4/Sprite - Icon" })
-            Node(inv, info + p, typeof(UISprite));
+            At(inv, info + p, typeof(UISprite));
         inv.SetActive(true);
         Ui.AddUI(inv, "UnitInventory");
         return inv.GetComponent<UnitInventory>();
-    }
-
-    /// <summary>Sets a serialised enum field by its number, as the inspector stores it.</summary>
-    protected static void SetEnum(object target, string field, int value)
-    {
-        var f = target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-        f.SetValue(target, Enum.ToObject(f.FieldType, value));
     }
 
     protected int Held(int serial)
@@ -203,36 +178,13 @@ public abstract class EconomyScene : Play, IDisposable
 
     protected static void NoErrors() { Xunit.Assert.True(Errors().Length == 0, string.Join("\n", Errors())); }
 
-    protected static string Text(GameObject root, string path) { return root.transform.Find(path).GetComponent<UILabel>().text; }
-
     /// <summary>
     /// TimeManager's clock taken from a server on this machine (its Date header), so that the
     /// game's time then runs with the frames.
     /// </summary>
     protected void ServerClock()
     {
-        for (int port = 18000 + new System.Random().Next(2000); ; port++)
-        {
-            try
-            {
-                _server = new HttpListener();
-                _server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-                _server.Start();
-                Environment.SetEnvironmentVariable("UNITY_WWW_SERVER", "http://127.0.0.1:" + port + "/");
-                break;
-            }
-            catch (HttpListenerException) { _server.Close(); }
-        }
-        var server = _server;
-        Task.Run(async () =>
-        {
-            while (server.IsListening)
-            {
-                var ctx = await server.GetContextAsync();
-                ctx.Response.Headers["Date"] = DateTime.UtcNow.ToString("r");
-                ctx.Response.Close();
-            }
-        });
+        Serve(context => context.Response.Headers["Date"] = DateTime.UtcNow.ToString("r"));
         Singleton<TimeManager>.Instance.Init(false);
         Frames(2);
     }

@@ -23,12 +23,12 @@ public abstract class FieldScene : Play
     protected void Build()
     {
         foreach (var sound in "SummonUnit WindAttack DropIce Earthquake LeafAttack ShadowAttack DropFire DropLightning ChainLightning ShadowLoop FireLoop WindLoop HolyAttack HitSound ArrowSound HeartSound SuriSound BackIdle BackWar".Split(' '))
-            Asset("Sound/" + sound, typeof(AudioSource), typeof(SoundEffect));
+            Prefab("Sound/" + sound, typeof(AudioSource), typeof(SoundEffect));
         var root = Make("UI Root");
         Child(root, "UI Camera", typeof(Camera));
         Child(root, "1. InGameEffect - Panel");
         Make("Main Camera", null, typeof(Camera), typeof(MobileTouchCamera)).tag = "MainCamera";
-        Node(Make("2. BG - Panel"), "Top UI/Right");
+        At(Make("2. BG - Panel"), "Top UI/Right");
         foreach (var key in new[] { "Fade", "Fade2", "Fade3", "SellWindow" })
         {
             var layer = Make(key);
@@ -36,16 +36,16 @@ public abstract class FieldScene : Play
             Ui.AddUI(layer, key);
         }
 
-        var label = Asset("UI/Prefabs/Label - System", typeof(UILabel), typeof(SystemTextLabel));
+        var label = Prefab("UI/Prefabs/Label - System", typeof(UILabel), typeof(SystemTextLabel));
         Window("SystemText", typeof(SystemText), go => Set(go.GetComponent<SystemText>(), "_textobj", label));
         Window("MyGold", typeof(CurrentGoldUI), go => Leaves(go, "Icon", "Back", "Label - Gold", "Label - AmountValue"));
         Window("GemUI", typeof(CurrentGemUI), go => Leaves(go, "Icon", "Back", "Label - Gem"));
         Leaves(Make("Unit Inventory Button"), "NewCnt/Label");
-        Window("MaterialInventoryBtn", typeof(MaterialInventoryWindowBtn), go => Node(go, "NewCnt"));
+        Window("MaterialInventoryBtn", typeof(MaterialInventoryWindowBtn), go => At(go, "NewCnt"));
 
         Window("UnitInventory", typeof(UnitInventory), go =>
         {
-            Node(go, "ItemSlot/Panel/ItemTable", typeof(UITable));
+            At(go, "ItemSlot/Panel/ItemTable", typeof(UITable));
             Leaves(go, "ItemSlot/Panel/SelectSquare", "Label - BoxCnt");
             StatLabels(go, "SelectTowerInfo/StatInfo/Stat/");
             Leaves(go, "SelectTowerInfo/MainInfo/Top/Sprite - Tower", "SelectTowerInfo/SideInfoTop/BaseAttackInfo/Label - Explan");
@@ -71,21 +71,21 @@ public abstract class FieldScene : Play
         Window("ReadyGo", typeof(ReadyGoUI), go =>
         {
             Leaves(go, "Ready/Sprite - Main", "Ready/Sprite - Deco1", "Ready/Sprite - Deco2");
-            Node(go, "Go/Sprite - Main", typeof(TweenAlpha));
+            At(go, "Go/Sprite - Main", typeof(TweenAlpha));
         });
         Window("RewardWindow", typeof(RewardWindow), go =>
         {
             Leaves(go, "Reward/Panel/ItemTable", "Base/BtnGroup/admultibtn", "Stage/Label - ClearDungeon", "Stage/Label - ClearMon");
             for (int i = 0; i < 10; i++)
             {
-                var row = Node(go, "Dps/Panel/ItemTable/Item" + i, typeof(ResultDmgItem));
+                var row = At(go, "Dps/Panel/ItemTable/Item" + i, typeof(ResultDmgItem));
                 Leaves(row, "Char/Sprite - Sprite", "Char/Label", "Label - Dmg");
             }
         });
         Window("StatusWindow", typeof(StatusWindow), go =>
         {
             Leaves(go, "Panel", "Panel2", "Stat", "EtcStat");
-            foreach (var tab in new[] { "AttackBtn", "EtcBtn" }) Leaves(Node(go, "BtnGroup/" + tab, typeof(StatusBtn)), "Label");
+            foreach (var tab in new[] { "AttackBtn", "EtcBtn" }) Leaves(At(go, "BtnGroup/" + tab, typeof(StatusBtn)), "Label");
             for (int i = 0; i < 11; i++) StatusItem(go, "Panel/ItemTable/StatusItem" + i);
             for (int i = 0; i < 6; i++) StatusItem(go, "Panel2/ItemTable/StatusItem" + i);
             StatLabels(go, "Stat/");
@@ -94,7 +94,7 @@ public abstract class FieldScene : Play
         });
         Window("MaterialInventoryWindow", typeof(MaterialInventoryWindow), go =>
         {
-            Node(go, "ItemSlot/Panel/ItemParent", typeof(UITable));
+            At(go, "ItemSlot/Panel/ItemParent", typeof(UITable));
             Leaves(go, "ItemSlot/Panel/ItemSelect", "ItemExplan/Label - Explan");
         });
         Window("EnchantWindow", typeof(EnchantWindow), go =>
@@ -132,24 +132,24 @@ public abstract class FieldScene : Play
         for (int n = 0; n < 55; n++) TowerPrefab(n, "Unit" + n, 0);
         TowerPrefab(600, "Boss Hunter", 1);
 
-        Asset("Tower/TowerPlace", go => { go.tag = "TowerPlace"; Leaves(go, "Select Square"); }, typeof(TowerPlace));
-        Asset("UI/Prefabs/UnitInvenItem", go => { Leaves(go, "Top/Sprite - Tower", "Top/Sprite - Tear"); MainInfo(go, ""); }, typeof(UnitInventoryItem));
-        Asset("UI/Prefabs/Material Inventory Item", go => Leaves(go, "Sprite - Item", "Label - Cnt"), typeof(MaterialInventoryItem), typeof(ToolTipObject));
+        Prefab("Tower/TowerPlace", go => { go.tag = "TowerPlace"; Leaves(go, "Select Square"); }, typeof(TowerPlace));
+        Prefab("UI/Prefabs/UnitInvenItem", go => { Leaves(go, "Top/Sprite - Tower", "Top/Sprite - Tear"); MainInfo(go, ""); }, typeof(UnitInventoryItem));
+        Prefab("UI/Prefabs/Material Inventory Item", go => Leaves(go, "Sprite - Item", "Label - Cnt"), typeof(MaterialInventoryItem), typeof(ToolTipObject));
         Material(2, "Stone", false);
         Material(3, "Summon Ticket", true);
-        Asset("MaterialItem/RuneItem", typeof(RuneItem));
+        Prefab("MaterialItem/RuneItem", typeof(RuneItem));
         foreach (var n in Enumerable.Range(0, 46).Concat(Enumerable.Range(500, 6))) Poten(n, 0, 0f);
     }
 
     /// <summary>A unit prefab: base attack 100, speed 1, range 10, crit 10% x1.5, element Fire.</summary>
     protected static GameObject TowerPrefab(int number, string name, int towerClass)
     {
-        var go = Asset("Tower/TowerPrefabs/Tower_" + number, typeof(Animator), typeof(AbilityStat), typeof(NormalTower));
+        var go = Prefab("Tower/TowerPrefabs/Tower_" + number, typeof(Animator), typeof(AbilityStat), typeof(NormalTower));
         var tower = go.GetComponent<NormalTower>();
         Set(tower, "_towerNumber", number);
         Set(tower, "_towerName", name);
         Set(tower, "_towerExplan", "unit " + number);
-        SetEnum(tower, "_twClass", towerClass);
+        Set(tower, "_twClass", towerClass);
         var a = go.GetComponent<AbilityStat>();
         foreach (var (f, v) in new[] { ("_oriAtkDmg", 100d), ("_oriAtkSpd", 1d), ("_oriAtkRange", 10d), ("_oriCriPer", 10d), ("_oriCriDmg", 1.5d) }) Set(a, f, v);
         return go;
@@ -158,35 +158,22 @@ public abstract class FieldScene : Play
     /// <summary>A stat potential prefab Poten_n of the given StatPoten.StatType.</summary>
     protected static void Poten(int number, int statType, float value)
     {
-        var poten = Asset("Poten/Poten_" + number, typeof(StatPoten)).GetComponent<StatPoten>();
+        var poten = Prefab("Poten/Poten_" + number, typeof(StatPoten)).GetComponent<StatPoten>();
         Set(poten, "_serialNumber", number);
         Set(poten, "_titleStr", "Poten" + number);
         Set(poten, "_explanStr", "potential " + number);
         Set(poten, "_spritename", "Poten_" + number);
         Set(poten, "_statValue", value);
-        SetEnum(poten, "_statType", statType);
+        Set(poten, "_statType", statType);
     }
 
     private static void Material(int serial, string name, bool usable)
     {
-        var item = Asset("MaterialItem/MaterialItem" + serial, typeof(MaterialItem)).GetComponent<MaterialItem>();
+        var item = Prefab("MaterialItem/MaterialItem" + serial, typeof(MaterialItem)).GetComponent<MaterialItem>();
         Set(item, "_serialNumber", serial);
         Set(item, "_itemName", name);
         Set(item, "_useItem", usable);
         Set(item, "_itemCost", 1);
-    }
-
-    /// <summary>A prefab under a Resources path, built inactive and put there after its parts are added.</summary>
-    protected static GameObject Asset(string path, params Type[] components) => Asset(path, null, components);
-
-    protected static GameObject Asset(string path, Action<GameObject> parts, params Type[] components)
-    {
-        var go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-        go.SetActive(false);
-        foreach (var t in components) go.AddComponent(t);
-        parts?.Invoke(go);
-        UnityEngine.Resources.Put(path, go);
-        return go;
     }
 
     /// <summary>A window as its prefab holds it: parts built first, then woken, then registered under key.</summary>
@@ -208,29 +195,16 @@ public abstract class FieldScene : Play
         go.SetActive(false);
         if (parent != null) go.transform.parent = parent.transform;
         var c = go.AddComponent(component);
-        if (field != null) SetEnum(c, field, type);
+        if (field != null) Set(c, field, type);
         Leaves(go, "Label");
         go.SetActive(true);
         return go;
     }
 
-    protected static GameObject Node(GameObject root, string path, params Type[] components)
-    {
-        var t = root.transform;
-        foreach (var part in path.Split('/'))
-        {
-            var next = t.Find(part);
-            if (next == null) { next = new GameObject(part).transform; next.parent = t; }
-            t = next;
-        }
-        foreach (var type in components) t.gameObject.AddComponent(type);
-        return t.gameObject;
-    }
-
     /// <summary>Widgets at these paths: each leaf holds a UILabel and a UISprite.</summary>
     protected static void Leaves(GameObject root, params string[] paths)
     {
-        foreach (var p in paths) Node(root, p, typeof(UILabel), typeof(UISprite));
+        foreach (var p in paths) At(root, p, typeof(UILabel), typeof(UISprite));
     }
 
     private static void StatLabels(GameObject go, string prefix)
@@ -254,13 +228,8 @@ public abstract class FieldScene : Play
 
     private static void StatusItem(GameObject go, string path)
     {
-        Leaves(Node(go, path, typeof(StatusItem)), "Main/Label - Explan", "Main/Btn/Label - Cost");
+        Leaves(At(go, path, typeof(StatusItem)), "Main/Label - Explan", "Main/Btn/Label - Cost");
     }
-
-    protected static void SetEnum(object target, string field, int value) =>
-        Set(target, field, Enum.ToObject(Get<object>(target, field).GetType(), value));
-
-    protected static string Text(GameObject root, string path) => root.transform.Find(path).GetComponent<UILabel>().text;
 
     /// <summary>The notices SystemText is showing now.</summary>
     protected string[] Notices() =>

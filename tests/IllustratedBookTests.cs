@@ -12,7 +12,7 @@ public class IllustratedBookTests : UnitWindowsPlay
         AllTowers();
         Tower(3, "Fire");
         Tower(500, "Dark", new[] { 501, 502, 503, 600, 601, 602, 603, 604, 605, 606 }.Select(n => "Tower/TowerPrefabs/Tower_" + n).ToArray());
-        Asset("UI/Prefabs/Unit illustrated book Item", p => Widgets(p, "Top/Sprite - Tower", "Top/Elements Icon/Sprite - Elements",
+        Prefab("UI/Prefabs/Unit illustrated book Item", p => Widgets(p, "Top/Sprite - Tower", "Top/Elements Icon/Sprite - Elements",
             "Top/Elements Icon/Label - Elements", "Bottom/Label - TowerName"), typeof(UnitIllustratedBookItem));
         Window<UnitIllustratedBook>("UnitIllustratedBook", w => { At(w, "ItemSlot/Panel/ItemTable", typeof(UITable)); At(w, "ItemSlot/Panel/SelectSquare"); },
             Panel("SelectTowerInfo/").ToArray());
@@ -42,7 +42,7 @@ public class IllustratedBookTests : UnitWindowsPlay
     [Fact]
     public void ThePotentialBookListsEveryPotentialAndShowsThePickedOnesText()
     {
-        Asset("UI/Prefabs/PotenItem", p => Widgets(p, "Sprite", "Label - Name"), typeof(PotenIllusratedBookItem));
+        Prefab("UI/Prefabs/PotenItem", p => Widgets(p, "Sprite", "Label - Name"), typeof(PotenIllusratedBookItem));
         Window<PotenIllustratedBook>("PotenIllustratedBook", w => { At(w, "ItemSlot/Panel/ItemTable", typeof(UITable)); At(w, "ItemSlot/Panel/SelectSquare"); },
             "SelectPotenInfo/Top/Label - Explan");
 

@@ -12,7 +12,7 @@ using UnityEngine;
 /// name, and the prefabs that UIManager, TowerManager, QuestWindow and the inventories load from
 /// Resources, each with the children its Awake looks up. StartGame() adds BaseManager and runs a frame.
 /// </summary>
-public abstract class MainSceneSetup : Play, IDisposable
+public abstract class MainSceneSetup : Play
 {
     /// <summary>No port listens here: WWW gets a refused connection and never leaves the machine.</summary>
     protected const string NoServer = "http://127.0.0.1:9";
@@ -21,39 +21,6 @@ public abstract class MainSceneSetup : Play, IDisposable
     {
         Environment.SetEnvironmentVariable("UNITY_WWW_SERVER", NoServer);
         typeof(TimeManager).GetProperty("IsReady").SetValue(null, false);
-    }
-
-    public new void Dispose()
-    {
-        _server?.Stop();
-        Environment.SetEnvironmentVariable("UNITY_WWW_SERVER", null);
-        base.Dispose();
-    }
-
-    private HttpListener _server;
-
-    /// <summary>A server on this machine standing in for every host WWW names.</summary>
-    protected void Serve(Action<HttpListenerContext> answer)
-    {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        _server = new HttpListener();
-        _server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        _server.Start();
-        var server = _server;
-        new Thread(() =>
-        {
-            while (server.IsListening)
-            {
-                HttpListenerContext context;
-                try { context = server.GetContext(); } catch (Exception) { return; }
-                answer(context);
-                context.Response.Close();
-            }
-        }) { IsBackground = true }.Start();
-        Environment.SetEnvironmentVariable("UNITY_WWW_SERVER", "http://127.0.0.1:" + port);
     }
 
     protected static void Answer(HttpListenerContext context, string body)
@@ -84,30 +51,6 @@ public abstract class MainSceneSetup : Play, IDisposable
         return root;
     }
 
-    /// <summary>A serialised enum field set by its value's name.</summary>
-    protected static void SetEnum(object target, string field, string value)
-    {
-        for (var type = target.GetType(); type != null; type = type.BaseType)
-        {
-            var f = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-            if (f == null) continue;
-            f.SetValue(target, Enum.Parse(f.FieldType, value));
-            return;
-        }
-        throw new ArgumentException(field);
-    }
-
-    /// <summary>A prefab built inactive under its Resources path.</summary>
-    protected static GameObject Asset(string path, Action<GameObject> build, params Type[] components)
-    {
-        var root = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-        root.SetActive(false);
-        build?.Invoke(root);
-        foreach (var t in components) root.AddComponent(t);
-        Resources.Put(path, root);
-        return root;
-    }
-
     /// <summary>A scene object built inactive, configured, then woken.</summary>
     protected static GameObject SceneObject(string name, GameObject parent, Action<GameObject> build)
     {
@@ -128,7 +71,7 @@ public abstract class MainSceneSetup : Play, IDisposable
 
     protected static void PutSounds()
     {
-        foreach (var s in Sounds) Asset("Sound/" + s, null, typeof(AudioSource), typeof(SoundEffect));
+        foreach (var s in Sounds) Prefab("Sound/" + s, typeof(AudioSource), typeof(SoundEffect));
     }
 
     private static readonly string[] UnitPaths =
@@ -152,11 +95,11 @@ public abstract class MainSceneSetup : Play, IDisposable
     protected static void PutPrefabs()
     {
         PutSounds();
-        Asset("Tower/TowerPlace", r => Make("SelectSquare", r), typeof(TowerPlace));
+        Prefab("Tower/TowerPlace", r => Make("SelectSquare", r), typeof(TowerPlace));
         for (int i = 0; i < 31; i++)
         {
             int n = i;
-            Asset("Tower/TowerPrefabs/Tower_" + n, r =>
+            Prefab("Tower/TowerPrefabs/Tower_" + n, r =>
             {
                 var tower = r.AddComponent<NormalTower>();
                 Set(tower, "_towerNumber", n);
@@ -166,66 +109,66 @@ public abstract class MainSceneSetup : Play, IDisposable
         for (int i = 0; i < 46; i++)
         {
             int n = i;
-            Asset("Poten/Poten_" + n, r =>
+            Prefab("Poten/Poten_" + n, r =>
             {
                 var poten = r.AddComponent<StatPoten>();
                 Set(poten, "_serialNumber", n);
                 Set(poten, "_titleStr", "Poten" + n);
             });
         }
-        Asset("MaterialItem/RuneItem", null, typeof(RuneItem));
-        Asset("Particle/Prefabs/AwakenEff", null, typeof(BuffEffect));
-        Asset("Particle/Prefabs/AwakenEffectFull", null, typeof(BuffEffect));
+        Prefab("MaterialItem/RuneItem", typeof(RuneItem));
+        Prefab("Particle/Prefabs/AwakenEff", typeof(BuffEffect));
+        Prefab("Particle/Prefabs/AwakenEffectFull", typeof(BuffEffect));
         for (int i = 0; i < 10; i++)
         {
             int n = i;
-            Asset("MaterialItem/MaterialItem" + n, r => Set(r.AddComponent<MaterialItem>(), "_serialNumber", n));
+            Prefab("MaterialItem/MaterialItem" + n, r => Set(r.AddComponent<MaterialItem>(), "_serialNumber", n));
         }
-        Asset("UI/Prefabs/UnitInvenItem", r => Nodes(r, UnitPaths), typeof(UnitInventoryItem));
-        Asset("UI/Prefabs/Material Inventory Item", r => Nodes(r, "Sprite - Item", "Label - Cnt"), typeof(ToolTipObject), typeof(MaterialInventoryItem));
-        Asset("UI/Prefabs/QuestItem", r => Nodes(r, "Main/Label - Explan", "Main/ComplateBar/Label - Cnt", "Main/ComplateBar/Sprite - Bar", "Main/Label"), typeof(QuestItem));
-        Asset("UI/Prefabs/Unit Inventory", r => Nodes(r, new[] { "ItemSlot/Panel/ItemTable", "ItemSlot/Panel/SelectSquare", "Label - BoxCnt" }
+        Prefab("UI/Prefabs/UnitInvenItem", r => Nodes(r, UnitPaths), typeof(UnitInventoryItem));
+        Prefab("UI/Prefabs/Material Inventory Item", r => Nodes(r, "Sprite - Item", "Label - Cnt"), typeof(ToolTipObject), typeof(MaterialInventoryItem));
+        Prefab("UI/Prefabs/QuestItem", r => Nodes(r, "Main/Label - Explan", "Main/ComplateBar/Label - Cnt", "Main/ComplateBar/Sprite - Bar", "Main/Label"), typeof(QuestItem));
+        Prefab("UI/Prefabs/Unit Inventory", r => Nodes(r, new[] { "ItemSlot/Panel/ItemTable", "ItemSlot/Panel/SelectSquare", "Label - BoxCnt" }
             .Concat(InfoPaths.Select(p => "SelectTowerInfo/" + p)).ToArray()), typeof(UnitInventory));
-        Asset("UI/Prefabs/Material Inventory Window", r => Nodes(r, "ItemSlot/Panel/ItemParent", "ItemSlot/Panel/ItemSelect", "ItemExplan/Label - Explan"), typeof(MaterialInventoryWindow));
-        Asset("UI/Prefabs/QuestWindow", r =>
+        Prefab("UI/Prefabs/Material Inventory Window", r => Nodes(r, "ItemSlot/Panel/ItemParent", "ItemSlot/Panel/ItemSelect", "ItemExplan/Label - Explan"), typeof(MaterialInventoryWindow));
+        Prefab("UI/Prefabs/QuestWindow", r =>
         {
             Nodes(r, "Side/Reward/Btn/Label - Empty", "Side/Reward/ItemSlot/Slot1/Sprite - Item", "Side/Reward/ItemSlot/Slot1/Label - Cnt",
                 "Side/Reward/ItemSlot/Slot2/Sprite - Item", "Side/Reward/ItemSlot/Slot2/Label - Cnt",
                 "1. Panel - Main/ItemTable", "2. Panel - DayDay/ItemTable", "SelectSquare", "TopSlot/MainQuestBtn/Label", "TopSlot/DayQuestBtn/Label");
             Node(r, "Side/Reward/ItemSlot/Slot1", typeof(ToolTipObject));
             Node(r, "Side/Reward/ItemSlot/Slot2", typeof(ToolTipObject));
-            SetEnum(Node(r, "TopSlot/MainQuestBtn", typeof(QuestBtn)).GetComponent<QuestBtn>(), "_type", "Main");
-            SetEnum(Node(r, "TopSlot/DayQuestBtn", typeof(QuestBtn)).GetComponent<QuestBtn>(), "_type", "DayDay");
+            Set(Node(r, "TopSlot/MainQuestBtn", typeof(QuestBtn)).GetComponent<QuestBtn>(), "_type", "Main");
+            Set(Node(r, "TopSlot/DayQuestBtn", typeof(QuestBtn)).GetComponent<QuestBtn>(), "_type", "DayDay");
         }, typeof(QuestWindow));
-        Asset("UI/Prefabs/StatusWindow", r =>
+        Prefab("UI/Prefabs/StatusWindow", r =>
         {
             Nodes(r, "BtnGroup/AttackBtn/Label", "BtnGroup/EtcBtn/Label", "Stat/ATK/Label - Value", "Stat/ATK Speed/Label - Value",
                 "Stat/Range/Label - Value", "Stat/Critical/Label - Value", "Stat/Critical Damage/Label - Value",
                 "EtcStat/PlusGold/Label - Value", "EtcStat/PlusHp/Label - Value", "EtcStat/PlusRepeatCnt/Label - Value",
                 "EtcStat/PlusInventoryCnt/Label - Value", "EtcStat/ATK/Label - Value", "EtcStat/Critical Damage/Label - Value");
             foreach (var e in new[] { "Fire", "Water", "Leaf", "Light", "Dark", "Non" }) Node(r, "Stat/Element/" + e + " Element/Label - Value");
-            SetEnum(Node(r, "BtnGroup/AttackBtn", typeof(StatusBtn)).GetComponent<StatusBtn>(), "_state", "Atk");
-            SetEnum(Node(r, "BtnGroup/EtcBtn", typeof(StatusBtn)).GetComponent<StatusBtn>(), "_state", "Etc");
+            Set(Node(r, "BtnGroup/AttackBtn", typeof(StatusBtn)).GetComponent<StatusBtn>(), "_state", "Atk");
+            Set(Node(r, "BtnGroup/EtcBtn", typeof(StatusBtn)).GetComponent<StatusBtn>(), "_state", "Etc");
             for (int i = 0; i < 11; i++) Nodes(Node(r, "Panel/ItemTable/StatusItem" + i), "Main/Label - Explan", "Main/Btn/Label - Cost").AddComponent<StatusItem>();
             for (int i = 0; i < 6; i++) Nodes(Node(r, "Panel2/ItemTable/StatusItem" + i), "Main/Label - Explan", "Main/Btn/Label - Cost").AddComponent<StatusItem>();
         }, typeof(StatusWindow));
-        Asset("UI/Prefabs/StoreWindow", r =>
+        Prefab("UI/Prefabs/StoreWindow", r =>
         {
             Nodes(r, "1. Panel - Stone", "2. Panel - Unit/ItemTable/StoreItem4/BuyBtn/Label - Cnt", "3. Panel - Ad/ItemTable/StoreItem0/BuyBtn/Label");
-            SetEnum(Node(r, "3. Panel - Ad/ItemTable/StoreItem0", typeof(AdStoreItem)).GetComponent<AdStoreItem>(), "_type", "Gem");
+            Set(Node(r, "3. Panel - Ad/ItemTable/StoreItem0", typeof(AdStoreItem)).GetComponent<AdStoreItem>(), "_type", "Gem");
             foreach (var b in new[] { "GemBtn:GemStore", "UnitBtn:UnitStore", "AdBtn:Ad" })
-                SetEnum(Nodes(Node(r, "Main/BtnGroup/" + b.Split(':')[0], typeof(StoreWindowBtn)), "Label").GetComponent<StoreWindowBtn>(), "_type", b.Split(':')[1]);
+                Set(Nodes(Node(r, "Main/BtnGroup/" + b.Split(':')[0], typeof(StoreWindowBtn)), "Label").GetComponent<StoreWindowBtn>(), "_type", b.Split(':')[1]);
         }, typeof(StoreWindow));
-        Asset("UI/Prefabs/RewardWindow", r =>
+        Prefab("UI/Prefabs/RewardWindow", r =>
         {
             Nodes(r, "Reward/Panel/ItemTable", "Base/BtnGroup/admultibtn/Label", "Stage/Label - ClearDungeon", "Stage/Label - ClearMon");
             for (int i = 0; i < 10; i++) Nodes(Node(r, "Dps/Panel/ItemTable/Item" + i), "Char/Sprite - Sprite", "Char/Label", "Label - Dmg").AddComponent<ResultDmgItem>();
-            SetEnum(Node(r, "Base/BtnGroup/admultibtn", typeof(RewardWindowBtn)).GetComponent<RewardWindowBtn>(), "_type", "rewardmulti");
+            Set(Node(r, "Base/BtnGroup/admultibtn", typeof(RewardWindowBtn)).GetComponent<RewardWindowBtn>(), "_type", "rewardmulti");
         }, typeof(RewardWindow));
-        Asset("UI/Prefabs/Option Window", r =>
+        Prefab("UI/Prefabs/Option Window", r =>
         {
             var option = r.AddComponent<GameOption>();
-            SetEnum(option, "_type", "MAIN");
+            Set(option, "_type", "MAIN");
             Set(option, "_baseSoundObj", Switch(Make("BaseSound", r), typeof(OnOffButton), "BG"));
             Set(option, "_effectSoundObj", Switch(Make("EffectSound", r), typeof(OnOffButton), "EFF"));
             Set(option, "_eff", Switch(Make("Effect", r), typeof(EffectOnOff), null));
@@ -235,22 +178,22 @@ public abstract class MainSceneSetup : Play, IDisposable
             Set(bar, "_btn", Make("Knob", scroll));
             Set(bar, "_valueLabel", Make("Label - Value", scroll, typeof(UILabel)).GetComponent<UILabel>());
             Set(option, "_touchScroll", scroll);
-            SetEnum(Make("Close", r, typeof(GameOption)).GetComponent<GameOption>(), "_type", "WBTN");
+            Set(Make("Close", r, typeof(GameOption)).GetComponent<GameOption>(), "_type", "WBTN");
         });
-        Asset("UI/Prefabs/GameExitWindow", r =>
+        Prefab("UI/Prefabs/GameExitWindow", r =>
         {
-            SetEnum(r.AddComponent<ExitWindow>(), "_type", "MAIN");
-            SetEnum(Make("Yes", r, typeof(ExitWindow)).GetComponent<ExitWindow>(), "_type", "YBTN");
-            SetEnum(Make("No", r, typeof(ExitWindow)).GetComponent<ExitWindow>(), "_type", "NBTN");
+            Set(r.AddComponent<ExitWindow>(), "_type", "MAIN");
+            Set(Make("Yes", r, typeof(ExitWindow)).GetComponent<ExitWindow>(), "_type", "YBTN");
+            Set(Make("No", r, typeof(ExitWindow)).GetComponent<ExitWindow>(), "_type", "NBTN");
         });
-        Asset("UI/Prefabs/Dialogue2", r => Nodes(r, "Label - Explan", "LeftUI/Sprite - Char", "LeftUI/Label", "Sprite - UpArr",
+        Prefab("UI/Prefabs/Dialogue2", r => Nodes(r, "Label - Explan", "LeftUI/Sprite - Char", "LeftUI/Label", "Sprite - UpArr",
             "Sprite - RightArr", "Sprite - LeftArr", "Sprite - DownArr", "Label - Click"), typeof(DialogueUI));
     }
 
     private static GameObject Switch(GameObject go, Type type, string kind)
     {
         var c = go.AddComponent(type);
-        if (kind != null) SetEnum(c, "_type", kind);
+        if (kind != null) Set(c, "_type", kind);
         Set(c, "_switch", Make("Switch", go));
         Set(c, "_label", Make("Label", go, typeof(UILabel)));
         return go;
@@ -271,7 +214,7 @@ public abstract class MainSceneSetup : Play, IDisposable
         Node(dialogue, "Sprite - Point", typeof(BoxCollider), typeof(TutorialClick));
         SceneObject("SystemText", root, go =>
         {
-            var label = Asset("UI/SystemTextLabel", null, typeof(UILabel), typeof(SystemTextLabel));
+            var label = Prefab("UI/SystemTextLabel", typeof(UILabel), typeof(SystemTextLabel));
             Set(go.AddComponent<SystemText>(), "_textobj", label);
         });
         SceneObject("MyGold", root, go => { Nodes(go, "Icon", "Back", "Label - Value", "Label - AmountValue"); go.AddComponent<CurrentGoldUI>(); });

@@ -38,7 +38,7 @@ public class OptionAndExitTests : MainSceneSetup
     public void EachOptionIsSavedAndAppliedAgainAtTheNextLoad()
     {
         StartGame();
-        var button = SceneObject("OptionBtn", null, go => SetEnum(go.AddComponent<GameOption>(), "_type", "BTN"));
+        var button = SceneObject("OptionBtn", null, go => Set(go.AddComponent<GameOption>(), "_type", "BTN"));
         Click(button);
         Assert.True(Window("Option Window").activeSelf);
 

@@ -13,25 +13,25 @@ public class QuestTests : EconomyScene
     private void Build()
     {
         var row = Off("QuestItem", typeof(QuestItem));
-        foreach (var p in new[] { "Main/Label - Explan", "Main/ComplateBar/Label - Cnt", "Main/Label" }) Node(row, p, typeof(UILabel));
-        Node(row, "Main/ComplateBar/Sprite - Bar", typeof(UISprite));
+        foreach (var p in new[] { "Main/Label - Explan", "Main/ComplateBar/Label - Cnt", "Main/Label" }) At(row, p, typeof(UILabel));
+        At(row, "Main/ComplateBar/Sprite - Bar", typeof(UISprite));
         Resources.Put("UI/Prefabs/QuestItem", row);
 
         _window = Off("QuestWindow", typeof(QuestWindow));
-        Node(_window, "Side/Reward/Btn/Label - Empty", typeof(UILabel));
+        At(_window, "Side/Reward/Btn/Label - Empty", typeof(UILabel));
         _claim = _window.transform.Find("Side/Reward/Btn").gameObject;
-        SetEnum(_claim.AddComponent<QuestBtn>(), "_type", 4);
-        SetEnum(Node(_window, "TopSlot/DayQuestBtn/Label", typeof(UILabel)).transform.parent.gameObject.AddComponent<QuestBtn>(), "_type", 2);
-        SetEnum(Node(_window, "TopSlot/MainQuestBtn/Label", typeof(UILabel)).transform.parent.gameObject.AddComponent<QuestBtn>(), "_type", 3);
-        Node(_window, "1. Panel - Main/ItemTable", typeof(UITable));
-        Node(_window, "2. Panel - DayDay/ItemTable", typeof(UITable));
+        Set(_claim.AddComponent<QuestBtn>(), "_type", 4);
+        Set(At(_window, "TopSlot/DayQuestBtn/Label", typeof(UILabel)).transform.parent.gameObject.AddComponent<QuestBtn>(), "_type", 2);
+        Set(At(_window, "TopSlot/MainQuestBtn/Label", typeof(UILabel)).transform.parent.gameObject.AddComponent<QuestBtn>(), "_type", 3);
+        At(_window, "1. Panel - Main/ItemTable", typeof(UITable));
+        At(_window, "2. Panel - DayDay/ItemTable", typeof(UITable));
         for (int i = 1; i <= 2; i++)
         {
-            var slot = Node(_window, "Side/Reward/ItemSlot/Slot" + i, typeof(ToolTipObject));
-            Node(slot, "Sprite - Item", typeof(UISprite));
-            Node(slot, "Label - Cnt", typeof(UILabel));
+            var slot = At(_window, "Side/Reward/ItemSlot/Slot" + i, typeof(ToolTipObject));
+            At(slot, "Sprite - Item", typeof(UISprite));
+            At(slot, "Label - Cnt", typeof(UILabel));
         }
-        Node(_window, "SelectSquare");
+        At(_window, "SelectSquare");
         _window.SetActive(true);
         Ui.AddUI(_window, "QuestWindow");
         Click(Make("QuestBtn", null, typeof(QuestBtn)));

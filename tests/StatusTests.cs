@@ -10,8 +10,8 @@ public class StatusTests : EconomyScene
     public StatusTests()
     {
         _energy = Off("MyEnergy", typeof(MyEnergy));
-        Node(_energy, "Label - Value", typeof(UILabel));
-        Node(_energy, "Label - Time", typeof(UILabel));
+        At(_energy, "Label - Value", typeof(UILabel));
+        At(_energy, "Label - Time", typeof(UILabel));
         Set(_energy.GetComponent<MyEnergy>(), "_currentEnergy", 30);
         _energy.SetActive(true);
         Ui.AddUI(Off("TowerInfo", typeof(TowerInfo)), "TowerInfo");

@@ -15,16 +15,16 @@ public class StoreTests : EconomyScene
         _store = Off("StoreWindow", typeof(StoreWindow));
         Stone(0, 0);
         Stone(1, 1);
-        Node(Stone(2, 5), "ToolTip", typeof(ToolTipObject));
-        Configure(Node(_store, "1. Panel - Stone/ItemTable/StoreItem3", typeof(GemStoreItem)), "_itemReward", 100);
+        At(Stone(2, 5), "ToolTip", typeof(ToolTipObject));
+        Configure(At(_store, "1. Panel - Stone/ItemTable/StoreItem3", typeof(GemStoreItem)), "_itemReward", 100);
         Unit(0, 0, 30, 1);
         Unit(1, 1, 50, 0);
-        Node(Unit(4, 2, 100, 0), "BuyBtn/Label - Cnt", typeof(UILabel));
-        var ad = Node(_store, "3. Panel - Ad/ItemTable/StoreItem0", typeof(AdStoreItem));
-        SetEnum(ad.GetComponent<AdStoreItem>(), "_type", 1);
-        Node(ad, "BuyBtn/Label", typeof(UILabel));
+        At(Unit(4, 2, 100, 0), "BuyBtn/Label - Cnt", typeof(UILabel));
+        var ad = At(_store, "3. Panel - Ad/ItemTable/StoreItem0", typeof(AdStoreItem));
+        Set(ad.GetComponent<AdStoreItem>(), "_type", 1);
+        At(ad, "BuyBtn/Label", typeof(UILabel));
         foreach (var (tab, type) in new[] { ("GemBtn", 2), ("UnitBtn", 3), ("AdBtn", 4) })
-            SetEnum(Node(_store, "Main/BtnGroup/" + tab + "/Label", typeof(UILabel)).transform.parent.gameObject.AddComponent<StoreWindowBtn>(), "_type", type);
+            Set(At(_store, "Main/BtnGroup/" + tab + "/Label", typeof(UILabel)).transform.parent.gameObject.AddComponent<StoreWindowBtn>(), "_type", type);
         _store.SetActive(true);
         Ui.AddUI(_store, "StoreWindow");
         Click(Make("StoreBtn", null, typeof(StoreWindowBtn)));
@@ -32,15 +32,15 @@ public class StoreTests : EconomyScene
 
     private GameObject Stone(int slot, int type)
     {
-        var item = Node(_store, "1. Panel - Stone/ItemTable/StoreItem" + slot, typeof(StoneStoreItem));
-        SetEnum(item.GetComponent<StoneStoreItem>(), "_type", type);
+        var item = At(_store, "1. Panel - Stone/ItemTable/StoreItem" + slot, typeof(StoneStoreItem));
+        Set(item.GetComponent<StoneStoreItem>(), "_type", type);
         return item;
     }
 
     private GameObject Unit(int slot, int type, int price, int reward)
     {
-        var item = Node(_store, "2. Panel - Unit/ItemTable/StoreItem" + slot, typeof(UnitStoreItem));
-        SetEnum(item.GetComponent<UnitStoreItem>(), "_type", type);
+        var item = At(_store, "2. Panel - Unit/ItemTable/StoreItem" + slot, typeof(UnitStoreItem));
+        Set(item.GetComponent<UnitStoreItem>(), "_type", type);
         Configure(item, "_itemPrice", price);
         Configure(item, "_itemReward", reward);
         return item;

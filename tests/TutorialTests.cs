@@ -12,12 +12,12 @@ public class TutorialTests : EconomyScene
     public TutorialTests()
     {
         var root = GameObject.Find("UI Root");
-        Node(root, "1. InGameEffect - Panel");
-        Node(Make("2. BG - Panel"), "Top UI/Right");
+        At(root, "1. InGameEffect - Panel");
+        At(Make("2. BG - Panel"), "Top UI/Right");
         Singleton<EffectPoolManager>.Instance.InitEffectManager();
         _units = Units(Enumerable.Range(0, 31).ToArray());
         var place = Off("TowerPlace", typeof(TowerPlace));
-        Node(place, "Select");
+        At(place, "Select");
         Resources.Put("Tower/TowerPlace", place);
         Singleton<TowerManager>.Instance.InitTowerManager();
         StatusWindowUi();
@@ -28,13 +28,13 @@ public class TutorialTests : EconomyScene
 
         Make("6. Panel - Tutorial", null, typeof(UIPanel));
         var panel = Make("7. Panel - Dialogue");
-        _point = Node(panel, "Sprite - Point", typeof(UISprite), typeof(BoxCollider), typeof(TutorialClick));
-        Node(panel, "Sprite - BG", typeof(UISprite));
-        Node(panel, "TutorialCol", typeof(TutorialCollider));
+        _point = At(panel, "Sprite - Point", typeof(UISprite), typeof(BoxCollider), typeof(TutorialClick));
+        At(panel, "Sprite - BG", typeof(UISprite));
+        At(panel, "TutorialCol", typeof(TutorialCollider));
         _dialogue = Off("Dialogue2", typeof(DialogueUI));
-        foreach (var p in new[] { "Label - Explan", "LeftUI/Label", "Label - Click" }) Node(_dialogue, p, typeof(UILabel));
+        foreach (var p in new[] { "Label - Explan", "LeftUI/Label", "Label - Click" }) At(_dialogue, p, typeof(UILabel));
         foreach (var p in new[] { "LeftUI/Sprite - Char", "Sprite - UpArr", "Sprite - RightArr", "Sprite - LeftArr", "Sprite - DownArr" })
-            Node(_dialogue, p, typeof(UISprite));
+            At(_dialogue, p, typeof(UISprite));
         _dialogue.transform.parent = panel.transform;
         _dialogue.SetActive(true);
         Ui.AddUI(_dialogue, "Dialogue2");
@@ -44,10 +44,10 @@ public class TutorialTests : EconomyScene
     private void ReadyGo()
     {
         var ready = Off("ReadyGo", typeof(ReadyGoUI));
-        Node(ready, "Ready/Sprite - Main", typeof(TweenScale), typeof(TweenAlpha));
-        Node(ready, "Ready/Sprite - Deco1", typeof(TweenRotation), typeof(TweenAlpha));
-        Node(ready, "Ready/Sprite - Deco2", typeof(TweenRotation), typeof(TweenAlpha));
-        Node(ready, "Go/Sprite - Main", typeof(TweenAlpha));
+        At(ready, "Ready/Sprite - Main", typeof(TweenScale), typeof(TweenAlpha));
+        At(ready, "Ready/Sprite - Deco1", typeof(TweenRotation), typeof(TweenAlpha));
+        At(ready, "Ready/Sprite - Deco2", typeof(TweenRotation), typeof(TweenAlpha));
+        At(ready, "Go/Sprite - Main", typeof(TweenAlpha));
         ready.SetActive(true);
     }
 
@@ -56,24 +56,24 @@ public class TutorialTests : EconomyScene
         MaterialPrefab(0);
         MaterialPrefab(6);
         var item = Off("NormalModeItem", typeof(NormalModeItem));
-        Node(item, "Label - Stage", typeof(UILabel));
-        Node(item, "Label - StageName", typeof(UILabel));
-        Node(item, "Sprite - Mon", typeof(UISprite));
+        At(item, "Label - Stage", typeof(UILabel));
+        At(item, "Label - StageName", typeof(UILabel));
+        At(item, "Sprite - Mon", typeof(UISprite));
         Resources.Put("UI/Prefabs/NormalModeItem", item);
 
         var window = Off("NormalModeWindow", typeof(NormalModeWindow));
-        foreach (var p in new[] { "Normal", "Hard", "Nightmare", "Special" }) Node(window, "Panel - " + p + "/ItemTable", typeof(UITable));
+        foreach (var p in new[] { "Normal", "Hard", "Nightmare", "Special" }) At(window, "Panel - " + p + "/ItemTable", typeof(UITable));
         foreach (var p in new[] { "Left/MonsterMainInfo/Label - Name", "Left/MonsterDetailInfo/Label - Hp", "Left/MonsterDetailInfo/Label - MoveSpeed",
                      "Left/MonsterDetailInfo/Label - AtkDmg", "Right/Difficulty/RLBtn/Label - Level", "Right/RepeatCnt/RLBtn/Label - Cnt", "Right/Cost/Label - Cost" })
-            Node(window, "Side/" + p, typeof(UILabel));
-        Node(window, "Side/Left/MonsterMainInfo/Sprite - Main", typeof(UISprite));
-        Node(window, "Side/Right/Cost/Sprite - Cost", typeof(UISprite));
-        Node(window, "Select");
+            At(window, "Side/" + p, typeof(UILabel));
+        At(window, "Side/Left/MonsterMainInfo/Sprite - Main", typeof(UISprite));
+        At(window, "Side/Right/Cost/Sprite - Cost", typeof(UISprite));
+        At(window, "Select");
         for (int i = 1; i <= 4; i++)
         {
-            var slot = Node(window, "Side/Left/DropItemList/Slot" + i, typeof(ToolTipObject));
-            Node(slot, "Sprite - Item", typeof(UISprite));
-            Node(slot, "Label - Cnt", typeof(UILabel));
+            var slot = At(window, "Side/Left/DropItemList/Slot" + i, typeof(ToolTipObject));
+            At(slot, "Sprite - Item", typeof(UISprite));
+            At(slot, "Label - Cnt", typeof(UILabel));
         }
         window.SetActive(true);
         Ui.AddUI(window, "NormalModeWindow");

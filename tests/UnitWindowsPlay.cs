@@ -23,7 +23,7 @@ public abstract class UnitWindowsPlay : Play
         Make("UI Camera", root, typeof(Camera));
         Make("1. InGameEffect - Panel", root);
         At(root, "2. BG - Panel/Top UI/Right");
-        Asset("Sound/Effect", null, typeof(AudioSource), typeof(SoundEffect));
+        Prefab("Sound/Effect", typeof(AudioSource), typeof(SoundEffect));
         foreach (var s in new[] { "SummonUnit", "WindAttack", "DropIce", "Earthquake", "LeafAttack", "ShadowAttack", "DropFire", "DropLightning",
             "ChainLightning", "ShadowLoop", "FireLoop", "WindLoop", "HolyAttack", "HitSound", "ArrowSound", "HeartSound", "SuriSound", "BackIdle", "BackWar" })
             Resources.Put("Sound/" + s, (GameObject)Resources.Load("Sound/Effect"));
@@ -33,7 +33,7 @@ public abstract class UnitWindowsPlay : Play
             fade.SetActive(false);
             Ui.AddUI(fade, key);
         }
-        Asset("UI/SystemTextLabel", null, typeof(UILabel), typeof(SystemTextLabel));
+        Prefab("UI/SystemTextLabel", typeof(UILabel), typeof(SystemTextLabel));
         Window<SystemText>("SystemText", t => Set(t, "_textobj", Resources.Load("UI/SystemTextLabel")));
         Window<CurrentGemUI>("GemUI", null, "Icon", "Back", "Label");
         Window<MaterialInventoryWindowBtn>("MaterialInventoryBtn", null, "NewCnt");
@@ -61,11 +61,11 @@ public abstract class UnitWindowsPlay : Play
         });
         Singleton<QuestManager>.Instance.InitQuestManager();
 
-        Asset("UI/Prefabs/UnitInvenItem", p => Widgets(p, "Top/Sprite - Tower", "Top/Sprite - Tear",
+        Prefab("UI/Prefabs/UnitInvenItem", p => Widgets(p, "Top/Sprite - Tower", "Top/Sprite - Tear",
             "Top/Elements Icon/Sprite - Elements", "Top/Elements Icon/Label - Elements", "Bottom/Label - TowerClass", "Bottom/Label - TowerName",
             "Bottom/Enchant/Label - EnchantCnt", "Bottom/Enchant/Sprite - MaxEnc"), typeof(UnitInventoryItem));
-        Asset("UI/Prefabs/Material Inventory Item", p => Widgets(p, "Sprite - Item", "Label - Cnt"), typeof(MaterialInventoryItem), typeof(ToolTipObject));
-        Asset("MaterialItem/RuneItem", null, typeof(RuneItem));
+        Prefab("UI/Prefabs/Material Inventory Item", p => Widgets(p, "Sprite - Item", "Label - Cnt"), typeof(MaterialInventoryItem), typeof(ToolTipObject));
+        Prefab("MaterialItem/RuneItem", typeof(RuneItem));
         foreach (var n in new[] { 3, 4, 6 }) Material(n, n == 3);
         foreach (var n in Enumerable.Range(0, 46).Concat(Enumerable.Range(500, 6))) Poten(n);
     }
@@ -80,15 +80,6 @@ public abstract class UnitWindowsPlay : Play
         paths.AddRange(new[] { "ATK", "ATK Speed", "Range", "Critical", "Critical Damage" }.Select(s => "StatInfo/Stat/" + s + "/Label - Value"));
         paths.AddRange(Enumerable.Range(1, 4).Select(i => "SideInfoBtm/SpePoten/Slot_" + i + "/Sprite - Icon"));
         return paths.Select(p => prefix + p);
-    }
-
-    /// <summary>The object at a path under root, its missing parts made, with the components added to its last part.</summary>
-    protected static GameObject At(object root, string path, params Type[] components)
-    {
-        Transform t = (root as GameObject ?? ((Component)root).gameObject).transform;
-        foreach (var part in path.Split('/')) t = t.Find(part) ?? Make(part, t.gameObject).transform;
-        foreach (var c in components) if (t.GetComponent(c) == null) t.gameObject.AddComponent(c);
-        return t.gameObject;
     }
 
     /// <summary>NGUI widgets at paths: a last part named "Sprite..." is a UISprite, any other a UILabel.</summary>
@@ -111,23 +102,6 @@ public abstract class UnitWindowsPlay : Play
         return window;
     }
 
-    /// <summary>A prefab under a Resources path, its children built before it is put away.</summary>
-    protected static GameObject Asset(string path, Action<GameObject> build, params Type[] components)
-    {
-        var go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-        go.SetActive(false);
-        foreach (var t in components) go.AddComponent(t);
-        build?.Invoke(go);
-        Resources.Put(path, go);
-        return go;
-    }
-
-    protected static void Pick(object target, string field, string enumName)
-    {
-        var f = target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
-        f.SetValue(target, Enum.Parse(f.FieldType, enumName));
-    }
-
     private static GameObject Switch(Component option, string name, Type type)
     {
         var go = At(option, name, type);
@@ -138,7 +112,7 @@ public abstract class UnitWindowsPlay : Play
 
     protected static void Material(int serial, bool usable = false, string sprite = null, bool rune = false)
     {
-        Asset("MaterialItem/MaterialItem" + serial, null, typeof(MaterialItem)).Also(p =>
+        Prefab("MaterialItem/MaterialItem" + serial, typeof(MaterialItem)).Also(p =>
         {
             var item = p.GetComponent<MaterialItem>();
             Set(item, "_serialNumber", serial);
@@ -153,7 +127,7 @@ public abstract class UnitWindowsPlay : Play
 
     protected static void Poten(int serial)
     {
-        var poten = Asset("Poten/Poten_" + serial, null, typeof(StatPoten)).GetComponent<StatPoten>();
+        var poten = Prefab("Poten/Poten_" + serial, typeof(StatPoten)).GetComponent<StatPoten>();
         Set(poten, "_serialNumber", serial);
         Set(poten, "_titleStr", "Poten " + serial);
         Set(poten, "_explanStr", "Does " + serial);
@@ -164,14 +138,14 @@ public abstract class UnitWindowsPlay : Play
     /// <summary>A unit prefab: attack 100, speed 1, range 10, critical 10% x1.5.</summary>
     protected static GameObject Tower(int number, string element = "Non", params string[] paths)
     {
-        var go = Asset("Tower/TowerPrefabs/Tower_" + number, null, typeof(Animator), typeof(AbilityStat), typeof(NormalTower));
+        var go = Prefab("Tower/TowerPrefabs/Tower_" + number, typeof(Animator), typeof(AbilityStat), typeof(NormalTower));
         var ability = go.GetComponent<AbilityStat>();
         Set(ability, "_oriAtkDmg", 100d);
         Set(ability, "_oriAtkSpd", 1d);
         Set(ability, "_oriAtkRange", 10d);
         Set(ability, "_oriCriPer", 10d);
         Set(ability, "_oriCriDmg", 1.5d);
-        Pick(ability, "_myElement", element);
+        Set(ability, "_myElement", element);
         var tower = go.GetComponent<NormalTower>();
         Set(tower, "_towerNumber", number);
         Set(tower, "_towerName", "Unit " + number);
@@ -197,7 +171,7 @@ public abstract class UnitWindowsPlay : Play
     /// <summary>The field: ten slots and the tower pool (TowerManager's own start).</summary>
     protected static void Field()
     {
-        Asset("Tower/TowerPlace", p => { Make("Select", p); p.tag = "TowerPlace"; }, typeof(TowerPlace));
+        Prefab("Tower/TowerPlace", p => { Make("Select", p); p.tag = "TowerPlace"; }, typeof(TowerPlace));
         AllTowers();
         Singleton<EffectPoolManager>.Instance.InitEffectManager();
         Singleton<TowerManager>.Instance.InitTowerManager();
@@ -223,8 +197,8 @@ public abstract class UnitWindowsPlay : Play
         var go = new GameObject(typeof(T).Name + " " + type);
         go.SetActive(false);
         var b = go.AddComponent<T>();
-        Pick(b, typeField, type);
-        if (useField != null) Pick(b, useField, use);
+        Set(b, typeField, type);
+        if (useField != null) Set(b, useField, use);
         go.SetActive(true);
         return go;
     }
@@ -241,7 +215,6 @@ public abstract class UnitWindowsPlay : Play
         return Ui.ExportUI("SystemText").GetComponentsInChildren<UILabel>().Select(l => l.text).ToList();
     }
 
-    protected static string Text(GameObject window, string path) { return window.transform.Find(path).GetComponent<UILabel>().text; }
 }
 
 internal static class AlsoExtension
