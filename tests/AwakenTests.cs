@@ -52,7 +52,7 @@ public class AwakenTests : UnitWindowsPlay
         Click(_open);
         Assert.Equal("500", Shown("Label - Cost/Detail/Label"));
         Click(_yes);
-        Assert.Contains("재료가 부족합니다.", Said());
+        Assert.Contains("재료가 부족합니다.", Notices());
         Assert.Equal(4, tower.Ability.AwakenCnt);
         Assert.Equal(400, Count(4));
 
@@ -65,7 +65,7 @@ public class AwakenTests : UnitWindowsPlay
         Assert.Equal("각성 MAX", Text(Ui.ExportUI("TowerInfo"), "MainInfo/Top/Elements Icon/Label - Awaken"));
 
         Click(_open);
-        Assert.Contains("각성 레벨이 최대치 입니다.", Said());
+        Assert.Contains("각성 레벨이 최대치 입니다.", Notices());
         Assert.False(Ui.ExportUI("AwakenWindow").activeSelf);
     }
 }

@@ -45,7 +45,7 @@ public class CombatJobTests : CombatScene
 
         Data.MyGold = 5000000000ul;
         Tap(w, "Btn - Spawn");
-        Assert.True(Said("입장비가 부족합니다."));
+        Assert.Contains("입장비가 부족합니다.", Notices());
         Assert.Equal(5000000000ul, Data.MyGold);
         Assert.True(go.activeSelf);
         Assert.Equal("IDLE", Monsters.GetStageState());
@@ -144,7 +144,7 @@ public class CombatJobTests : CombatScene
         Assert.Empty(Field());
         Assert.False(mon.gameObject.activeSelf);
         Assert.Equal("IDLE", Monsters.GetStageState());
-        Assert.True(Said("웨이브가 중지되었습니다."));
+        Assert.Contains("웨이브가 중지되었습니다.", Notices());
         Assert.Equal("25 / 25", Text(Hp.gameObject, "Label - Value"));
         Assert.Equal("노말 던전", Text(UI.ExportUI("NormalModeBtn"), "Label"));
         Assert.False(UI.ExportUI("WaveBoard").activeSelf);
@@ -190,7 +190,7 @@ public class CombatJobTests : CombatScene
         UI.DeActivePopUp("RewardWindow");
         UI.ActivePopUp("RaidModeWindow");
         Tap(raid, "Btn - Spawn");
-        Assert.True(Said("던전 입장 한도 초과"));
+        Assert.Contains("던전 입장 한도 초과", Notices());
         Assert.Equal(20, Data.MyDayRaidCnt);
         Assert.False(UI.ExportUI("ReadyGo").GetComponent<ReadyGoUI>().CheckAnim);
         Assert.Equal("IDLE", Monsters.GetStageState());
@@ -286,7 +286,7 @@ public class CombatJobTests : CombatScene
         UI.DeActivePopUp("WaveStopWindow");
         board.GetComponent<WaveBoard>().Tutorial = true;
         Click(skip);
-        Assert.True(Said("튜토리얼중엔 할 수 없습니다."));
+        Assert.Contains("튜토리얼중엔 할 수 없습니다.", Notices());
         Assert.False(UI.ExportUI("WaveStopWindow").activeSelf);
         Assert.Empty(Errors());
     }

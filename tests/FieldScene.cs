@@ -231,12 +231,6 @@ public abstract class FieldScene : Play
         Leaves(At(go, path, typeof(StatusItem)), "Main/Label - Explan", "Main/Btn/Label - Cost");
     }
 
-    /// <summary>The notices SystemText is showing now.</summary>
-    protected string[] Notices() =>
-        Enumerable.Range(0, Ui.ExportUI("SystemText").transform.childCount)
-            .Select(i => Ui.ExportUI("SystemText").transform.GetChild(i).gameObject)
-            .Where(g => g.activeSelf).Select(g => g.GetComponent<UILabel>().text).ToArray();
-
     protected static string Pref(string key) => PlayerPrefs.GetString(key);
 
     protected GameObject Slot(int i) => Towers.GetTPList()[i].gameObject;

@@ -231,12 +231,6 @@ public abstract class MainSceneSetup : Play
         });
     }
 
-    /// <summary>The texts of the notices SystemText has shown.</summary>
-    protected static string[] Notices()
-    {
-        return GameObject.Find("SystemText").GetComponentsInChildren<UILabel>().Select(l => l.text).Where(t => t != "").ToArray();
-    }
-
     /// <summary>The player opening MainScene: scene, prefabs, BaseManager, first frame.</summary>
     protected static void StartGame()
     {

@@ -58,7 +58,7 @@ public class MaterialInventoryTests : UnitWindowsPlay
 
         Assert.Equal(1, Count(100));
         Assert.Equal(2, Count(6));
-        Assert.Contains("판매 할 수 없는 아이템 입니다.", Said());
+        Assert.Contains("판매 할 수 없는 아이템 입니다.", Notices());
         Assert.Equal(5, Count(4));
     }
 }

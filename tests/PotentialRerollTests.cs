@@ -52,7 +52,7 @@ public class PotentialRerollTests : UnitWindowsPlay
         Click(_open);
         if (Ui.ExportUI("InfoDiceWindow").activeSelf) Click(_yes);
 
-        Assert.Contains(message, Said());
+        Assert.Contains(message, Notices());
         Assert.Equal(gems, Singleton<PlayerData>.Instance.MyGem);
         Assert.Equal(7, tower.Ability.GetPotenList()[0].SerialNumber);
     }

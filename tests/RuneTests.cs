@@ -84,13 +84,13 @@ public class RuneTests : UnitWindowsPlay
         Assert.Equal("200", Cost("RuneEnchantWindow"));
         Click(_enchantYes);
         Assert.Equal(300, Count(6));
-        Assert.Contains("[00FF00]+1 룬 강화 성공!!", Said());
+        Assert.Contains("[00FF00]+1 룬 강화 성공!!", Notices());
         Assert.Equal(110.5d, tower.Ability.FixedAtkDmg, 6);
         Assert.Equal("250", Cost("RuneEnchantWindow"));
         Click(_enchantYes);
         Assert.Equal(50, Count(6));
         Click(_enchantYes);
-        Assert.Contains("룬 강화에 필요한 재료가 부족합니다.", Said());
+        Assert.Contains("룬 강화에 필요한 재료가 부족합니다.", Notices());
         Assert.Equal(2, tower.Ability.ItemList[0].EnchantCnt);
         Ui.DeActivePopUp("RuneEnchantWindow");
 
@@ -102,7 +102,7 @@ public class RuneTests : UnitWindowsPlay
         Assert.Equal(100d, tower.Ability.FixedAtkDmg, 6);
 
         Click(_sell);
-        Assert.Contains("강화 하실수 없습니다.", Said());
+        Assert.Contains("강화 하실수 없습니다.", Notices());
         Assert.False(Ui.ExportUI("RuneSellWindow").activeSelf);
     }
 
@@ -117,9 +117,9 @@ public class RuneTests : UnitWindowsPlay
         Click(_openSlot);
         Assert.Equal("300", Cost("RuneSlotOpenWindow"));
         Click(_slotYes);
-        Assert.Contains("재료가 부족합니다.", Said());
+        Assert.Contains("재료가 부족합니다.", Notices());
         Equip(100);
-        Assert.Contains("아이템을 착용할 수 없습니다.", Said());
+        Assert.Contains("아이템을 착용할 수 없습니다.", Notices());
 
         Assert.Equal(1, tower.Ability.ItemSlotCnt);
         Assert.Equal(299, Count(4));
@@ -134,7 +134,7 @@ public class RuneTests : UnitWindowsPlay
 
         Click(_openSlot);
 
-        Assert.Contains("슬롯을 더이상 개방 할 수 없습니다.", Said());
+        Assert.Contains("슬롯을 더이상 개방 할 수 없습니다.", Notices());
         Assert.False(Ui.ExportUI("RuneSlotOpenWindow").activeSelf);
         Assert.Equal(6, tower.Ability.ItemSlotCnt);
     }

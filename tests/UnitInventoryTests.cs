@@ -56,7 +56,7 @@ public class UnitInventoryTests : UnitWindowsPlay
         Click(Ui.ExportUI("MaterialInventoryBtn"));
         Click(Materials.FindItem(3).gameObject);
         Click(_use);
-        Assert.Contains("유닛 인벤토리가 가득 찼습니다.", Said());
+        Assert.Contains("유닛 인벤토리가 가득 찼습니다.", Notices());
         Assert.Equal(2, Count(3));
 
         Singleton<PlayerData>.Instance.MyPlusInventoryCnt = 1;

@@ -209,11 +209,6 @@ public abstract class UnitWindowsPlay : Play
         return item == null ? 0 : item.Item.ItemCnt;
     }
 
-    /// <summary>The texts SystemText is showing now.</summary>
-    protected static List<string> Said()
-    {
-        return Ui.ExportUI("SystemText").GetComponentsInChildren<UILabel>().Select(l => l.text).ToList();
-    }
 
 }
 
