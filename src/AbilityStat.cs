@@ -631,10 +631,10 @@ public class AbilityStat : MonoBehaviour {
 		BasePoten poten = (Instantiate(Resources.Load("Poten/Poten_"+potenNum)) as GameObject).GetComponent<BasePoten>();
 		switch(poten.GetPotenType()) {
 		case "STAT":
-			poten.GetComponent<StatPoten>().InitPoten(gameObject, _potenList.Count);
+			poten.GetComponent<StatPoten>().InitPoten(gameObject, num);
 			break;
 		case "ATTACK":
-			poten.GetComponent<AttackPoten>().InitPoten(this.GetComponent<BaseTower>(), _potenList.Count);
+			poten.GetComponent<AttackPoten>().InitPoten(this.GetComponent<BaseTower>(), num);
 			break;
 		}
 		_potenList[num] = poten;

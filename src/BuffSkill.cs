@@ -237,9 +237,7 @@ public class BuffSkill : BaseSkill
                     if(_targetList[i].GetComponent<BaseTower>().Ability.GetElement() != nameof(Element.Fire))
                     {
                         _targetList[i].GetComponent<BaseTower>().Ability.DeleteBuff(_buffName);
-                        // This removes a PlusStat "AtkBuff" entry for these targets, though
-                        // SetBuff never places a stat on the Fireboar targets themselves.
-                        _targetList[i].GetComponent<BaseTower>().Ability.DeletePlusStat("AtkBuff", _buffName);
+                        _targetList[i].GetComponent<BaseTower>().Ability.DeleteMultiStat("AtkBuff", _buffName);
                         _targetList.RemoveAt(i);
                     }
                     break;
@@ -257,7 +255,7 @@ public class BuffSkill : BaseSkill
                     if (_targetList[i].GetComponent<BaseTower>().Ability.GetElement() != nameof(Element.Leaf))
                     {
                         _targetList[i].GetComponent<BaseTower>().Ability.DeleteBuff(_buffName);
-                        _targetList[i].GetComponent<BaseTower>().Ability.DeletePlusStat("AtkBuff", _buffName);
+                        _targetList[i].GetComponent<BaseTower>().Ability.DeleteMultiStat("AtkBuff", _buffName);
                         _targetList.RemoveAt(i);
                     }
                     break;

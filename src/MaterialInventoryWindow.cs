@@ -88,8 +88,8 @@ public class MaterialInventoryWindow : BaseUI {
 					_itemList[i].UseItem();
 
 					if(_itemList[i].Item.ItemCnt == 0) {
-						// The grid is repositioned before the destroy, then again after removal,
-						// since Destroy takes effect later in the frame.
+						// The cell leaves the layout at once, since Destroy takes effect later in the frame.
+						_itemList[i].gameObject.SetActive(false);
 						UpdateInventory();
 						Destroy(_itemList[i].gameObject);
 						_itemList.RemoveAt(i);
@@ -129,6 +129,7 @@ public class MaterialInventoryWindow : BaseUI {
 					UpdateInventory();
 
 					if(_itemList[i].Item.ItemCnt == 0) {
+						_itemList[i].gameObject.SetActive(false);
 						UpdateInventory();
 						Destroy(_itemList[i].gameObject);
 						_itemList.RemoveAt(i);
@@ -159,6 +160,7 @@ public class MaterialInventoryWindow : BaseUI {
 					_itemList[i].UseItem();
 					
 					if(_itemList[i].Item.ItemCnt == 0) {
+						_itemList[i].gameObject.SetActive(false);
 						Destroy(_itemList[i].gameObject);
 						_itemList.RemoveAt(i);
 						

@@ -32,6 +32,9 @@ public class RewardWindow : BaseUI {
 		case "Nightmare Mode":
 			_clearDungeon.text = "클리어한 던전 : Nightmare " + stagecnt.ToString();
 			break;
+		case "Special Mode":
+			_clearDungeon.text = "클리어한 던전 : Special " + stagecnt.ToString();
+			break;
 		}
 		_clearMon.text = "잡은 몬스터 수 : " + moncnt.ToString();
 	}

@@ -101,9 +101,7 @@ public class TimeManager : Singleton<TimeManager>
 
             if (IsReady && _init == true && UIManager.Instance.ExportUI("QuestWindow").GetComponent<QuestWindow>()._init == true)
             {
-                // Only the day of the month is compared, so the same day number in another month
-                // does not count as a new day.
-                if (_logoutTime.Day != Time.Day)
+                if (_logoutTime.Date != Time.Date)
                 {
                     UIManager.Instance.ExportUI("SystemText").GetComponent<SystemText>().CustumText("하루가 지났습니다.");
 

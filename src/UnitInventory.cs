@@ -483,6 +483,11 @@ public class UnitInventory : BaseUI {
         AbilityStat tempStat = towerInfo.GetComponent<AbilityStat>();
 
         obj.GetComponent<UnitInventoryItem>().InitUnitInvenItem(towerNumber, towerName, towerClass, towerExplan, buffExplan, atkType, tempStat);
+        // CopyAbil leaves out what the class and awakening add, so they are carried over here.
+        AbilityStat cardStat = obj.GetComponent<UnitInventoryItem>().BaseObj.Ability;
+        cardStat.AddMultiStat("Upgrade", "Upgrade", tempStat.GetMultiStat("Upgrade"));
+        cardStat.AddPlusStat("AtkSpd", "Upgrade", (float)tempStat.GetPlusStat("AtkSpd", "Upgrade"));
+        cardStat.AddMultiStat("GemStatus", "Awaken", 0.4 * cardStat.AwakenCnt);
 
         obj.transform.parent = _ItemParent;
         obj.transform.localScale = new Vector3(1, 1, 1);
