@@ -117,6 +117,19 @@ public class CombatJobTests : CombatScene
     }
 
     [Fact]
+    public void ASpecialStageClearIsNamedInTheRewardWindow()
+    {
+        Monsters.SetStageInfo("Stage1mon", "Stage1boss", 1, 1, 30, 0, false, 1, "Special Mode");
+        Monsters.StartWave("Speed");
+        Seconds(20);
+        foreach (var m in Field()) Kill(m);
+        Seconds(3);
+
+        Assert.Equal("클리어한 던전 : Special 1", Text(UI.ExportUI("RewardWindow"), "Stage/Label - ClearDungeon"));
+        Assert.Empty(Errors());
+    }
+
+    [Fact]
     public void HpAtZeroOpensTheDefeatWindowWhoseButtonStopsTheWave()
     {
         var tower = Place(TowerPrefab("Tower/Fire", 100), 2);
@@ -258,6 +271,20 @@ public class CombatJobTests : CombatScene
         waterDragon.Ability.CreatePoten(500);
         for (int i = 0; i < 3; i++) waterDragon.Ability.CheckAttack();
         Assert.Equal(180.0, Damage(waterDragon), 3);
+        Assert.Empty(Errors());
+    }
+
+    [Fact]
+    public void AUnitThatTurnsToAnotherElementLeavesTheTeamBuff()
+    {
+        Place(TowerPrefab("Tower/Yggdrasill", 100, "Leaf", "Plant", buff: Buff("Yggdrasill", 0.1f)), 0);
+        var leaf = Place(TowerPrefab("Tower/LeafPlant", 100, "Leaf", "Plant"), 1);
+        Seconds(0.5f);
+        Assert.Equal(120.0, Damage(leaf), 3);
+
+        leaf.Ability.SetElement("Fire");
+        Seconds(0.5f);
+        Assert.Equal(100.0, Damage(leaf), 3);
         Assert.Empty(Errors());
     }
 

@@ -21,6 +21,7 @@ public class DayChangeTests : MainSceneSetup
 
     [Theory]
     [InlineData("2026-12-14 20:00:00", true)]
+    [InlineData("2026-11-15 20:00:00", true)]
     [InlineData("2026-12-15 08:00:00", false)]
     public void TheServerDateResetsTheDailyCountsOnceOnANewDay(string logoutTime, bool newDay)
     {

@@ -107,6 +107,23 @@ public class SelectReturnTests : FieldScene
         Assert.Equal("4_0_NormalTower_0", Pref("TowerPlace0"));
         Assert.Empty(Errors());
     }
+
+    [Fact]
+    public void AReturnedUnitKeepsTheStatsItsClassAndAwakeningGive()
+    {
+        Place(0, 7, 3, "MagicTower", 1);
+        Click(Slot(0));
+        var stats = new[] { "ATK", "ATK Speed" };
+        var shown = stats.Select(s => Text(Info.gameObject, "StatInfo/Stat/" + s + "/Label - Value")).ToArray();
+
+        Inventory.MaxBoxCnt = 10;
+        Click(Button(typeof(TowerInfoBtn), "_state", 1));
+        Click(Button(typeof(InventoryBtn), "_type", 0));
+        Click(Inventory.ItemList.Single().gameObject);
+
+        Assert.Equal(shown, stats.Select(s => Text(Inventory.gameObject, "SelectTowerInfo/StatInfo/Stat/" + s + "/Label - Value")));
+        Assert.Empty(Errors());
+    }
 }
 
 public class SellTests : FieldScene

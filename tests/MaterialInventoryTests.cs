@@ -61,4 +61,21 @@ public class MaterialInventoryTests : UnitWindowsPlay
         Assert.Contains("판매 할 수 없는 아이템 입니다.", Notices());
         Assert.Equal(5, Count(4));
     }
+
+    [Fact]
+    public void AStackUsedUpOrSoldLeavesNoGapInTheBag()
+    {
+        foreach (var serial in new[] { 3, 100, 4, 6 }) Materials.AddItem(serial, 1, false);
+        Click(Ui.ExportUI("MaterialInventoryBtn"));
+        float[] rows() => Materials.ItemList.Select(i => i.transform.localPosition.y).ToArray();
+
+        Click(Materials.FindItem(3).gameObject);
+        Click(_use);
+        Assert.Equal(new[] { 0f, -100f, -200f }, rows());
+        Click(Materials.FindItem(100).gameObject);
+        Click(_sell);
+        Assert.Equal(new[] { 0f, -100f }, rows());
+        Materials.UseItem(4, 1);
+        Assert.Equal(new[] { 0f }, rows());
+    }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -39,6 +40,26 @@ public class PotentialRerollTests : UnitWindowsPlay
         Assert.NotEqual(7, first);
         Assert.NotEqual(first, second);
         Assert.Empty(Errors());
+    }
+
+    [Fact]
+    public void EachRerolledSlotKeepsItsOwnStatBonus()
+    {
+        foreach (var n in Enumerable.Range(0, 46).Concat(Enumerable.Range(500, 6)))
+            Set(((GameObject)Resources.Load("Poten/Poten_" + n)).GetComponent<StatPoten>(), "_titleStr", "Poten");
+        var tower = PlaceAndSelect("RareTower", 0, "7_8_");
+        Singleton<PlayerData>.Instance.MyGem = 300;
+        tower.Ability.UpdateFixedStat();
+        double before = tower.Ability.FixedAtkDmg;
+
+        Click(_open);
+        Click(_yes);
+        Info.SelectPoten(1);
+        Click(_yes);
+
+        tower.Ability.UpdateFixedStat();
+        Assert.Equal(before, tower.Ability.FixedAtkDmg, 3);
+        Assert.Equal(0, Singleton<PlayerData>.Instance.MyGem);
     }
 
     [Theory]

@@ -107,6 +107,24 @@ public class RuneTests : UnitWindowsPlay
     }
 
     [Fact]
+    public void ARuneAtPlusTwentyTakesNoMoreEnchant()
+    {
+        var tower = PlaceAndSelect("NormalTower", 0, "", "Normal_0_19");
+        Materials.AddItem(6, 5000, false);
+        Click(_panel);
+
+        Click(_enchant);
+        Click(_enchantYes);
+        Assert.Equal(20, tower.Ability.ItemList[0].EnchantCnt);
+        Assert.False(Ui.ExportUI("RuneEnchantWindow").activeSelf);
+        Click(_enchant);
+
+        Assert.Contains("강화 하실수 없습니다.", Notices());
+        Assert.False(Ui.ExportUI("RuneEnchantWindow").activeSelf);
+        Assert.Equal(3850, Count(6));
+    }
+
+    [Fact]
     public void TooFewMaterialsRefuseASlotAndAFullUnitRefusesARune()
     {
         var tower = PlaceAndSelect("NormalTower", 0, "", "Normal_0_0");
