@@ -297,14 +297,19 @@ public class AbilityStat : MonoBehaviour {
 		for(int i=_buffEffList.Count-1; i>=0; i--) {
 			_buffEffList[i].SetActive(false);
 		}
+		_buffEffList.Clear();
 	}
 
+	/// <summary>
+	/// Drops only the named buff and its effect; _buffList and _buffEffList are filled in step.
+	/// </summary>
 	public void DeleteBuff(string buffName) {
-		for(int i=0; i<_buffEffList.Count; i++) {
+		for(int i=_buffList.Count-1; i>=0; i--) {
+			if(_buffList[i] != buffName) {continue;}
 			_buffEffList[i].SetActive(false);
+			_buffEffList.RemoveAt(i);
+			_buffList.RemoveAt(i);
 		}
-		_buffEffList.Clear();
-		_buffList.Clear();
 	}
 
 	/// <summary>
@@ -850,7 +855,7 @@ public class AbilityStat : MonoBehaviour {
 			value1 += _buffStat["AtkSpd"][key];
 		}
 		// FixedAtkSpd's setter caps the result at 4.5.
-		FixedAtkSpd = _plusAtkSpd * value;
+		FixedAtkSpd = _plusAtkSpd * value * value1;
 
 		//공격 범위
 		value = 1.0d;

@@ -131,8 +131,7 @@ public class AttackPoten : BasePoten
         }
         else if (_eff.GetComponent<MultiShotSkill>() != null)
         {
-            // The call goes to the prefab _eff, not to the pooled instance eff.
-            _eff.GetComponent<MultiShotSkill>().InitMultiShotSkill(_parent.gameObject, (_parent.AttackTarget.transform.position - _parent.transform.position).normalized, _skillPer, _element);
+            eff.GetComponent<MultiShotSkill>().InitMultiShotSkill(_parent.gameObject, (_parent.AttackTarget.transform.position - _parent.transform.position).normalized, _skillPer, _element);
         }
 
         // Starts a cooldown only if one is not already running, so cooldowns do not overlap.

@@ -53,8 +53,8 @@ public class BaseSkill : BaseEffect
     protected void CheckCC(GameObject mon)
     {
         // _ccPer is a percent chance: Random.Range(1, 101) yields 1 to 100, so 100 always applies
-        // the CC and 30 applies it on rolls 1 to 29, about 29 percent of the time.
-        if (_ccPer > Random.Range(1, 101))
+        // the CC and 30 applies it on rolls 1 to 30, 30 percent of the time.
+        if (_ccPer >= Random.Range(1, 101))
         {
             // POISON and BLEEDING are matched but do nothing, and NON matches no case, so those
             // types never affect the monster.

@@ -29,11 +29,15 @@ public class BeamSkill : BaseSkill
     private void OnDisable()
     {
         OnDisableChild();
-        // The position is reset and the looping sound is stopped so a pooled beam reused later
-        // starts clean.
+        // The position is reset, the looping sound is stopped and the end effects go back to the
+        // pool, so a pooled beam reused later starts clean.
         transform.position = Vector3.zero;
         Singleton<SoundManager>.Instance.StopSound(_sfx, _playingSound);
         _playingSound = null;
+        if (_startBeamEff != null) _startBeamEff.SetActive(false);
+        if (_hitBeamEff != null) _hitBeamEff.SetActive(false);
+        _startBeamEff = null;
+        _hitBeamEff = null;
     }
 
     IEnumerator BasicBeam()
@@ -155,13 +159,13 @@ public class BeamSkill : BaseSkill
 
     protected override void Update()
     {
-        // If the target dies or is pooled, the lifetime is cleared and the pooled end effects are
-        // hidden; both effects must already exist from InitBeamSkill.
+        // If the target dies or is pooled, the lifetime is cleared and the pooled end effects, if
+        // InitBeamSkill exported them, are hidden.
         if (_attackTarget == null || !_attackTarget.activeSelf)
         {
             _currentTime= 0;
-            _startBeamEff.SetActive(false);
-            _hitBeamEff.SetActive(false);
+            if (_startBeamEff != null) _startBeamEff.SetActive(false);
+            if (_hitBeamEff != null) _hitBeamEff.SetActive(false);
         }
         base.Update();
     }

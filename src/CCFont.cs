@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Floating status-effect label that follows a target enemy on the GUI layer and fades in over the
-/// first quarter of its lifetime.
+/// Floating status-effect label that follows a target enemy on the GUI layer and fades out over the
+/// last quarter of its lifetime.
 /// </summary>
 public class CCFont : BaseEffect {
 	private GameObject _target;
@@ -124,8 +124,8 @@ public class CCFont : BaseEffect {
 	private void LabelAlpha() {
 		float _time = _currentTime / _lifeTime;
 		
-		// Alpha rises from 0 to 0.25 over the first quarter of life, then stays at whatever value
-		// it last set.
+		// _currentTime counts down, so alpha keeps OnEnable's 1 until the last quarter of life, then
+		// falls from 0.25 to 0.
 		if (_time < 0.25f) {
 			_uilabel.alpha = _currentTime / _lifeTime;
 		}

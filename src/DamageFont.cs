@@ -119,7 +119,7 @@ public class DamageFont : BaseEffect {
 	private void LabelAlpha() {
 		float _time = _currentTime / _lifeTime;
 		
-		// Fades in across the first half of its life, unlike CCFont's quarter.
+		// Fades out across the last half of its life, unlike CCFont's quarter.
 		if (_time < 0.5f) {
 			_uilabel.alpha = _currentTime / _lifeTime;
 		}

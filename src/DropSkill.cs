@@ -34,11 +34,11 @@ public class DropSkill : BaseSkill
     private void Drop()
     {
 
-        // Hides itself when the target is gone, but still runs the ground check below in the same
-        // frame.
+        // Hides itself when the target is gone, and skips the ground check below.
         if(_attackTarget == null || !_attackTarget.activeSelf)
         {
             gameObject.SetActive(false);
+            return;
         }
 
         // Height 0 is taken as the ground; the hit or the area effect happens only on that frame.

@@ -27,6 +27,11 @@ public class GameStartBtn : MonoBehaviour {
         Singleton<TimeManager>.Instance.Init(false);
 	}
 
+    void OnDestroy()
+    {
+        GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
+    }
+
     private void ActionConnectionResultReceived(GooglePlayConnectionResult result)
     {
         if (result.IsSuccess)

@@ -44,7 +44,7 @@ public class MaterialInventoryItem : BaseUI {
 
 	public void DeleteItem() {
 		if(Item != null) {
-			Destroy(Item);
+			Destroy(Item.gameObject);
 		}
 	}
 

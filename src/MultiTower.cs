@@ -131,11 +131,10 @@ public class MultiTower : BaseTower
 		}
 		for(int i = 0; i < _monList.Count; ++i)
 		{
-			// Stops the whole volley at the first dead or missing target, so later targets in the
-			// list receive nothing this shot.
+			// Skips a dead or missing target; the later targets in the list are still shot.
 			if(_monList[i] == null || _monList[i].gameObject.activeSelf == false)
 			{
-				return;
+				continue;
 			}
 
 			GameObject eff = Singleton<EffectPoolManager>.Instance.ExportEffect("SkillEffect", this._eff.name);

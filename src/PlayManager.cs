@@ -50,8 +50,8 @@ public class PlayManager : Singleton<PlayManager> {
             }
             yield return null;
         }
-        // Restores 1, not _gameSpeed, so a changed game speed is lost after a boss kill.
-        Time.timeScale = 1.0f;
+        // Restores the chosen game speed.
+        Time.timeScale = _gameSpeed;
     }
 
     public float GameSpeed

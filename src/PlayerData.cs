@@ -596,7 +596,7 @@ public class PlayerData : Singleton<PlayerData> {
     }
     
     /// <summary>
-    /// Runs on pause and on quit. It writes to PlayerPrefs but never calls PlayerPrefs.Save.
+    /// Runs on pause and on quit. Its last step, GameOption.SaveSetting, calls PlayerPrefs.Save.
     /// </summary>
     public void SavePlayerData()
     {
@@ -664,6 +664,11 @@ public class PlayerData : Singleton<PlayerData> {
         if ( PlayerPrefs.HasKey( "_logoutTime" ) == true )
         {
             _logoutTime = PlayerPrefs.GetString( "_logoutTime" );
+        }
+
+        if ( PlayerPrefs.HasKey( "_myCurrnetStageNumber" ) == true )
+        {
+            _myCurrnetStageNumber = PlayerPrefs.GetInt( "_myCurrnetStageNumber" );
         }
 
         LoadTower( Singleton<TowerManager>.Instance.GetTPList() );

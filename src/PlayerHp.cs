@@ -116,8 +116,8 @@ public class PlayerHp : BaseUI
         _effactive = false;
         _efftime = 0f;
         _twrot.enabled = false;
-        // An all-zero quaternion is not a valid rotation. The identity rotation is (0,0,0,1).
-        _sprite.transform.rotation = new Quaternion( 0, 0, 0, 0 );
+        // Back to the identity rotation, (0,0,0,1).
+        _sprite.transform.rotation = Quaternion.identity;
     }
 
     public void UpdateHP()
@@ -156,7 +156,7 @@ public class PlayerHp : BaseUI
         _sprite = transform.Find( "Sprite - HP" ).GetComponent< UISprite >();
         _label = transform.Find( "Label - Value" ).GetComponent< UILabel >();
 
-        transform.rotation = new Quaternion( 0, 0, 0, 0 );
+        transform.rotation = Quaternion.identity;
 
         // UpdateHP immediately recomputes the maximum with the HP bonus, but current life stays at
         // the base 25.

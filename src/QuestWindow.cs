@@ -329,6 +329,13 @@ public class QuestWindow : BaseUI {
 		
 		mainQuest.Add(item20);
 
+		// Resets scale after reparenting, as InitDayQuest does, so the items keep scale 1 inside the
+		// table.
+		for (int i = 0; i < mainQuest.Count; i++)
+		{
+			mainQuest[i].transform.localScale = new Vector3 (1f, 1f, 1f);
+		}
+
 		// Lays out the 20 main quests now that all are parented under the table.
 		_tableList[0].Reposition();
 

@@ -34,14 +34,13 @@ public class RapidLightning : BaseSkill {
         // One shot goes out at once and _ticCnt more follow, so there are _ticCnt + 1 shots in
         // all.
         SetDamage();
-        while(true) {
+        // A _ticCnt of zero or less leaves only that first shot.
+        while(tempcnt < _ticCnt) {
             temptime += Time.deltaTime;
             if(temptime > _oneticTime) {
                 tempcnt++;
                 SetDamage();
                 temptime = 0f;
-                // This is checked only after a tick, so a _ticCnt of zero or less never ends the
-                // loop.
                 if(tempcnt == _ticCnt)
                     break;
             }

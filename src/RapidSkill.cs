@@ -48,12 +48,11 @@ public class RapidSkill : BaseSkill {
 		
 		SetDamage();
 		
-		while(true)
+		// With a _ticCnt of 1 or less that first strike is the only one.
+		while(tempcnt < _ticCnt)
 		{
 			temptime += Time.deltaTime;
 			
-			// With a _ticCnt of 1 or less the count never equals it after the first increment, so
-			// the loop keeps striking until the object is disabled.
 			if(temptime > _oneticTime)
 			{
 				tempcnt++;

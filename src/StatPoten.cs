@@ -80,6 +80,7 @@ public class StatPoten : BasePoten {
                 break;
             case StatType.AtkRange:
                  _parent.Ability.DeleteMultiStat(_statType.ToString(), _titleStr + _potenNumber);
+                _parent.Ability.DeletePlusStat("AtkDmg", _titleStr + _potenNumber);
                 break;
             case StatType.CriPer:
                  _parent.Ability.DeleteMultiStat(_statType.ToString(), _titleStr + _potenNumber);
@@ -118,6 +119,9 @@ public class StatPoten : BasePoten {
             case StatType.SpdPlus:
                 _parent.Ability.DeletePlusStat("AtkSpd", _titleStr + _potenNumber);
                 break;
+            case StatType.RangePlus:
+                _parent.Ability.DeletePlusStat("AtkRange", _titleStr + _potenNumber);
+                break;
             case StatType.CriPerPlus:
                 _parent.Ability.DeletePlusStat("CriPer", _titleStr + _potenNumber);
                 break;
@@ -127,11 +131,13 @@ public class StatPoten : BasePoten {
             case StatType.AtkPlusDmg:
                 // Fixed bonuses are plain running totals with no key. Subtracting the same
                 // _statValue cancels the earlier addition, as long as the value has not changed in
-                // between.
-                _parent.Ability.FixedPlusAtkDmg -= _statValue;
+                // between; an inventory item never added it.
+                if (!_inven)
+                    _parent.Ability.FixedPlusAtkDmg -= _statValue;
                 break;
             case StatType.AtkMultiDmg:
-                _parent.Ability.FixedMultiAtkDmg -= _statValue;
+                if (!_inven)
+                    _parent.Ability.FixedMultiAtkDmg -= _statValue;
                 break;
             case StatType.AtkUpSpdDown:
                 _parent.Ability.DeleteMultiStat("BaseDamage", _titleStr + _potenNumber);
@@ -271,6 +277,9 @@ public class StatPoten : BasePoten {
                         break;
                     case StatType.SpdPlus:
                         _parent.Ability.AddPlusStat("AtkSpd", _titleStr + _potenNumber, _statValue);
+                        break;
+                    case StatType.RangePlus:
+                        _parent.Ability.AddPlusStat("AtkRange", _titleStr + _potenNumber, _statValue);
                         break;
                     case StatType.CriPerPlus:
                         _parent.Ability.AddPlusStat("CriPer", _titleStr + _potenNumber, _statValue); 

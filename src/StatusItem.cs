@@ -149,9 +149,7 @@ public class StatusItem : BaseUI
 				break;
 			case Elements.HpPlus:
 				cost = (ulong)(50 + Singleton<PlayerData>.Instance.MyPlusHp * 5);
-				// This runs as soon as the HpPlus price is looked up, before the cap and funds
-				// checks. Current life is set to max even if the purchase is then refused.
-				UIManager.Instance.ExportUI("PlayerHp").GetComponent<PlayerHp>().CurrentLife = UIManager.Instance.ExportUI("PlayerHp").GetComponent<PlayerHp>().MaxLife;
+				// Life is refilled only when the purchase goes through, in the gem branch below.
 				MaxLV = 75;
 				CurLv = Singleton<PlayerData>.Instance.MyPlusHp;
 				boolSpentGoldOrGem = false;

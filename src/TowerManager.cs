@@ -219,7 +219,9 @@ public class TowerManager : Singleton<TowerManager>
         _rangeCircle.transform.localScale = new Vector3((float)atk_range, (float)atk_range, 1);
         
         var fsm = tp.GetComponent<TowerPlace>().MyTower.GetComponent<BaseFsm>();
-        // Layer 9 marks the selected tower; DeActiveRangeCircle restores it to layer 8.
+        // Layer 9 marks the selected tower; DeActiveRangeCircle, or selecting another one, restores
+        // it to layer 8.
+        if (_selectedTower != null) _selectedTower.GetComponent<BaseFsm>().ChangeLayer(8);
         fsm.ChangeLayer(9);
         _selectedTower = tp.GetComponent<TowerPlace>().MyTower;
         // _towerplace now points at the tapped slot instead of the loaded prefab.

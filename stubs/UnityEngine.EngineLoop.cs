@@ -116,6 +116,8 @@ namespace UnityEngine
                 if (go.activeInHierarchy) Deactivate(go);
                 foreach (var t in go.transform.Walk(true).ToList())
                 {
+                    foreach (var b in t.gameObject.components.OfType<MonoBehaviour>().ToList())
+                        if (b.awoken) Send(b, "OnDestroy");
                     foreach (var c in t.gameObject.components) c.destroyed = true;
                     t.gameObject.destroyed = true;
                     routines.RemoveAll(r => r.owner.gameObject == t.gameObject);
@@ -126,6 +128,7 @@ namespace UnityEngine
             else if (o is Component c)
             {
                 if (c is MonoBehaviour b && b.isEnabled && c.gameObject.activeInHierarchy) Send(b, "OnDisable");
+                if (c is MonoBehaviour d && d.awoken) Send(d, "OnDestroy");
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
                 routines.RemoveAll(r => r.owner == c);
