@@ -855,7 +855,7 @@ public class AbilityStat : MonoBehaviour {
 			value1 += _buffStat["AtkSpd"][key];
 		}
 		// FixedAtkSpd's setter caps the result at 4.5.
-		FixedAtkSpd = _plusAtkSpd * value * value1;
+		FixedAtkSpd = _plusAtkSpd * value;
 
 		//공격 범위
 		value = 1.0d;

@@ -64,7 +64,7 @@ namespace UnityEngine
             foreach (var b in live.Where(Runs)) Send(b, "Update");
             foreach (var c in routines.ToList())
             {
-                if (c.done || c.resumeFrame > FrameCount) continue;
+                if (c.done || c.resumeFrame > FrameCount || !routines.Contains(c)) continue;
                 c.waiting?.Wait();
                 Resume(c);
             }

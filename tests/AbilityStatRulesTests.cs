@@ -66,6 +66,7 @@ public class AbilityStatRulesTests : FieldScene
     [InlineData(1, 0.5f, "Spd", 1.5)]
     [InlineData(2, 0.2f, "Range", 12)]
     [InlineData(3, 0.5f, "CriPer", 15)]
+    [InlineData(14, 5f, "Range", 15)]
     public void APotentialRaisesItsStatUntilItIsDeleted(int statType, float value, string stat, double raised)
     {
         Poten(1, statType, value);
@@ -77,6 +78,26 @@ public class AbilityStatRulesTests : FieldScene
 
         a.DeletePoten();
         Assert.Equal(before, Stat(a, stat), 0.001);
+    }
+
+    [Fact]
+    public void APotentialTakesBackAllItGaveAndACardsPotentialTakesBackNothing()
+    {
+        Poten(1, 2, 0.2f);
+        Set(((GameObject)Resources.Load("Poten/Poten_1")).GetComponent<StatPoten>(), "_statValue2", 50f);
+        var a = Place(0, 3).Ability;
+        a.CreatePoten(1);
+        Assert.Equal(150, Stat(a, "Atk"), 0.001);
+        Assert.Equal(12, Stat(a, "Range"), 0.001);
+        a.DeletePoten();
+        Assert.Equal(100, Stat(a, "Atk"), 0.001);
+        Assert.Equal(10, Stat(a, "Range"), 0.001);
+
+        Poten(2, 17, 30f);
+        var card = Inventory.AddItem(9, 1, "RareTower").Ability;
+        card.CreatePoten(2, true);
+        card.PotenDice();
+        Assert.Equal(0, card.FixedPlusAtkDmg);
     }
 
     [Fact]

@@ -274,6 +274,57 @@ public class CombatJobTests : CombatScene
         Assert.Empty(Errors());
     }
 
+    private static int Shown(string buff) { return Object.FindObjectsOfType(typeof(BuffEffect)).Count(e => ((BuffEffect)e).BuffName == buff); }
+
+    [Fact]
+    public void AFullAwakeningDropsOnlyThePartialEffectAndAClearedUnitLetsGoOfItsEffects()
+    {
+        foreach (var p in new[] { "AwakenEff", "AwakenEffectFull" }) Prefab("Particle/Prefabs/" + p, typeof(BuffEffect));
+        Singleton<BuffManager>.Instance.InitBuffManager();
+        var fireUp = Buff("FireUp", 0.5f);
+        Set(fireUp.GetComponent<BuffSkill>(), "_eff", Prefab("Particle/FireUp", typeof(BuffEffect)));
+        Place(TowerPrefab("Tower/FireLeader", 100, buff: fireUp), 0);
+        var unit = Place(TowerPrefab("Tower/Fire", 100), 1);
+        unit.Ability.AwakenCnt = 3;
+        Seconds(0.5f);
+        Assert.Equal((2, 1), (Shown("FireUp"), Shown("Awaken")));
+
+        unit.Ability.AwakenCnt = 5;
+        unit.Ability.CheckAwakenBuff();
+        Assert.Equal((2, 0, 1), (Shown("FireUp"), Shown("Awaken"), Shown("AwakenFull")));
+
+        unit.DeActiveTower();
+        var other = Place(TowerPrefab("Tower/Fire2", 100), 2);
+        other.Ability.AwakenCnt = 5;
+        other.Ability.CheckAwakenBuff();
+        unit.Ability.ClearBuff();
+        Assert.Equal(1, Shown("AwakenFull"));
+        Assert.Empty(Errors());
+    }
+
+    [Fact]
+    public void AnAttackPotentialFiresItsPooledMultiShotWithItsOwnSkillPercent()
+    {
+        var arrow = Prefab("Skill/Arrow", typeof(ArrowSkill));
+        Set(arrow.GetComponent<ArrowSkill>(), "_arrowType", "T_TYPE"); Set(arrow.GetComponent<ArrowSkill>(), "_lifeTime", 5f); Set(arrow.GetComponent<ArrowSkill>(), "_sfx", "ArrowSound");
+        var shot = Prefab("Skill/MultiShot", typeof(MultiShotSkill));
+        Set(shot.GetComponent<MultiShotSkill>(), "_eff", arrow); Set(shot.GetComponent<MultiShotSkill>(), "_multiCnt", 3); Set(shot.GetComponent<MultiShotSkill>(), "_lifeTime", 5f);
+        Set(Poten<AttackPoten>(500, "AttackCnt", 3f).GetComponent<AttackPoten>(), "_eff", shot);
+        var tower = Place(TowerPrefab("Tower/Archer", 100), 0);
+        Monsters.ExportToMonsterDic("Stage1mon", new Vector3(8, 0, 0));
+        tower.AttackTarget = Field().Single().gameObject;
+        tower.Ability.CreatePoten(500);
+
+        tower.Ability.CheckAttack();
+        tower.Ability.CheckAttack();
+
+        var fired = (MultiShotSkill)Object.FindObjectOfType(typeof(MultiShotSkill));
+        Assert.Equal(3f, fired.SkillPer);
+        Assert.Equal(0f, shot.GetComponent<MultiShotSkill>().SkillPer);
+        Assert.Equal(3, Object.FindObjectsOfType(typeof(ArrowSkill)).Length);
+        Assert.Empty(Errors());
+    }
+
     [Fact]
     public void AUnitThatTurnsToAnotherElementLeavesTheTeamBuff()
     {

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -172,5 +173,93 @@ public class CombatRuleTests : CombatScene
         Assert.False(mon.Ability.Life);
         Assert.Equal("DEATH", mon.GetCurrentState());
         Assert.Empty(Errors());
+    }
+
+    [Fact]
+    public void ACrowdControlAtAHundredPercentLandsEvenOnTheTopRoll()
+    {
+        var skill = ((GameObject)Object.Instantiate(MeleeEffect)).GetComponent<MeleeSkill>();
+        Set(skill, "_ccType", "STUN");
+        Set(skill, "_ccTime", 1f);
+        var mon = Spawn(5);
+        int seed = Enumerable.Range(0, 10000).First(s => { Random.InitState(s); return Random.Range(1, 101) == 100; });
+        Random.InitState(seed);
+
+        Call(skill, "CheckCC", mon.gameObject);
+
+        Assert.True(mon.StunCheck);
+    }
+
+    [Fact]
+    public void AMultiShotGoesOnToTheLiveTargetsPastADeadOne()
+    {
+        var multi = Place(TowerPrefab("Tower/Multi", 100, kind: typeof(MultiTower)), 0);
+        var mons = new[] { Spawn(5), Spawn(6), Spawn(7) };
+        var targets = Get<System.Collections.Generic.List<BaseFsm>>(multi, "_monList");
+        Monsters.GetNearMonster(multi.gameObject, 20f, 3, targets);
+        targets[0].gameObject.SetActive(false);
+
+        Call(multi, "HitEvent");
+
+        Assert.Equal(2, System.Array.FindAll(mons, Hurt).Length);
+        Assert.Empty(Errors());
+    }
+
+    [Fact]
+    public void ABeamHandsItsEffectsBackWhenItEndsAndOneWithoutATargetEndsQuietly()
+    {
+        var tower = Place(TowerPrefab("Tower/T", 100), 0);
+        var mon = Spawn(5);
+        var prefab = Prefab("Skill/Beam", typeof(LineRenderer), typeof(BeamSkill));
+        var b = prefab.GetComponent<BeamSkill>();
+        Set(b, "_eff", Prefab("Particle/BeamStart", go => Child(go, "Offshoot", typeof(ParticleSystem))));
+        Set(b, "_hiteff", Prefab("Particle/BeamHit"));
+        Set(b, "_hitCnt", 2); Set(b, "_lifeTime", 1f); Set(b, "_sfx", "HitSound");
+        var pool = Singleton<EffectPoolManager>.Instance;
+        pool.AddEffectDic("SkillEffect", "Beam", prefab, 2);
+
+        var beam = pool.ExportEffect("SkillEffect", "Beam").GetComponent<BeamSkill>();
+        beam.InitBeamSkill(tower.gameObject, mon.gameObject);
+        var ends = new[] { Get<GameObject>(beam, "_startBeamEff"), Get<GameObject>(beam, "_hitBeamEff") };
+        Assert.All(ends, e => Assert.True(e.activeSelf));
+        var untargeted = pool.ExportEffect("SkillEffect", "Beam").GetComponent<BeamSkill>();
+        untargeted.InitBeamSkill(tower.gameObject, null);
+        Seconds(1.5f);
+
+        Assert.False(beam.gameObject.activeSelf || untargeted.gameObject.activeSelf);
+        Assert.True(mon.Ability.Life);
+        Assert.All(ends, e => Assert.False(e.activeSelf));
+        Assert.Empty(Errors());
+    }
+
+    [Fact]
+    public void ARapidSkillOfOneTickStrikesOnce()
+    {
+        var tower = Place(TowerPrefab("Tower/T", 100), 0);
+        var strike = Prefab("Skill/Strike", typeof(BaseEffect));
+        Set(strike.GetComponent<BaseEffect>(), "_lifeTime", 10f);
+        var prefab = Prefab("Skill/Rapid", typeof(RapidSkill));
+        var r = prefab.GetComponent<RapidSkill>();
+        Set(r, "_eff", strike); Set(r, "_ticCnt", 1); Set(r, "_oneticTime", 0.1f); Set(r, "_lifeTime", 5f);
+        var pool = Singleton<EffectPoolManager>.Instance;
+        pool.AddEffectDic("SkillEffect", "Rapid", prefab, 1);
+
+        pool.ExportEffect("SkillEffect", "Rapid").GetComponent<RapidSkill>().InitRapidSkill(tower.gameObject, Vector3.zero, Quaternion.identity, Spawn(5).gameObject);
+        Seconds(1);
+
+        Assert.Single(Object.FindObjectsOfType(typeof(BaseEffect)), e => e.name.StartsWith("Strike"));
+    }
+
+    [Fact]
+    public void TheSlowMotionAfterABossKillEndsAtTheChosenGameSpeed()
+    {
+        var play = Singleton<PlayManager>.Instance;
+        play.GameSpeed = 2f;
+        play.KillBoss();
+        Assert.Equal(0.25f, Time.timeScale);
+
+        Seconds(5);
+
+        Assert.Equal(2f, Time.timeScale);
     }
 }

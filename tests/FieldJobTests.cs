@@ -109,6 +109,18 @@ public class SelectReturnTests : FieldScene
     }
 
     [Fact]
+    public void TappingAnotherUnitMovesTheHighlightToIt()
+    {
+        var first = Place(0, 4);
+        var second = Place(1, 7);
+        Click(Slot(0));
+        Click(Slot(1));
+
+        Assert.Equal((8, 9), (first.gameObject.layer, second.gameObject.layer));
+        Assert.Equal(second, Info.SelectedTower);
+    }
+
+    [Fact]
     public void AReturnedUnitKeepsTheStatsItsClassAndAwakeningGive()
     {
         Place(0, 7, 3, "MagicTower", 1);

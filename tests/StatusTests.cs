@@ -121,4 +121,26 @@ public class StatusTests : EconomyScene
         Assert.Equal(funds - shown, (long)Data.MyGold + Data.MyGem);
         NoErrors();
     }
+
+    [Fact]
+    public void AnHpUpgradeRefusedForWantOfGemsLeavesLifeAsItWas()
+    {
+        var hp = Off("MyHP", typeof(PlayerHp));
+        At(hp, "Sprite - HP", typeof(UISprite));
+        At(hp, "Label - Value", typeof(UILabel));
+        hp.SetActive(true);
+        hp.GetComponent<PlayerHp>().SetDamage(10);
+        var entry = Off("HpPlus", typeof(StatusItem));
+        Set(entry.GetComponent<StatusItem>(), "_eleType", 12);
+        At(entry, "Main/Label - Explan", typeof(UILabel));
+        At(entry, "Main/Btn/Label - Cost", typeof(UILabel));
+        entry.SetActive(true);
+        Data.MyGem = 10;
+
+        Click(entry);
+
+        Assert.Equal("잼이 부족합니다.", Said());
+        Assert.Equal(15, hp.GetComponent<PlayerHp>().CurrentLife);
+        NoErrors();
+    }
 }
