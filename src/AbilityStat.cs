@@ -726,9 +726,9 @@ public class AbilityStat : MonoBehaviour {
 		// Random.Range with ints excludes the upper bound, so the spread factor is 0.90 to 1.00 in
 		// steps of 0.01.
 		float per = Random.Range(90 , 101) * 0.01f;
-		// The roll is 1..100 and crits only when strictly below FixedCriPer. With 30, rolls 1..29
-		// crit, which is 29 in 100. FixedCriDmg is used directly as the multiplier.
-		if(FixedCriPer > Random.Range(1 , 101)) {
+		// The roll is 1..100 and crits when it is at most FixedCriPer. With 30, rolls 1..30 crit,
+		// which is 30 in 100. FixedCriDmg is used directly as the multiplier.
+		if(FixedCriPer >= Random.Range(1 , 101)) {
 			return FixedAtkDmg * FixedCriDmg * skillper * per;
 		}
 		else {

@@ -167,9 +167,9 @@ public class AttackPoten : BasePoten
                     {
                         return;
                     }
-                    // Range(0, 101) gives 0-100, so _attackPer acts as a percentage, e.g. 30 fires
+                    // Range(0, 100) gives 0-99, so _attackPer acts as a percentage, e.g. 30 fires
                     // when the roll is 0-29.
-                    if (_attackPer > UnityEngine.Random.Range(0, 101))
+                    if (_attackPer > UnityEngine.Random.Range(0, 100))
                     {
                         ActivePoten();
                     }

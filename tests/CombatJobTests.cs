@@ -302,6 +302,45 @@ public class CombatJobTests : CombatScene
         Assert.Empty(Errors());
     }
 
+    /// <summary>Seeds Random so that the draws in topRoll, made again by the game's code, end on the top roll.</summary>
+    private static void Seed(System.Func<bool> topRoll)
+    {
+        Random.InitState(Enumerable.Range(0, 100000).First(s => { Random.InitState(s); return topRoll(); }));
+    }
+
+    [Fact]
+    public void AHundredPercentCrowdControlCritAndAttackPotentialLandEvenOnTheTopRoll()
+    {
+        var prefab = TowerPrefab("Tower/Sure", 100);
+        Set(prefab.GetComponent<AbilityStat>(), "_oriCriPer", 100.0);
+        Set(prefab.GetComponent<AbilityStat>(), "_oriCriDmg", 3.0);
+        var tower = Place(prefab, 0);
+        Monsters.ExportToMonsterDic("Stage1mon", new Vector3(8, 0, 0));
+        var mon = Field().Single();
+
+        var skill = ((GameObject)Object.Instantiate(MeleeEffect)).GetComponent<MeleeSkill>();
+        Set(skill, "_ccType", "STUN");
+        Set(skill, "_ccTime", 1f);
+        Seed(() => Random.Range(1, 101) == 100);
+        Call(skill, "CheckCC", mon.gameObject);
+        Assert.True(mon.StunCheck);
+
+        Seed(() => { Random.Range(90, 101); return Random.Range(1, 101) == 100; });
+        Assert.True(tower.Ability.GetFixedDamage() >= 270);
+
+        var spark = Prefab("Skill/Spark", typeof(BaseEffect));
+        Set(spark.GetComponent<BaseEffect>(), "_lifeTime", 5f);
+        var poten = Poten<AttackPoten>(501, "AttackPer", 1f).GetComponent<AttackPoten>();
+        Set(poten, "_attackPer", 100f);
+        Set(poten, "_eff", spark);
+        tower.Ability.CreatePoten(501);
+        tower.AttackTarget = mon.gameObject;
+        Seed(() => Random.Range(0, 101) == 100);
+        tower.Ability.CheckAttack();
+        Assert.Single(Object.FindObjectsOfType(typeof(BaseEffect)), e => e.name.StartsWith("Spark"));
+        Assert.Empty(Errors());
+    }
+
     [Fact]
     public void AnAttackPotentialFiresItsPooledMultiShotWithItsOwnSkillPercent()
     {

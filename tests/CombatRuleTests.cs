@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -173,21 +172,6 @@ public class CombatRuleTests : CombatScene
         Assert.False(mon.Ability.Life);
         Assert.Equal("DEATH", mon.GetCurrentState());
         Assert.Empty(Errors());
-    }
-
-    [Fact]
-    public void ACrowdControlAtAHundredPercentLandsEvenOnTheTopRoll()
-    {
-        var skill = ((GameObject)Object.Instantiate(MeleeEffect)).GetComponent<MeleeSkill>();
-        Set(skill, "_ccType", "STUN");
-        Set(skill, "_ccTime", 1f);
-        var mon = Spawn(5);
-        int seed = Enumerable.Range(0, 10000).First(s => { Random.InitState(s); return Random.Range(1, 101) == 100; });
-        Random.InitState(seed);
-
-        Call(skill, "CheckCC", mon.gameObject);
-
-        Assert.True(mon.StunCheck);
     }
 
     [Fact]
