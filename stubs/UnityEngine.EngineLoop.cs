@@ -127,8 +127,11 @@ namespace UnityEngine
             }
             else if (o is Component c)
             {
-                if (c is MonoBehaviour b && b.isEnabled && c.gameObject.activeInHierarchy) Send(b, "OnDisable");
-                if (c is MonoBehaviour d && d.awoken) Send(d, "OnDestroy");
+                if (c is MonoBehaviour b)
+                {
+                    if (b.isEnabled && c.gameObject.activeInHierarchy) Send(b, "OnDisable");
+                    if (b.awoken) Send(b, "OnDestroy");
+                }
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
                 routines.RemoveAll(r => r.owner == c);

@@ -315,8 +315,7 @@ public class CombatJobTests : CombatScene
         Set(prefab.GetComponent<AbilityStat>(), "_oriCriPer", 100.0);
         Set(prefab.GetComponent<AbilityStat>(), "_oriCriDmg", 3.0);
         var tower = Place(prefab, 0);
-        Monsters.ExportToMonsterDic("Stage1mon", new Vector3(8, 0, 0));
-        var mon = Field().Single();
+        var mon = Spawn(8);
 
         var skill = ((GameObject)Object.Instantiate(MeleeEffect)).GetComponent<MeleeSkill>();
         Set(skill, "_ccType", "STUN");
@@ -345,13 +344,13 @@ public class CombatJobTests : CombatScene
     public void AnAttackPotentialFiresItsPooledMultiShotWithItsOwnSkillPercent()
     {
         var arrow = Prefab("Skill/Arrow", typeof(ArrowSkill));
-        Set(arrow.GetComponent<ArrowSkill>(), "_arrowType", "T_TYPE"); Set(arrow.GetComponent<ArrowSkill>(), "_lifeTime", 5f); Set(arrow.GetComponent<ArrowSkill>(), "_sfx", "ArrowSound");
-        var shot = Prefab("Skill/MultiShot", typeof(MultiShotSkill));
-        Set(shot.GetComponent<MultiShotSkill>(), "_eff", arrow); Set(shot.GetComponent<MultiShotSkill>(), "_multiCnt", 3); Set(shot.GetComponent<MultiShotSkill>(), "_lifeTime", 5f);
-        Set(Poten<AttackPoten>(500, "AttackCnt", 3f).GetComponent<AttackPoten>(), "_eff", shot);
+        var a = arrow.GetComponent<ArrowSkill>();
+        Set(a, "_arrowType", "T_TYPE"); Set(a, "_lifeTime", 5f); Set(a, "_sfx", "ArrowSound");
+        var shot = Prefab("Skill/MultiShot", typeof(MultiShotSkill)).GetComponent<MultiShotSkill>();
+        Set(shot, "_eff", arrow); Set(shot, "_multiCnt", 3); Set(shot, "_lifeTime", 5f);
+        Set(Poten<AttackPoten>(500, "AttackCnt", 3f).GetComponent<AttackPoten>(), "_eff", shot.gameObject);
         var tower = Place(TowerPrefab("Tower/Archer", 100), 0);
-        Monsters.ExportToMonsterDic("Stage1mon", new Vector3(8, 0, 0));
-        tower.AttackTarget = Field().Single().gameObject;
+        tower.AttackTarget = Spawn(8).gameObject;
         tower.Ability.CreatePoten(500);
 
         tower.Ability.CheckAttack();
@@ -359,7 +358,7 @@ public class CombatJobTests : CombatScene
 
         var fired = (MultiShotSkill)Object.FindObjectOfType(typeof(MultiShotSkill));
         Assert.Equal(3f, fired.SkillPer);
-        Assert.Equal(0f, shot.GetComponent<MultiShotSkill>().SkillPer);
+        Assert.Equal(0f, shot.SkillPer);
         Assert.Equal(3, Object.FindObjectsOfType(typeof(ArrowSkill)).Length);
         Assert.Empty(Errors());
     }

@@ -3,12 +3,6 @@ using Xunit;
 
 public class CombatRuleTests : CombatScene
 {
-    private static BaseMonster Spawn(float x, float z = 0)
-    {
-        Monsters.ExportToMonsterDic("Stage1mon", new Vector3(x, 0, z));
-        return Field()[Field().Count - 1];
-    }
-
     private static bool Hurt(BaseMonster m) { return m.Ability.CurrentHp < m.Ability.MaxHp; }
 
     [Theory]
