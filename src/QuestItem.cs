@@ -76,19 +76,19 @@ public class QuestItem : BaseUI {
             case QuestType.StageCnt :
                 // Daily counter slots: 0 stages, 1 kills, 2 ads, 3 raids, matching QuestManager's
                 // saved keys.
-                _currentCnt = Singleton<QuestManager>.Instance.DayQuestList[0];
+                _currentCnt = Singleton<QuestManager>.Instance.DayQuestList[(int)QuestManager.DayQuest.StageClear];
                 break;
 
             case QuestType.KillCnt:
-                _currentCnt = Singleton<QuestManager>.Instance.DayQuestList[1];
+                _currentCnt = Singleton<QuestManager>.Instance.DayQuestList[(int)QuestManager.DayQuest.MonsterKill];
                 break;
 
             case QuestType.AdCnt:
-                _currentCnt = Singleton<QuestManager>.Instance.DayQuestList[2];
+                _currentCnt = Singleton<QuestManager>.Instance.DayQuestList[(int)QuestManager.DayQuest.AdView];
                 break;
 
             case QuestType.RaidCnt :
-                _currentCnt = Singleton<QuestManager>.Instance.DayQuestList[3];
+                _currentCnt = Singleton<QuestManager>.Instance.DayQuestList[(int)QuestManager.DayQuest.RaidBossKill];
                 break;
         }
            
@@ -131,19 +131,19 @@ public class QuestItem : BaseUI {
                 break;
                 
             case QuestType.StageCnt:
-                Singleton<QuestManager>.Instance.DayQuestClearCheck[0] = true;
+                Singleton<QuestManager>.Instance.DayQuestClearCheck[(int)QuestManager.DayQuest.StageClear] = true;
                 break;
 
             case QuestType.KillCnt:
-                Singleton<QuestManager>.Instance.DayQuestClearCheck[1] = true;
+                Singleton<QuestManager>.Instance.DayQuestClearCheck[(int)QuestManager.DayQuest.MonsterKill] = true;
                 break;
 
             case QuestType.AdCnt:
-                Singleton<QuestManager>.Instance.DayQuestClearCheck[2] = true;
+                Singleton<QuestManager>.Instance.DayQuestClearCheck[(int)QuestManager.DayQuest.AdView] = true;
                 break;
 
             case QuestType.RaidCnt:
-                Singleton<QuestManager>.Instance.DayQuestClearCheck[3] = true;
+                Singleton<QuestManager>.Instance.DayQuestClearCheck[(int)QuestManager.DayQuest.RaidBossKill] = true;
                 break;
         }
 

@@ -97,10 +97,10 @@ public class QuestManager : Singleton<QuestManager> {
 
         PlayerPrefs.SetString("DayClearCheck", temp);
 
-        PlayerPrefs.SetInt("StageClearCnt", _dayQuestValue[0]);
-        PlayerPrefs.SetInt("KillCnt", _dayQuestValue[1]);
-        PlayerPrefs.SetInt("AdViewCnt", _dayQuestValue[2]);
-        PlayerPrefs.SetInt("RaidClearCnt", _dayQuestValue[3]);
+        PlayerPrefs.SetInt("StageClearCnt", _dayQuestValue[(int)DayQuest.StageClear]);
+        PlayerPrefs.SetInt("KillCnt", _dayQuestValue[(int)DayQuest.MonsterKill]);
+        PlayerPrefs.SetInt("AdViewCnt", _dayQuestValue[(int)DayQuest.AdView]);
+        PlayerPrefs.SetInt("RaidClearCnt", _dayQuestValue[(int)DayQuest.RaidBossKill]);
     }
 
     public void InitDayQuest()
@@ -123,22 +123,22 @@ public class QuestManager : Singleton<QuestManager> {
 
         if (PlayerPrefs.HasKey("StageClearCnt"))
         {
-            _dayQuestValue[0] = PlayerPrefs.GetInt("StageClearCnt");
+            _dayQuestValue[(int)DayQuest.StageClear] = PlayerPrefs.GetInt("StageClearCnt");
         }
 
         if (PlayerPrefs.HasKey("KillCnt"))
         {
-            _dayQuestValue[1] = PlayerPrefs.GetInt("KillCnt");
+            _dayQuestValue[(int)DayQuest.MonsterKill] = PlayerPrefs.GetInt("KillCnt");
         }
 
         if (PlayerPrefs.HasKey("AdViewCnt"))
         {
-            _dayQuestValue[2] = PlayerPrefs.GetInt("AdViewCnt");
+            _dayQuestValue[(int)DayQuest.AdView] = PlayerPrefs.GetInt("AdViewCnt");
         }
 
         if (PlayerPrefs.HasKey("RaidClearCnt"))
         {
-            _dayQuestValue[3] = PlayerPrefs.GetInt("RaidClearCnt");
+            _dayQuestValue[(int)DayQuest.RaidBossKill] = PlayerPrefs.GetInt("RaidClearCnt");
         }
 
         if(PlayerPrefs.HasKey("DayClearCheck"))
