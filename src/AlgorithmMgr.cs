@@ -6,11 +6,7 @@ public class AlgorithmMgr : Singleton<AlgorithmMgr>
 {
     public Vector3 DirVecCalc(Vector3 stand, Vector3 target)
     {
-        Vector3 returnV;
-
-        returnV = (stand - target).normalized;
-
-        return returnV;
+        return (stand - target).normalized;
     }
 
     public float ContAngle(Vector3 fwd, Vector3 targetDir)

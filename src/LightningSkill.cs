@@ -76,8 +76,7 @@ public class LightningSkill : BaseSkill {
 	}
 	
 	IEnumerator GoTarget() {
-		Vector3 dir = _attackTarget.transform.position - transform.position;
-		_skillDir = dir;
+		_skillDir = _attackTarget.transform.position - transform.position;
 		RotationDir(-_skillDir);
 		float tickTime = 0;
 		while(true) {	
@@ -101,8 +100,7 @@ public class LightningSkill : BaseSkill {
 		if(_attackTarget != null && _complate) {
 			float dist = Vector3.Distance(_attackTarget.transform.position, transform.position);
 			_particleRenderer.lengthScale = dist;
-			Vector3 dir = _attackTarget.transform.position - transform.position;
-			_skillDir = dir;
+			_skillDir = _attackTarget.transform.position - transform.position;
 			RotationDir(-_skillDir);
 		}
 	}

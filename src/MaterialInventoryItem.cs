@@ -105,8 +105,7 @@ public class MaterialInventoryItem : BaseUI {
 	public void UseItem() {
 		// Only serial 3 has a use effect here, adding to the unit inventory.
 		if(_item.UseItem) {
-			int ser = _item.SerialNumber;
-			switch(ser) {
+			switch(_item.SerialNumber) {
 				case 3:
 					Singleton <UIManager>.Instance.ExportUI("UnitInventory").GetComponent <UnitInventory>().AddItem(); 
 					break;

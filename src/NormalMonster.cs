@@ -173,8 +173,7 @@ public class NormalMonster : BaseMonster {
     {
         // Called from the attack animation; each hit deals the monster's OriAtkDmg to the player's
         // HP, cast to int.
-        var myHp = Singleton<UIManager>.Instance.ExportUI("MyHP").GetComponent<PlayerHp>();
-        myHp.SetDamage((int)Ability.OriAtkDmg);
+        Singleton<UIManager>.Instance.ExportUI("MyHP").GetComponent<PlayerHp>().SetDamage((int)Ability.OriAtkDmg);
     }
     void EndMotion(string str)
     {

@@ -32,8 +32,7 @@ public class SystemText : BaseUI {
     {
         // When the label reports a result above 30, active labels are moved up another 30 on top
         // of the shift already done in ExportText, to make room for the taller text.
-        int _deleteTowerTextResult = ExportText().GetComponent<SystemTextLabel>().DeleteTowerText(obj.GetComponent<BaseTower>());
-        if (_deleteTowerTextResult > 30)
+        if (ExportText().GetComponent<SystemTextLabel>().DeleteTowerText(obj.GetComponent<BaseTower>()) > 30)
         {
             for (int i = 0; i < _uitextlist.Count; i++)
             {
@@ -50,8 +49,7 @@ public class SystemText : BaseUI {
     }
     public void PickUpTowerText(GameObject obj)
     {
-        int _pickupTowerTextResult = ExportText().GetComponent<SystemTextLabel>().InitPickUpTowerText(obj.GetComponent<BaseTower>());
-        if (_pickupTowerTextResult > 30)
+        if (ExportText().GetComponent<SystemTextLabel>().InitPickUpTowerText(obj.GetComponent<BaseTower>()) > 30)
         {
             for (int i = 0; i < _uitextlist.Count; i++)
             {

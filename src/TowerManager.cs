@@ -238,8 +238,7 @@ public class TowerManager : Singleton<TowerManager>
         // always runs.
         if (_selectedTower != null)
         {
-            var fsm = _selectedTower.GetComponent<BaseFsm>();
-            fsm.ChangeLayer(8);
+            _selectedTower.GetComponent<BaseFsm>().ChangeLayer(8);
         }
         _rangeCircle.SetActive(false);
         _selectedTower = null;
