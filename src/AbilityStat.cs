@@ -578,14 +578,12 @@ public class AbilityStat : MonoBehaviour {
 		_potenList.Add(poten);
 	}
 
-	public void Cheat(int num) {
+	public void Cheat(int potenNum) {
 		if(_potenList[0].GetComponent<StatPoten>() != null) {
 			_potenList[0].GetComponent<StatPoten>().DeActivePoten();
 		}
 		Destroy(_potenList[0].gameObject);
 		
-		int potenNum = num;
-
 		BasePoten poten = (Instantiate(Resources.Load("Poten/Poten_"+potenNum)) as GameObject).GetComponent<BasePoten>();
 		switch(poten.GetPotenType()) {
 		case "STAT":
@@ -606,14 +604,14 @@ public class AbilityStat : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Replaces the potential in slot num. A stat potential is deactivated before destruction so
+	/// Replaces the potential at slotIndex. A stat potential is deactivated before destruction so
 	/// its stat entries are withdrawn.
 	/// </summary>
-	public void ChangePoten(int num) {
-		if(_potenList[num].GetComponent<StatPoten>() != null) {
-			_potenList[num].GetComponent<StatPoten>().DeActivePoten();
+	public void ChangePoten(int slotIndex) {
+		if(_potenList[slotIndex].GetComponent<StatPoten>() != null) {
+			_potenList[slotIndex].GetComponent<StatPoten>().DeActivePoten();
 		}
-		Destroy(_potenList[num].gameObject);
+		Destroy(_potenList[slotIndex].gameObject);
 		
 		int potenNum = 0;
 		
@@ -624,7 +622,7 @@ public class AbilityStat : MonoBehaviour {
 		else {
 			potenNum = Random.Range(0, 46);
 		}
-		// The check also sees the old potential still in slot num, which was destroyed but not yet
+		// The check also sees the old potential still at slotIndex, which was destroyed but not yet
 		// removed, so replacing a special one can only yield a normal one.
 		for(int j=0; j<_potenList.Count; j++) {
 			if(_potenList[j].SerialNumber >= 500 && _potenList[j].SerialNumber <= 505) {
@@ -636,13 +634,13 @@ public class AbilityStat : MonoBehaviour {
 		BasePoten poten = (Instantiate(Resources.Load("Poten/Poten_"+potenNum)) as GameObject).GetComponent<BasePoten>();
 		switch(poten.GetPotenType()) {
 		case "STAT":
-			poten.GetComponent<StatPoten>().InitPoten(gameObject, num);
+			poten.GetComponent<StatPoten>().InitPoten(gameObject, slotIndex);
 			break;
 		case "ATTACK":
-			poten.GetComponent<AttackPoten>().InitPoten(this.GetComponent<BaseTower>(), num);
+			poten.GetComponent<AttackPoten>().InitPoten(this.GetComponent<BaseTower>(), slotIndex);
 			break;
 		}
-		_potenList[num] = poten;
+		_potenList[slotIndex] = poten;
 	}
 
 

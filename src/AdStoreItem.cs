@@ -17,7 +17,7 @@ public class AdStoreItem : BaseUI
     /// </summary>
     private bool _isReady = true;
 
-    public void UpdateAdItem(string str, bool ishit)
+    public void UpdateAdItem(string str, bool isReady)
     {
         // Guards against UpdateAdItem being called from the cooldown coroutine before Awake has
         // cached the label.
@@ -26,7 +26,7 @@ public class AdStoreItem : BaseUI
             _btnLabel = transform.Find("BuyBtn").Find("Label").GetComponent<UILabel>();
         }
         _btnLabel.text = str;
-        _isReady = ishit;
+        _isReady = isReady;
     }
 
     private void OnClick()

@@ -61,9 +61,9 @@ public class ArrowSkill : BaseSkill
     }
 
     // 화살 스킬 생성시 호출해주는 초기화 함수.
-    public void InitArrowSkill(GameObject parnet, Vector3 pos, GameObject target, GameObject hiteff, float skillper = 1.0f, string ele = "")
+    public void InitArrowSkill(GameObject parent, Vector3 pos, GameObject target, GameObject hiteff, float skillper = 1.0f, string ele = "")
     {
-        _baseObj = parnet;
+        _baseObj = parent;
         transform.position = pos;
         _attackTarget = target;
 

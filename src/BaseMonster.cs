@@ -214,8 +214,8 @@ public class BaseMonster : BaseFsm
             _slowValue = value;
             _slowTime = time;
 
-            GameObject slwoFont = Singleton<EffectPoolManager>.Instance.ExportEffect("2DEffect", "CCFont");
-            slwoFont.GetComponent<CCFont>().SetText(gameObject, "Slow");
+            GameObject slowFont = Singleton<EffectPoolManager>.Instance.ExportEffect("2DEffect", "CCFont");
+            slowFont.GetComponent<CCFont>().SetText(gameObject, "Slow");
 
             StartCoroutine("SlowMonster");            
         }

@@ -29,9 +29,9 @@ public class BaseSkill : BaseEffect
     /// Position must be set before SkillDirCalc, because the direction is measured from this
     /// transform to the target.
     /// </summary>
-    public void InitSkill(GameObject parnet, GameObject target, Vector3 pos)
+    public void InitSkill(GameObject parent, GameObject target, Vector3 pos)
     {
-        _baseObj = parnet;
+        _baseObj = parent;
         transform.position = pos;
         _attackTarget = target;
         SkillDirCalc();

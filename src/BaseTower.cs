@@ -102,11 +102,11 @@ public class BaseTower : BaseFsm
         return _twClass.ToString();
     }
 
-    public void SetClass(int num)
+    public void SetClass(int classNumber)
     {
 
         // Numbers outside 0 to 4 leave the current class unchanged.
-        switch (num)
+        switch (classNumber)
         {
             case 0:
                 _twClass = TowerClass.NormalTower;
@@ -194,7 +194,7 @@ public class BaseTower : BaseFsm
         }
 
         // The marker floats 0.2 units above the tower so it is not hidden inside the ground.
-        _bottom = (GameObject)Instantiate(Resources.Load(path)) as GameObject;
+        _bottom = (GameObject)Instantiate(Resources.Load(path));
         _bottom.transform.position = transform.position + Vector3.up * 0.2f;
     }
 
@@ -204,7 +204,7 @@ public class BaseTower : BaseFsm
         // The check on _activeBuff keeps a repeated activation from spawning a second buff object.
         if (_buff != null && _activeBuff == null)
         {
-            _activeBuff = Instantiate(_buff) as GameObject;
+            _activeBuff = Instantiate(_buff);
             _activeBuff.GetComponent<BuffSkill>().InitBuffSkill(gameObject, 0f);
             _activeBuff.transform.position = transform.position;
         }

@@ -854,10 +854,9 @@ public class BuffSkill : BaseSkill
     }
 
     /// <summary>
-    /// The _skillPer parameter hides the field of the same name and is never used, so the field
-    /// keeps its current value.
+    /// The skillPer parameter is never used, so the _skillPer field keeps its current value.
     /// </summary>
-    public void InitBuffSkill(GameObject par, float _skillPer = 0.0f)
+    public void InitBuffSkill(GameObject par, float skillPer = 0.0f)
     {
         _baseObj = par;
         // Calling this again while a coroutine is still running starts a second GiveBuff loop.

@@ -6,7 +6,7 @@ using UnityEngine;
 public class CheckFPS : MonoBehaviour {
 
 	float deltaTime;
-	float timetime = 0f;
+	float elapsedTime = 0f;
 	private UILabel _fpsLabel;
 	private UILabel _timeLabel;
 	
@@ -16,13 +16,13 @@ public class CheckFPS : MonoBehaviour {
 	}
 	
 	private void Update() {
-		timetime += Time.deltaTime;
+		elapsedTime += Time.deltaTime;
 		
 		// Exponential moving average with weight 0.1 keeps the shown value from jumping around.
 		deltaTime += (Time.deltaTime - deltaTime) * 0.1f;
 		float fps = 1.0f / deltaTime;
-		if(timetime > 1f) {
-			timetime = 0;
+		if(elapsedTime > 1f) {
+			elapsedTime = 0;
 			// The shown value is multiplied by game speed, so at speed 2 a 30 fps frame rate shows
 			// as 60.
 			_fpsLabel.text = "FPS : " + Mathf.Round(fps*Singleton<PlayManager>.Instance.GameSpeed);

@@ -107,20 +107,20 @@ public class DamageFont : BaseEffect {
 				_guiCamera = GameObject.Find("UI Root").transform.Find("UI Camera").GetComponent<Camera>();
 			}
 			
-			Vector3 _screenPos = _worldCamera.WorldToScreenPoint(_target.transform.position + Vector3.up * 5f * Time.deltaTime);
-			_screenPos = _guiCamera.ScreenToWorldPoint(_screenPos);
-			_screenPos.z = 0;
+			Vector3 screenPos = _worldCamera.WorldToScreenPoint(_target.transform.position + Vector3.up * 5f * Time.deltaTime);
+			screenPos = _guiCamera.ScreenToWorldPoint(screenPos);
+			screenPos.z = 0;
 			
-			transform.position = _screenPos + _stackPos;
+			transform.position = screenPos + _stackPos;
 			_stackPos += Vector3.up * 0.35f * Time.deltaTime;
 		}
 	}
 	
 	private void LabelAlpha() {
-		float _time = _currentTime / _lifeTime;
+		float lifeRatio = _currentTime / _lifeTime;
 		
 		// Fades out across the last half of its life, unlike CCFont's quarter.
-		if (_time < 0.5f) {
+		if (lifeRatio < 0.5f) {
 			_uilabel.alpha = _currentTime / _lifeTime;
 		}
 	}

@@ -153,7 +153,7 @@ public class DiceWindow : BaseUI
             // stored value.
             Singleton<UIManager>.Instance.ExportUI("GemUI").GetComponent<CurrentGemUI>().UpdateGem();
             // Stays 0 when no slot matches, so slot 0 would end up reselected.
-            int num=0;
+            int slotIndex=0;
             switch(_usetype)
             {
             case useType.TowerInfo:
@@ -164,7 +164,7 @@ public class DiceWindow : BaseUI
                            Singleton<UIManager>.Instance.ExportUI("TowerInfo").GetComponent<TowerInfo>().GetPotenSlot()[i]._obj)
                         {
                             Singleton<TowerManager>.Instance.SelectedTower.GetComponent<BaseTower>().Ability.ChangePoten(i);
-                            num = i;
+                            slotIndex = i;
                             break;
                         }
                     }
@@ -172,7 +172,7 @@ public class DiceWindow : BaseUI
                         Singleton<TowerManager>.Instance.SelectedTower.GetComponent<BaseTower>());
                     // Reselecting the slot after UpdateInfo keeps the same slot highlighted after
                     // the screen rebuilds.
-                    Singleton<UIManager>.Instance.ExportUI("TowerInfo").GetComponent<TowerInfo>().SelectPoten(num);
+                    Singleton<UIManager>.Instance.ExportUI("TowerInfo").GetComponent<TowerInfo>().SelectPoten(slotIndex);
                     // Refreshes this popup through the UI manager's named instance, so it must be
                     // the same object as this one.
                     Singleton<UIManager>.Instance.ExportUI("InfoDiceWindow").GetComponent<DiceWindow>().UpdateWindow(); 
@@ -184,12 +184,12 @@ public class DiceWindow : BaseUI
                        Singleton<UIManager>.Instance.ExportUI("UnitInventory").GetComponent<UnitInventory>().GetPotenList()[i]._obj)
                     {
                         Singleton<UIManager>.Instance.ExportUI("UnitInventory").GetComponent<UnitInventory>().SelectTower().Ability.ChangePoten(i);
-                        num = i;
+                        slotIndex = i;
                         break;
                     }
                 }
                 Singleton<UIManager>.Instance.ExportUI("UnitInventory").GetComponent<UnitInventory>().UpdateInventory();
-                Singleton<UIManager>.Instance.ExportUI("UnitInventory").GetComponent<UnitInventory>().SelectPoten(num);
+                Singleton<UIManager>.Instance.ExportUI("UnitInventory").GetComponent<UnitInventory>().SelectPoten(slotIndex);
                 Singleton<UIManager>.Instance.ExportUI("InvenDiceWindow").GetComponent<DiceWindow>().UpdateWindow(); 
                 break;
             }

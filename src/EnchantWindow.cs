@@ -61,12 +61,12 @@ public class EnchantWindow : BaseUI
 
         #region ENCHANT MATH
 
-        int successLate = Random.Range(1, 101);
+        int randomDice = Random.Range(1, 101);
 
         #endregion
 
         #region RESULT
-        if(_successLate >= successLate)
+        if(_successLate >= randomDice)
         {
             _baseTower.Ability.EnchantCnt++;
 

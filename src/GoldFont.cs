@@ -94,9 +94,9 @@ public class GoldFont : BaseEffect
 
     private void LabelAlpha()
     {
-        float CurrLate = _currentTime / _lifeTime;
+        float lifeRatio = _currentTime / _lifeTime;
 
-        if(CurrLate < 0.5f)
+        if(lifeRatio < 0.5f)
         {
             _uilabel.alpha = _currentTime / _lifeTime;
             _uisprite.alpha = _currentTime / _lifeTime;

@@ -111,14 +111,14 @@ public class ItemSlotWindow : BaseUI {
 	/// <summary>
 	/// UpdateWindow runs before the label is read, so the description reflects the current rune.
 	/// </summary>
-	public void SelectItem(int num) {
-		_selectObj = _itemList[num]._obj;
-		_selectNumber = num;
+	public void SelectItem(int slotNumber) {
+		_selectObj = _itemList[slotNumber]._obj;
+		_selectNumber = slotNumber;
 		UpdateWindow();
-		_explanLabel.text = _itemList[num]._label;
+		_explanLabel.text = _itemList[slotNumber]._label;
 		// The square adds the slot's local offset to its Parent's offset, so it lines up with the
 		// slot in the square's own space.
-		_selectSquare.transform.localPosition = _parent.transform.localPosition + _itemList[num]._obj.transform.localPosition;
+		_selectSquare.transform.localPosition = _parent.transform.localPosition + _itemList[slotNumber]._obj.transform.localPosition;
 	}
 
 	/// <summary>

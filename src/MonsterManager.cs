@@ -668,7 +668,7 @@ public class MonsterManager : Singleton<MonsterManager>
 
         for (int i = 0; i < cnt; i++)
         {
-            GameObject mon = Instantiate(FindToMonsterPool(monname)) as GameObject;
+            GameObject mon = Instantiate(FindToMonsterPool(monname));
             // The suffix is the list count before Add, so instances are named name0, name1 and so
             // on within each pool.
             mon.name = monname + mondiclist.Count;
@@ -955,7 +955,7 @@ public class MonsterManager : Singleton<MonsterManager>
         List<BaseFsm> monsters = new List<BaseFsm>();
         BaseFsm saveobj;
         float dist;
-        float saveDist = 0.0f;
+        float nextDist = 0.0f;
         Vector3 monsterPos = Vector3.zero;
         Vector3 nextMonPos = Vector3.zero;
 
@@ -981,9 +981,9 @@ public class MonsterManager : Singleton<MonsterManager>
                     nextMonPos.y = 0;
 
                     dist = Vector3.Distance(standobj.transform.position, monsterPos);
-                    saveDist = Vector3.Distance(standobj.transform.position, nextMonPos);
+                    nextDist = Vector3.Distance(standobj.transform.position, nextMonPos);
 
-                    if (dist > saveDist)
+                    if (dist > nextDist)
                     {
                         saveobj = monsters[j];
 
@@ -1003,10 +1003,10 @@ public class MonsterManager : Singleton<MonsterManager>
             nextMonPos.y = 0;
 
             dist = Vector3.Distance(standobj.transform.position, monsterPos);
-            saveDist = Vector3.Distance(standobj.transform.position, nextMonPos);
+            nextDist = Vector3.Distance(standobj.transform.position, nextMonPos);
 
             // On equal distances the second monster wins.
-            if (dist < saveDist)
+            if (dist < nextDist)
             {
                 monsters[0].GetComponent<BaseMonster>().MyHitObj = standobj;
                 return monsters[0].gameObject;
@@ -1061,8 +1061,8 @@ public class MonsterManager : Singleton<MonsterManager>
         }
         if (hitrangeList.Count > 0)
         {
-            int num = Random.Range(0, hitrangeList.Count);
-            return hitrangeList[num].gameObject;
+            int randomIndex = Random.Range(0, hitrangeList.Count);
+            return hitrangeList[randomIndex].gameObject;
         }
         return null;
 

@@ -126,8 +126,8 @@ public class MultiTower : BaseTower
         Ability.CheckAttack();
 		if(_shoteff != null)
 		{
-			GameObject Eff = Singleton<EffectPoolManager>.Instance.ExportEffect("NormalEffect", this._shoteff.name);
-			Eff.transform.position = _AttackPoint.transform.position;
+			GameObject shotEff = Singleton<EffectPoolManager>.Instance.ExportEffect("NormalEffect", this._shoteff.name);
+			shotEff.transform.position = _AttackPoint.transform.position;
 		}
 		for(int i = 0; i < _monList.Count; ++i)
 		{

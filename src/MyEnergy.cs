@@ -35,16 +35,16 @@ public class MyEnergy : BaseUI
 	/// Only starts the refill timer when spending from full, because a timer already runs whenever
 	/// energy is below the cap.
 	/// </summary>
-	public void MinusEnergy(int num)
+	public void MinusEnergy(int amount)
 	{
 		if(this._currentEnergy == this._maxEnergy + Singleton<PlayerData>.Instance.MyPlusEnergy)
 		{
-			this._currentEnergy -= num;
+			this._currentEnergy -= amount;
 			StartCoroutine("ChargeMyEnergy2");
 		}
 		else
 		{
-			this._currentEnergy -= num;
+			this._currentEnergy -= amount;
 		}
 
 		this.UpdateMyEnergy();

@@ -60,9 +60,9 @@ public class OnOffButton : BaseUI {
     /// Moves the switch and the label, updates the text and the setting together so they cannot
     /// disagree.
     /// </summary>
-    public void UpdateSwitch(bool ishit)
+    public void UpdateSwitch(bool isOn)
     {
-        if (ishit)
+        if (isOn)
         {
             _switch.transform.localPosition = _switchOnPos;
             _label.transform.localPosition = _labelOnPos;

@@ -695,10 +695,10 @@ public class PlayerData : Singleton<PlayerData> {
         PlayerPrefs.SetInt( "_dayRaidCnt", count );
         PlayerPrefs.SetInt( "_myDayAdCnt", count );
 
-        ulong msg = _myGold = 0;
-        PlayerPrefs.SetString( "_myGold", msg.ToString() );
-        int num = _myGem = 0;
-        PlayerPrefs.SetString( "_myGem", num.ToString() );
+        ulong gold = _myGold = 0;
+        PlayerPrefs.SetString( "_myGold", gold.ToString() );
+        int gem = _myGem = 0;
+        PlayerPrefs.SetString( "_myGem", gem.ToString() );
 
         Singleton<UIManager>.Instance.ExportUI( "GoldUI" ).GetComponent< CurrentGoldUI >().UpdateGold();
         Singleton<UIManager>.Instance.ExportUI( "GemUI" ).GetComponent< CurrentGemUI >().UpdateGem();

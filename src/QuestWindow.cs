@@ -536,15 +536,15 @@ public class QuestWindow : BaseUI {
 	{
 		foreach(KeyValuePair<string, List<QuestItem>> item in _questDic)
 		{
-			foreach(QuestItem item2 in item.Value)
+			foreach(QuestItem quest in item.Value)
 			{
-				if(item2 == _currentItem)
+				if(quest == _currentItem)
 				{
-					Destroy (item2.gameObject);
-					item.Value.Remove(item2);
-					// item2.gameObject is read after Destroy, which is still valid since Destroy
+					Destroy (quest.gameObject);
+					item.Value.Remove(quest);
+					// quest.gameObject is read after Destroy, which is still valid since Destroy
 					// takes effect at the end of the frame.
-					this._deleteItem = item2.gameObject;
+					this._deleteItem = quest.gameObject;
 					StartCoroutine ("SortInven");
 					break;
 				}
@@ -577,14 +577,14 @@ public class QuestWindow : BaseUI {
 	/// </summary>
 	public void DeleteItem(QuestItem item)
 	{
-		foreach(KeyValuePair<string, List<QuestItem>> item2 in _questDic)
+		foreach(KeyValuePair<string, List<QuestItem>> entry in _questDic)
 		{
-			for(int i = item2.Value.Count - 1; i >= 0; i --)
+			for(int i = entry.Value.Count - 1; i >= 0; i --)
 			{
-				if(item2.Value[i] == item)
+				if(entry.Value[i] == item)
 				{
-					Destroy (item2.Value[i]);
-					item2.Value.RemoveAt(i);
+					Destroy (entry.Value[i]);
+					entry.Value.RemoveAt(i);
 					break;
 				}
 			
@@ -624,9 +624,9 @@ public class QuestWindow : BaseUI {
 			_tableList[i].Reposition();
 		}
 		foreach (KeyValuePair<string, List<QuestItem>> item in _questDic) {
-			foreach(QuestItem item2 in item.Value)
+			foreach(QuestItem quest in item.Value)
 			{
-				item2.CheckQuestAchieve();
+				quest.CheckQuestAchieve();
 			}
 
 

@@ -78,19 +78,19 @@ public class RapidSkill : BaseSkill {
 			switch(_state)
 			{
 			case RapidType.T_TYPE:
-				GameObject temparr = Singleton<EffectPoolManager>.Instance.ExportEffect("SkillEffect", _eff.name);
+				GameObject tempeff = Singleton<EffectPoolManager>.Instance.ExportEffect("SkillEffect", _eff.name);
 				// The pooled effect decides the strike kind: arrow, lightning or drop, checked in
 				// that order.
-				if(temparr.GetComponent<ArrowSkill>() != null)
-					temparr.GetComponent<ArrowSkill>().InitArrowSkill(_baseObj, _baseObj.GetComponent<BaseTower>().GetAP() + 
+				if(tempeff.GetComponent<ArrowSkill>() != null)
+					tempeff.GetComponent<ArrowSkill>().InitArrowSkill(_baseObj, _baseObj.GetComponent<BaseTower>().GetAP() + 
 						new Vector3(Random.Range(-1, 2), Random.Range(-1, 2), Random.Range(-1, 2)), _attackTarget, 
 						_hiteff, 1.0f, string.Empty);
-				else if(temparr.GetComponent<LightningSkill>() != null)
-					temparr.GetComponent<LightningSkill>().InitLightningSkill(_baseObj, _attackTarget, transform.position, 
+				else if(tempeff.GetComponent<LightningSkill>() != null)
+					tempeff.GetComponent<LightningSkill>().InitLightningSkill(_baseObj, _attackTarget, transform.position, 
 						_baseObj.GetComponent<BaseTower>().SkillPer, string.Empty);
-				else if(temparr.GetComponent<DropSkill>() != null)
-					temparr.GetComponent<DropSkill>().InitDropSkill(_baseObj, _attackTarget, _baseObj.GetComponent<BaseTower>().SkillPer, string.Empty);
-				temparr.transform.rotation = transform.rotation;		
+				else if(tempeff.GetComponent<DropSkill>() != null)
+					tempeff.GetComponent<DropSkill>().InitDropSkill(_baseObj, _attackTarget, _baseObj.GetComponent<BaseTower>().SkillPer, string.Empty);
+				tempeff.transform.rotation = transform.rotation;		
 				break;
 			case RapidType.R_TYPE:
 				break;

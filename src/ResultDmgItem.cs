@@ -70,24 +70,24 @@ public class ResultDmgItem : BaseUI {
 			_unitSprite.spriteName = "Tower_" + _settingTower.TowerNumber;
 			_unitNameLabel.text = _settingTower.TowerName;
 			
-			string numstr1 = string.Empty;
-			string numstr2 = string.Empty;
+			string upperPart = string.Empty;
+			string lowerPart = string.Empty;
 			// Splits into 억 (10^8) and 만 (10^4). Example: 250,030,000 shows "2억 3만"; the remainder
 			// under 만 is dropped.
 			if(_dmgStack >= 100000000)
 			{
-				numstr1 = (_dmgStack / 100000000).ToString(); 
-				numstr2 = ((_dmgStack % 100000000) / 10000).ToString();
-				_resultDmgLabel.text = _dmgStack % 100000000 == 0 ? numstr1 + "억" : numstr1 + "억 " + numstr2 + "만"; 
+				upperPart = (_dmgStack / 100000000).ToString(); 
+				lowerPart = ((_dmgStack % 100000000) / 10000).ToString();
+				_resultDmgLabel.text = _dmgStack % 100000000 == 0 ? upperPart + "억" : upperPart + "억 " + lowerPart + "만"; 
 			}
 			else if(_dmgStack < 100000000)
 			{
-				numstr1 = (_dmgStack / 10000).ToString();
-				numstr2 = (_dmgStack % 10000).ToString();
+				upperPart = (_dmgStack / 10000).ToString();
+				lowerPart = (_dmgStack % 10000).ToString();
 				// Example: 12,345 shows "1만 2345"; 50,000 shows "5만 ".
-				numstr2 = numstr2 == "0" ? string.Empty : numstr2;
+				lowerPart = lowerPart == "0" ? string.Empty : lowerPart;
 				// Below 10,000 only the remainder shows, so zero damage shows an empty label.
-				_resultDmgLabel.text = _dmgStack >= 10000 ? numstr1 + "만 " + numstr2 : numstr2;
+				_resultDmgLabel.text = _dmgStack >= 10000 ? upperPart + "만 " + lowerPart : lowerPart;
 			}
 		}
 	}

@@ -107,34 +107,34 @@ public class RewardWindow : BaseUI {
 		
 		foreach(KeyValuePair<int, int> k in Singleton<DropItemManager>.Instance.CurrentGetItemDic)
 		{
-			GameObject obj = Instantiate(Resources.Load("UI/Prefabs/Material Inventory Item")) as GameObject;
+			GameObject rewardObj = Instantiate(Resources.Load("UI/Prefabs/Material Inventory Item")) as GameObject;
 			
 			MaterialItem finalitem = (Instantiate(Resources.Load("MaterialItem/MaterialItem" + k.Key)) as GameObject).GetComponent<MaterialItem>();
 			
 			finalitem.ItemCnt = Singleton<DropItemManager>.Instance.CurrentGetItemDic[k.Key];
 			
-			obj.GetComponent<MaterialInventoryItem>().Item = finalitem;
-			obj.transform.parent = _itemParent;
-			obj.transform.localScale = new Vector3(1,1,1);
-			obj.GetComponent<MaterialInventoryItem>().ToolTip = true;
+			rewardObj.GetComponent<MaterialInventoryItem>().Item = finalitem;
+			rewardObj.transform.parent = _itemParent;
+			rewardObj.transform.localScale = new Vector3(1,1,1);
+			rewardObj.GetComponent<MaterialInventoryItem>().ToolTip = true;
 			
-			_rewardList.Add(obj);
+			_rewardList.Add(rewardObj);
 			
 			// Keys 0 and 1 are gold and gems and get a built tooltip; every higher key uses the
 			// item's own text.
 			if(k.Key > 1)
 			{
-				obj.GetComponent<MaterialInventoryItem>().SetToolTipText(finalitem.ItemExplan);
+				rewardObj.GetComponent<MaterialInventoryItem>().SetToolTipText(finalitem.ItemExplan);
 			}
 			else
 			{
 				switch(k.Key)
 				{
 				case 0:
-					obj.GetComponent<MaterialInventoryItem>().SetToolTipText("획득한 골드 : " + Singleton<DropItemManager>.Instance.GetGold().ToString("N0") + " 골드");
+					rewardObj.GetComponent<MaterialInventoryItem>().SetToolTipText("획득한 골드 : " + Singleton<DropItemManager>.Instance.GetGold().ToString("N0") + " 골드");
 					break;
 				case 1:
-					obj.GetComponent<MaterialInventoryItem>().SetToolTipText("획득한 잼 : " + k.Value.ToString() + " 잼");
+					rewardObj.GetComponent<MaterialInventoryItem>().SetToolTipText("획득한 잼 : " + k.Value.ToString() + " 잼");
 				break;
 				}
 				

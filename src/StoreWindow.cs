@@ -22,12 +22,12 @@ public class StoreWindow : BaseUI
         _panelList.Add(temp); temp = transform.Find("3. Panel - Ad").gameObject;
         _panelList.Add(temp);
 
-        GameObject temp2 = transform.Find("Main").Find("BtnGroup").Find("GemBtn").gameObject;
-        _btnList.Add(temp2);
-        temp2 = transform.Find("Main").Find("BtnGroup").Find("UnitBtn").gameObject;
-        _btnList.Add(temp2);
-        temp2 = transform.Find("Main").Find("BtnGroup").Find("AdBtn").gameObject;
-        _btnList.Add(temp2);
+        GameObject btn = transform.Find("Main").Find("BtnGroup").Find("GemBtn").gameObject;
+        _btnList.Add(btn);
+        btn = transform.Find("Main").Find("BtnGroup").Find("UnitBtn").gameObject;
+        _btnList.Add(btn);
+        btn = transform.Find("Main").Find("BtnGroup").Find("AdBtn").gameObject;
+        _btnList.Add(btn);
 
         // Counter label on the fourth unit-store item. It shows how many of the daily 10 are left,
         // for example "7 / 10" after 3 purchases.

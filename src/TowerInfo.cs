@@ -80,7 +80,7 @@ public class TowerInfo : BaseUI {
 	}
 
 
-	public void OnPress(bool hover) {
+	public void OnPress(bool isPressed) {
 	}
 
 	protected override void Awake() {
@@ -229,9 +229,9 @@ public class TowerInfo : BaseUI {
 	/// Clicking the same tower while the panel is fully open does nothing. Any other click,
 	/// including one made mid-tween, restarts the slide-in from x 1050.
 	/// </summary>
-	public void ActiveInfoWindow(BaseTower obj) {
+	public void ActiveInfoWindow(BaseTower tower) {
 		// 이미 UI가 활성화 상태이고 최근에 클릭한 타워가 같은 타워라면 함수종료.
-		if(_selectedTower == obj && _compare == 3)
+		if(_selectedTower == tower && _compare == 3)
 			return;
 
 		ActiveInfo = true;
@@ -246,7 +246,7 @@ public class TowerInfo : BaseUI {
 		// component.
 		this._twPosition.callWhenFinished = "FinishTween";
 
-		UpdateInfo(obj);
+		UpdateInfo(tower);
 
 		Singleton<SoundManager>.Instance.PlaySound("OpenWindow");
 	}
@@ -499,12 +499,12 @@ public class TowerInfo : BaseUI {
 	}
 
 	public void UpdateSideInfo(BaseTower tower) {
-		string _txt = tower.BuffExplan;
-		if(_txt != null)
-			if(_txt.Contains("^")) {
-				_txt = _txt.Replace("^", "\n");
+		string buffExplan = tower.BuffExplan;
+		if(buffExplan != null)
+			if(buffExplan.Contains("^")) {
+				buffExplan = buffExplan.Replace("^", "\n");
 			}
-		_explanLabel.text = tower.TowerExplan + "\n\n" + _txt;
+		_explanLabel.text = tower.TowerExplan + "\n\n" + buffExplan;
 		// All slots are relocked on every refresh so that a tower with fewer abilities does not
 		// keep the icons of the previous tower. Slot 0 is then selected by default.
 		for(int i=0; i<_potenSlot.Length; i++) {

@@ -133,7 +133,7 @@ public class TowerInfoBtn : BaseUI {
 	/// <summary>
 	/// true shows the upgrade caption, and false shows the reroll caption in pink.
 	/// </summary>
-	public void TransUpgToDice(bool ishit) {
-		this._upgradeLabel.text = ishit ? "[FFFFFF]업그레이드" : "[FF00A4]특성 재설정";
+	public void TransUpgToDice(bool isUpgrade) {
+		this._upgradeLabel.text = isUpgrade ? "[FFFFFF]업그레이드" : "[FF00A4]특성 재설정";
 	}
 }

@@ -245,8 +245,8 @@ public class TutorialManager : Singleton<TutorialManager> {
     /// <summary>
     /// Plays the episode at this index without checking it; indexes outside 0 and 1 throw.
     /// </summary>
-    public void TutorialStart(int sceneNumber) {
-        _epList[sceneNumber].StartEpisode();
+    public void TutorialStart(int epNumber) {
+        _epList[epNumber].StartEpisode();
     }
 
     

@@ -73,17 +73,17 @@ public class UIManager : Singleton<UIManager> {
 		FadeEffect.transform.localScale = new Vector3 (1f, 1f, 1f);
 		_uidic.Add ("Fade", FadeEffect);
 
-		GameObject FadeEffect2 = Instantiate (Resources.Load ("UI/Prefabs/BossHpBar")) as GameObject;
-		FadeEffect2.transform.parent = GameObject.Find ("2. BG - Panel").transform;
-		FadeEffect2.transform.localScale = new Vector3 (1f, 1f, 1f);
-		_uidic.Add ("RaidHpBar", FadeEffect2);
+		GameObject BossHpBar = Instantiate (Resources.Load ("UI/Prefabs/BossHpBar")) as GameObject;
+		BossHpBar.transform.parent = GameObject.Find ("2. BG - Panel").transform;
+		BossHpBar.transform.localScale = new Vector3 (1f, 1f, 1f);
+		_uidic.Add ("RaidHpBar", BossHpBar);
 
 		// Fade2 and Fade3 are two separate instances of the same prefab, one per layer, so each
 		// layer can be dimmed on its own.
-		GameObject FadeEffect1 = Instantiate (Resources.Load ("UI/Prefabs/Sprite - Fade2")) as GameObject;
-		FadeEffect1.transform.parent = GameObject.Find ("4. PopUp - Panel2").transform;
-		FadeEffect1.transform.localScale = new Vector3 (1f, 1f, 1f);
-		_uidic.Add ("Fade2", FadeEffect1);
+		GameObject FadeEffect2 = Instantiate (Resources.Load ("UI/Prefabs/Sprite - Fade2")) as GameObject;
+		FadeEffect2.transform.parent = GameObject.Find ("4. PopUp - Panel2").transform;
+		FadeEffect2.transform.localScale = new Vector3 (1f, 1f, 1f);
+		_uidic.Add ("Fade2", FadeEffect2);
 
 		GameObject FadeEffect3 = Instantiate (Resources.Load ("UI/Prefabs/Sprite - Fade2")) as GameObject;
 		FadeEffect3.transform.parent = GameObject.Find ("5. EndPanel").transform;
@@ -124,10 +124,10 @@ public class UIManager : Singleton<UIManager> {
 		RewardDia.transform.localPosition = new Vector3 (0f, -30f, 0f);
 		_uidic.Add ("RewardWindow", RewardDia);
 
-		GameObject SpeedStart = Instantiate (Resources.Load ("UI/Prefabs/WaveStopWindow")) as GameObject;
-		SpeedStart.transform.parent = GameObject.Find ("3. PopUp - Panel").transform;
-		SpeedStart.transform.localScale = new Vector3 (1f, 1f, 1f);
-		_uidic.Add ("WaveStopWindow", SpeedStart);
+		GameObject WaveStop = Instantiate (Resources.Load ("UI/Prefabs/WaveStopWindow")) as GameObject;
+		WaveStop.transform.parent = GameObject.Find ("3. PopUp - Panel").transform;
+		WaveStop.transform.localScale = new Vector3 (1f, 1f, 1f);
+		_uidic.Add ("WaveStopWindow", WaveStop);
 
 		GameObject Upgrade = Instantiate (Resources.Load ("UI/Prefabs/UpgradeWindow")) as GameObject;
 		Upgrade.transform.parent = GameObject.Find ("3. PopUp - Panel").transform;

@@ -471,7 +471,7 @@ public class UnitInventory : BaseUI {
     /// </summary>
     public void AddItem(GameObject tower)
     {
-        GameObject obj = Instantiate(Resources.Load("UI/Prefabs/UnitInvenItem")) as GameObject;
+        GameObject itemObj = Instantiate(Resources.Load("UI/Prefabs/UnitInvenItem")) as GameObject;
 
         BaseTower towerInfo = tower.GetComponent<BaseTower>();
         string towerName = towerInfo.GetTowerName();
@@ -482,17 +482,17 @@ public class UnitInventory : BaseUI {
         string atkType = towerInfo.GetAtkType();
         AbilityStat tempStat = towerInfo.GetComponent<AbilityStat>();
 
-        obj.GetComponent<UnitInventoryItem>().InitUnitInvenItem(towerNumber, towerName, towerClass, towerExplan, buffExplan, atkType, tempStat);
+        itemObj.GetComponent<UnitInventoryItem>().InitUnitInvenItem(towerNumber, towerName, towerClass, towerExplan, buffExplan, atkType, tempStat);
         // CopyAbil leaves out what the class and awakening add, so they are carried over here.
-        AbilityStat cardStat = obj.GetComponent<UnitInventoryItem>().BaseObj.Ability;
+        AbilityStat cardStat = itemObj.GetComponent<UnitInventoryItem>().BaseObj.Ability;
         cardStat.AddMultiStat("Upgrade", "Upgrade", tempStat.GetMultiStat("Upgrade"));
         cardStat.AddPlusStat("AtkSpd", "Upgrade", (float)tempStat.GetPlusStat("AtkSpd", "Upgrade"));
         cardStat.AddMultiStat("GemStatus", "Awaken", 0.4 * cardStat.AwakenCnt);
 
-        obj.transform.parent = _ItemParent;
-        obj.transform.localScale = new Vector3(1, 1, 1);
+        itemObj.transform.parent = _ItemParent;
+        itemObj.transform.localScale = new Vector3(1, 1, 1);
         _ItemParent.GetComponent<UITable>().Reposition();
-        _itemList.Add(obj.GetComponent<UnitInventoryItem>());
+        _itemList.Add(itemObj.GetComponent<UnitInventoryItem>());
 
         Singleton<PlayerData>.Instance.SaveUnitInventory();
     }
@@ -502,7 +502,7 @@ public class UnitInventory : BaseUI {
     /// </summary>
     public BaseTower AddItem(int tn, int enchantCnt, string str, int awakenCnt = 0)
     {
-        GameObject obj = Instantiate(Resources.Load("UI/Prefabs/UnitInvenItem")) as GameObject;
+        GameObject itemObj = Instantiate(Resources.Load("UI/Prefabs/UnitInvenItem")) as GameObject;
         GameObject newTower = Resources.Load("Tower/TowerPrefabs/Tower_" + tn) as GameObject;
 
         BaseTower towerInfo = newTower.GetComponent<BaseTower>();
@@ -514,16 +514,16 @@ public class UnitInventory : BaseUI {
         string atkType = towerInfo.GetAtkType();
         AbilityStat tempStat = towerInfo.GetComponent<AbilityStat>();
 
-        obj.GetComponent<UnitInventoryItem>().InitUnitInvenItem(towerNumber, towerName, towerClass, towerExplan, buffExplan, atkType, tempStat);
-        obj.GetComponent<UnitInventoryItem>().BaseObj.Ability.EnchantCnt = enchantCnt;
-        obj.GetComponent<UnitInventoryItem>().BaseObj.SettingAbilty(str, enchantCnt, false, awakenCnt);
+        itemObj.GetComponent<UnitInventoryItem>().InitUnitInvenItem(towerNumber, towerName, towerClass, towerExplan, buffExplan, atkType, tempStat);
+        itemObj.GetComponent<UnitInventoryItem>().BaseObj.Ability.EnchantCnt = enchantCnt;
+        itemObj.GetComponent<UnitInventoryItem>().BaseObj.SettingAbilty(str, enchantCnt, false, awakenCnt);
 
-        obj.transform.parent = _ItemParent;
-        obj.transform.localScale = new Vector3(1, 1, 1);
+        itemObj.transform.parent = _ItemParent;
+        itemObj.transform.localScale = new Vector3(1, 1, 1);
         _ItemParent.GetComponent<UITable>().Reposition();
-        _itemList.Add(obj.GetComponent<UnitInventoryItem>());
-        obj.GetComponent<UnitInventoryItem>().UpdateMainInfo();
-        return obj.GetComponent<UnitInventoryItem>().BaseObj;
+        _itemList.Add(itemObj.GetComponent<UnitInventoryItem>());
+        itemObj.GetComponent<UnitInventoryItem>().UpdateMainInfo();
+        return itemObj.GetComponent<UnitInventoryItem>().BaseObj;
     }
 
     /// <summary>
@@ -532,7 +532,7 @@ public class UnitInventory : BaseUI {
     /// </summary>
     public void AddItem()
     {
-        GameObject obj = Instantiate(Resources.Load("UI/Prefabs/UnitInvenItem")) as GameObject;
+        GameObject itemObj = Instantiate(Resources.Load("UI/Prefabs/UnitInvenItem")) as GameObject;
         GameObject newTower = Resources.Load("Tower/TowerPrefabs/Tower_" + Random.Range(0, 55)) as GameObject;
 
         BaseTower towerInfo = newTower.GetComponent<BaseTower>();
@@ -544,12 +544,12 @@ public class UnitInventory : BaseUI {
         string atkType = towerInfo.GetAtkType();
         AbilityStat tempStat = towerInfo.GetComponent<AbilityStat>();
 
-        obj.GetComponent<UnitInventoryItem>().InitUnitInvenItem(towerNumber, towerName, towerClass, towerExplan, buffExplan, atkType, tempStat);
+        itemObj.GetComponent<UnitInventoryItem>().InitUnitInvenItem(towerNumber, towerName, towerClass, towerExplan, buffExplan, atkType, tempStat);
 
-        obj.transform.parent = _ItemParent;
-        obj.transform.localScale = new Vector3(1, 1, 1);
+        itemObj.transform.parent = _ItemParent;
+        itemObj.transform.localScale = new Vector3(1, 1, 1);
         _ItemParent.GetComponent<UITable>().Reposition();
-        _itemList.Add(obj.GetComponent<UnitInventoryItem>());
+        _itemList.Add(itemObj.GetComponent<UnitInventoryItem>());
         _newCnt++;
         _newCntObj.SetActive(true);
         _newCntObj.transform.Find("Label").GetComponent<UILabel>().text = _newCnt.ToString();

@@ -25,9 +25,9 @@ public class VersonCheck : MonoBehaviour
 
         string versionText = www.text.Substring(index, 30);
 
-        int softwareVersion = versionText.IndexOf(" ");
+        int spaceIndex = versionText.IndexOf(" ");
         // Takes the 3 characters after the first space in the 30-character slice.
-        string playStoreVersion = versionText.Substring(softwareVersion + 1, 3);
+        string playStoreVersion = versionText.Substring(spaceIndex + 1, 3);
 
         if (playStoreVersion == "1.7")
         {
