@@ -280,7 +280,7 @@ public class AbilityStat : MonoBehaviour {
 	/// <summary>
 	/// type2 must be a category key created in Awake, or the lookup throws.
 	/// </summary>
-	public bool ConstainStat(string type, string type2, string name) {
+	public bool ContainStat(string type, string type2, string name) {
 		switch(type) {
 		case "Plus":
 			if(_plusStat[type2].ContainsKey(name)) {return true;}

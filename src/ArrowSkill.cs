@@ -25,7 +25,7 @@ public class ArrowSkill : BaseSkill
     private GameObject _rangeEff;
     [SerializeField]
     private float _height = 1f;
-    private float _gravity;
+    private float _flightTime;
     private Vector3 _destPoint;
     private float _distance;
 
@@ -45,7 +45,7 @@ public class ArrowSkill : BaseSkill
     private void OnEnable()
     {
         OnEnableChild();
-        _gravity = 0f;
+        _flightTime = 0f;
     }
 
     private void OnDisable()
@@ -170,15 +170,15 @@ public class ArrowSkill : BaseSkill
     /// </summary>
     private void MoveParabola()
     {
-        _gravity += Time.deltaTime;
+        _flightTime += Time.deltaTime;
 
-        transform.position += Vector3.up * _height * Mathf.Sin(Mathf.PI * _gravity * 4);
+        transform.position += Vector3.up * _height * Mathf.Sin(Mathf.PI * _flightTime * 4);
 
         transform.position += _distance * _skillDir * Time.deltaTime * 2f;
-        if (_gravity > 0.48f)
+        if (_flightTime > 0.48f)
         {
             // Resets the timer because this pooled object is reused on its next enable.
-            _gravity = 0f;
+            _flightTime = 0f;
 
             if (_arrowType == ArrowType.PALA_TYPE)
             {

@@ -110,7 +110,7 @@ public class ChainSkill : BaseSkill {
 		_monList.Clear ();
 		_monList.Add (_attackTarget.GetComponent<BaseFsm> ());
 		List<BaseFsm> _nearMonList = new List<BaseFsm> ();
-		Singleton<MonsterManager>.Instance.GetNearMonster (_nearMonList);
+		Singleton<MonsterManager>.Instance.GetLiveMonsters (_nearMonList);
 
 		while (true) {
 			if(_nearMonList.Count < 1){

@@ -22,7 +22,7 @@ public class EnchantWindow : BaseUI
 
     private BaseTower _baseTower;
 
-    private int _successLate;
+    private int _successRate;
     private ulong _enchantCost;
     private int _plusDamage;
 
@@ -66,7 +66,7 @@ public class EnchantWindow : BaseUI
         #endregion
 
         #region RESULT
-        if(_successLate >= randomDice)
+        if(_successRate >= randomDice)
         {
             _baseTower.Ability.EnchantCnt++;
 
@@ -153,34 +153,34 @@ public class EnchantWindow : BaseUI
                 switch(_baseTower.Ability.EnchantCnt)
                 {
                     case 0:
-                        _successLate = 100;
+                        _successRate = 100;
                         break;
                     case 1:
-                        _successLate = 95;
+                        _successRate = 95;
                         break;
                     case 2:
-                        _successLate = 95;
+                        _successRate = 95;
                         break;
                     case 3:
-                        _successLate = 90;
+                        _successRate = 90;
                         break;
                     case 4:
-                        _successLate = 90;
+                        _successRate = 90;
                         break;
                     case 5:
-                        _successLate = 85;
+                        _successRate = 85;
                         break;
                     case 6:
-                        _successLate = 85;
+                        _successRate = 85;
                         break;
                     case 7:
-                        _successLate = 80;
+                        _successRate = 80;
                         break;
                     case 8:
-                        _successLate = 80;
+                        _successRate = 80;
                         break;
                     case 9:
-                        _successLate = 75;
+                        _successRate = 75;
                         break;
                 }
                 break;
@@ -193,34 +193,34 @@ public class EnchantWindow : BaseUI
                 switch (_baseTower.Ability.EnchantCnt)
                 {
                     case 0:
-                        _successLate = 85;
+                        _successRate = 85;
                         break;
                     case 1:
-                        _successLate = 80;
+                        _successRate = 80;
                         break;
                     case 2:
-                        _successLate = 80;
+                        _successRate = 80;
                         break;
                     case 3:
-                        _successLate = 75;
+                        _successRate = 75;
                         break;
                     case 4:
-                        _successLate = 75;
+                        _successRate = 75;
                         break;
                     case 5:
-                        _successLate = 70;
+                        _successRate = 70;
                         break;
                     case 6:
-                        _successLate = 70;
+                        _successRate = 70;
                         break;
                     case 7:
-                        _successLate = 65;
+                        _successRate = 65;
                         break;
                     case 8:
-                        _successLate = 65;
+                        _successRate = 65;
                         break;
                     case 9:
-                        _successLate = 60;
+                        _successRate = 60;
                         break;
                 }
                 break;
@@ -232,49 +232,49 @@ public class EnchantWindow : BaseUI
                 switch(_baseTower.Ability.EnchantCnt)
                 {
                     case 0:
-                        _successLate = 70;
+                        _successRate = 70;
                         break;
                     case 1:
-                        _successLate = 65;
+                        _successRate = 65;
                         break;
                     case 2:
-                        _successLate = 65;
+                        _successRate = 65;
                         break;
                     case 3:
-                        _successLate = 60;
+                        _successRate = 60;
                         break;
                     case 4:
-                        _successLate = 60;
+                        _successRate = 60;
                         break;
                     case 5:
-                        _successLate = 55;
+                        _successRate = 55;
                         break;
                     case 6:
-                        _successLate = 55;
+                        _successRate = 55;
                         break;
                     case 7:
-                        _successLate = 50;
+                        _successRate = 50;
                         break;
                     case 8:
-                        _successLate = 45;
+                        _successRate = 45;
                         break;
                     case 9:
-                        _successLate = 40;
+                        _successRate = 40;
                         break;
                     case 10:
-                        _successLate = 40;
+                        _successRate = 40;
                         break;
                     case 11:
-                        _successLate = 40;
+                        _successRate = 40;
                         break;
                     case 12:
-                        _successLate = 40;
+                        _successRate = 40;
                         break;
                     case 13:
-                        _successLate = 40;
+                        _successRate = 40;
                         break;
                     case 14:
-                        _successLate = 40;
+                        _successRate = 40;
                         break;
 
                 }
@@ -289,49 +289,49 @@ public class EnchantWindow : BaseUI
                 switch (_baseTower.Ability.EnchantCnt)
                 {
                     case 0:
-                        _successLate = 40;
+                        _successRate = 40;
                         break;
                     case 1:
-                        _successLate = 40;
+                        _successRate = 40;
                         break;
                     case 2:
-                        _successLate = 35;
+                        _successRate = 35;
                         break;
                     case 3:
-                        _successLate = 35;
+                        _successRate = 35;
                         break;
                     case 4:
-                        _successLate = 35;
+                        _successRate = 35;
                         break;
                     case 5:
-                        _successLate = 30;
+                        _successRate = 30;
                         break;
                     case 6:
-                        _successLate = 30;
+                        _successRate = 30;
                         break;
                     case 7:
-                        _successLate = 30;
+                        _successRate = 30;
                         break;
                     case 8:
-                        _successLate = 25;
+                        _successRate = 25;
                         break;
                     case 9:
-                        _successLate = 25;
+                        _successRate = 25;
                         break;
                     case 10:
-                        _successLate = 25;
+                        _successRate = 25;
                         break;
                     case 11:
-                        _successLate = 20;
+                        _successRate = 20;
                         break;
                     case 12:
-                        _successLate = 20;
+                        _successRate = 20;
                         break;
                     case 13:
-                        _successLate = 20;
+                        _successRate = 20;
                         break;
                     case 14:
-                        _successLate = 20;
+                        _successRate = 20;
                         break;
                 }
 
@@ -347,64 +347,64 @@ public class EnchantWindow : BaseUI
                     switch (_baseTower.Ability.EnchantCnt)
                     {
                         case 0:
-                            _successLate = 15;
+                            _successRate = 15;
                             break;
                         case 1:
-                            _successLate = 10;
+                            _successRate = 10;
                             break;
                         case 2:
-                            _successLate = 10;
+                            _successRate = 10;
                             break;
                         case 3:
-                            _successLate = 10;
+                            _successRate = 10;
                             break;
                         case 4:
-                            _successLate = 10;
+                            _successRate = 10;
                             break;
                         case 5:
-                            _successLate = 10;
+                            _successRate = 10;
                             break;
                         case 6:
-                            _successLate = 10;
+                            _successRate = 10;
                             break;
                         case 7:
-                            _successLate = 10;
+                            _successRate = 10;
                             break;
                         case 8:
-                            _successLate = 10;
+                            _successRate = 10;
                             break;
                         case 9:
-                            _successLate = 10;
+                            _successRate = 10;
                             break;
                         case 10:
-                            _successLate = 10;
+                            _successRate = 10;
                             break;
                         case 11:
-                            _successLate = 10;
+                            _successRate = 10;
                             break;
                         case 12:
-                            _successLate = 10;
+                            _successRate = 10;
                             break;
                         case 13:
-                            _successLate = 10;
+                            _successRate = 10;
                             break;
                         case 14:
-                            _successLate = 10;
+                            _successRate = 10;
                             break;
                         case 15:
-                            _successLate = 9;
+                            _successRate = 9;
                             break;
                         case 16:
-                            _successLate = 8;
+                            _successRate = 8;
                             break;
                         case 17:
-                            _successLate = 7;
+                            _successRate = 7;
                             break;
                         case 18:
-                            _successLate = 6;
+                            _successRate = 6;
                             break;
                         case 19:
-                            _successLate = 5;
+                            _successRate = 5;
                             break;
 
 
@@ -412,7 +412,7 @@ public class EnchantWindow : BaseUI
                 }
                 else
                 {
-                    _successLate = 100;
+                    _successRate = 100;
                     _plusDamage = 100;
                     _enchantCost = (ulong)2000000000 + (ulong)300000000 * ((ulong)(_baseTower.Ability.EnchantCnt - 20) + 1);
                 }
@@ -428,7 +428,7 @@ public class EnchantWindow : BaseUI
         _curAtkLabel.text = _baseTower.Ability.OriAtkDmg.ToString();
         _nextAtkLabel.text = (_baseTower.Ability.OriAtkDmg + _plusDamage).ToString() + "(+" + _plusDamage.ToString() + ")" ;
         _costLabel.text = _enchantCost.ToString("N0") + " Gold";
-        _successValueLabel.text = _successLate.ToString() + " %";
+        _successValueLabel.text = _successRate.ToString() + " %";
     }
 
 

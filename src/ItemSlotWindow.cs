@@ -11,7 +11,7 @@ public class ItemSlotWindow : BaseUI {
 	/// Tween state: 0 hidden, 1 sliding in, 3 shown, 2 sliding out. FinishTween moves 1 to 3 and 2
 	/// to 0.
 	/// </summary>
-	private int _compare = 0;
+	private int _slideState = 0;
 	private GameObject _selectSquare;
 	private GameObject _parent;
 	private UILabel _explanLabel;
@@ -125,9 +125,9 @@ public class ItemSlotWindow : BaseUI {
 	/// The tween calls this by name through callWhenFinished. Only a slide-out hides the object.
 	/// </summary>
 	public void FinishTween() {
-		switch(_compare) {
-			case 1: _compare = 3; break;
-			case 2: _compare = 0; this.gameObject.SetActive(false); break;
+		switch(_slideState) {
+			case 1: _slideState = 3; break;
+			case 2: _slideState = 0; this.gameObject.SetActive(false); break;
 		}
 	}
 
@@ -135,7 +135,7 @@ public class ItemSlotWindow : BaseUI {
 
 		// While a tower is selected and the panel is fully shown, it is not reopened. Otherwise it
 		// restarts from off-screen.
-		if(Singleton <TowerManager>.Instance.SelectedTower != null && _compare == 3) {
+		if(Singleton <TowerManager>.Instance.SelectedTower != null && _slideState == 3) {
 			return;
 		}
 
@@ -146,7 +146,7 @@ public class ItemSlotWindow : BaseUI {
 		// from and to are set after PlayForward has started. The tween reads them on later frames.
 		_twPosition.from = new Vector3(-900, -60, 0);
 		_twPosition.to = new Vector3(-510, -60, 0);
-		_compare = 1;
+		_slideState = 1;
 		_twPosition.callWhenFinished = "FinishTween";
 		SelectItem(0);
 		Singleton <SoundManager>.Instance.PlaySound("OpenWindow");
@@ -156,7 +156,7 @@ public class ItemSlotWindow : BaseUI {
 
 		// Closing is allowed only from the fully shown state, so a close during the slide-in is
 		// ignored.
-		if(_compare != 3) {
+		if(_slideState != 3) {
 			return;
 		}
 
@@ -165,7 +165,7 @@ public class ItemSlotWindow : BaseUI {
 		_twPosition.PlayForward();
 		_twPosition.from = new Vector3(-510, -60, 0);
 		_twPosition.to = new Vector3(-900, -60, 0);
-		_compare = 2;
+		_slideState = 2;
 		_twPosition.callWhenFinished = "FinishTween";
 		Singleton <SoundManager>.Instance.PlaySound("OpenWindow");
 	}

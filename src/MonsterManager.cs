@@ -140,8 +140,8 @@ public class MonsterManager : Singleton<MonsterManager>
         // the cleared stage.
         if(!raid)
         { 
-            if (PlayerData.Instance.MyCurrentStateNumber <= currentStage)
-                PlayerData.Instance.MyCurrentStateNumber = currentStage + 1;
+            if (PlayerData.Instance.MyCurrentStageNumber <= currentStage)
+                PlayerData.Instance.MyCurrentStageNumber = currentStage + 1;
 
             // CurrentStage - 1 is passed, so the quest index seems to count from 0 while stages
             // count from 1.
@@ -933,10 +933,10 @@ public class MonsterManager : Singleton<MonsterManager>
     }
 
     /// <summary>
-    /// Gets the near monster.
+    /// Fills outList with every living monster.
     /// </summary>
     /// <param name="outList">Out list.</param>
-    public void GetNearMonster(List<BaseFsm> outList)
+    public void GetLiveMonsters(List<BaseFsm> outList)
     {
         outList.Clear();
 

@@ -316,7 +316,7 @@ public class PlayerData : Singleton<PlayerData> {
         }
     }
     
-    public int MyCurrentStateNumber
+    public int MyCurrentStageNumber
     {
         get { return _myCurrnetStageNumber; }
         set { _myCurrnetStageNumber = value; }

@@ -16,7 +16,7 @@ public class TowerInfo : BaseUI {
 	/// Tween state: 0 hidden, 1 sliding in, 3 fully open, 2 sliding out. FinishTween moves 1 to 3
 	/// and 2 to 0, and open/close checks depend on these exact values.
 	/// </summary>
-	private int				_compare; // 1 : Open, 2 : Close
+	private int				_slideState; // 1 : Open, 2 : Close
 	private bool			_activeInfo;
 
 	public bool ActiveInfo {
@@ -213,13 +213,13 @@ public class TowerInfo : BaseUI {
 	/// it stays visible while it moves.
 	/// </summary>
 	public void FinishTween() {
-		switch(_compare) {
+		switch(_slideState) {
 		case 1:
-			_compare = 3;
+			_slideState = 3;
 			break;
 
 		case 2:
-			_compare = 0;
+			_slideState = 0;
 			this.gameObject.SetActive(false);
 			break;
 		}
@@ -231,7 +231,7 @@ public class TowerInfo : BaseUI {
 	/// </summary>
 	public void ActiveInfoWindow(BaseTower tower) {
 		// 이미 UI가 활성화 상태이고 최근에 클릭한 타워가 같은 타워라면 함수종료.
-		if(_selectedTower == tower && _compare == 3)
+		if(_selectedTower == tower && _slideState == 3)
 			return;
 
 		ActiveInfo = true;
@@ -241,7 +241,7 @@ public class TowerInfo : BaseUI {
 		this._twPosition.PlayForward();
 		this._twPosition.from = new Vector3(1050, 40, 0);
 		this._twPosition.to = new Vector3(540, 40, 0);
-		this._compare = 1;
+		this._slideState = 1;
 		// callWhenFinished is set every time because the close path reuses the same tween
 		// component.
 		this._twPosition.callWhenFinished = "FinishTween";
@@ -256,7 +256,7 @@ public class TowerInfo : BaseUI {
 	/// still sliding has no effect.
 	/// </summary>
 	public void DeActiveInfoWindow() {
-		if(_compare != 3)
+		if(_slideState != 3)
 			return;
 
 		ActiveInfo = false;
@@ -265,7 +265,7 @@ public class TowerInfo : BaseUI {
 		this._twPosition.PlayForward();
 		this._twPosition.from = new Vector3(540, 40, 0);
 		this._twPosition.to = new Vector3(1050, 40, 0);
-		this._compare = 2;
+		this._slideState = 2;
 		this._twPosition.callWhenFinished = "FinishTween";
 
 		Singleton<SoundManager>.Instance.PlaySound("OpenWindow");

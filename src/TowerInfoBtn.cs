@@ -40,7 +40,7 @@ public class TowerInfoBtn : BaseUI {
 			}
 			break;
 		case BtnState.AddInven :
-			Singleton<TowerManager>.Instance.TransInvenToTeam();
+			Singleton<TowerManager>.Instance.TransTeamToInven();
 			Singleton<SoundManager>.Instance.PlaySound("ClickSound");
 			break;
 		case BtnState.Upgrade :

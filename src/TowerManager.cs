@@ -262,7 +262,7 @@ public class TowerManager : Singleton<TowerManager>
     /// <summary>
     /// 랜덤으로 생성된 유닛을 유닛 인벤토리에 추가합니다.
     /// </summary>
-    public void TransInvenToTeam()
+    public void TransTeamToInven()
     {
         if (!UIManager.Instance.ExportUI("UnitInventory").GetComponent<UnitInventory>().CompareInventoryCnt())
         {
@@ -362,7 +362,7 @@ public class TowerManager : Singleton<TowerManager>
     /// Always instantiates a new tower, never from the pool, and restores its items and potentials
     /// from abil.
     /// </summary>
-    public GameObject TransTeamToInven(GameObject tp, int tn, int enchant, string tc, AbilityStat abil)
+    public GameObject TransInvenToTeam(GameObject tp, int tn, int enchant, string tc, AbilityStat abil)
     {
         var temp = "Tower/TowerPrefabs/Tower_" + tn;
         var clone = Instantiate(Resources.Load(temp), tp.transform.position, tp.transform.rotation) as GameObject;

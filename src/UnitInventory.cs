@@ -615,7 +615,7 @@ public class UnitInventory : BaseUI {
     /// </summary>
     public GameObject ExportItem(GameObject tp)
     {
-        GameObject dummyUnit = Singleton<TowerManager>.Instance.TransTeamToInven(tp,_selectedItem.BaseObj.TowerNumber, _selectedItem.BaseObj.Ability.EnchantCnt, _selectedItem.BaseObj.GetClassName(), _selectedItem.BaseObj.Ability);
+        GameObject dummyUnit = Singleton<TowerManager>.Instance.TransInvenToTeam(tp,_selectedItem.BaseObj.TowerNumber, _selectedItem.BaseObj.Ability.EnchantCnt, _selectedItem.BaseObj.GetClassName(), _selectedItem.BaseObj.Ability);
         
         DeleteItem(false);
 

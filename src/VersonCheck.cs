@@ -6,7 +6,7 @@ using System.Collections;
 /// </summary>
 public class VersonCheck : MonoBehaviour
 {
-    private IEnumerator test()
+    private IEnumerator CheckStoreVersion()
     {
         WWW www = new WWW("https://play.google.com/store/apps/details?id=com.example.towergame&hl=ko");
         while (!www.isDone)
@@ -39,6 +39,6 @@ public class VersonCheck : MonoBehaviour
 
     void Awake()
     {
-        StartCoroutine("test");
+        StartCoroutine("CheckStoreVersion");
     }
 }

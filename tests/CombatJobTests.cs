@@ -109,7 +109,7 @@ public class CombatJobTests : CombatScene
         Assert.Equal(2, reward.transform.Find("Reward/Panel/ItemTable").childCount);
         Assert.Equal(new[] { 1, 21, 0, 0 }, Quests.DayQuestList);
         Assert.Equal(1, Quests.StageClearList[0]);
-        Assert.Equal(2, Data.MyCurrentStateNumber);
+        Assert.Equal(2, Data.MyCurrentStageNumber);
         Assert.Equal(25, Hp.CurrentLife);
         Assert.Equal("IDLE", Monsters.GetStageState());
         Assert.False(board.activeSelf);
@@ -198,7 +198,7 @@ public class CombatJobTests : CombatScene
         var reward = UI.ExportUI("RewardWindow");
         Assert.Equal("클리어한 던전 : Raid 1", Text(reward, "Stage/Label - ClearDungeon"));
         Assert.Equal(0, Quests.StageClearList[0]);
-        Assert.Equal(0, Data.MyCurrentStateNumber);
+        Assert.Equal(0, Data.MyCurrentStageNumber);
 
         UI.DeActivePopUp("RewardWindow");
         UI.ActivePopUp("RaidModeWindow");

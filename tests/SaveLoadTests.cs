@@ -50,7 +50,7 @@ public class SaveLoadTests : MainSceneSetup
         Materials.AddItem(5, 1, false);
         Singleton<QuestManager>.Instance.StageClear(2, 3);
         Singleton<QuestManager>.Instance.DayQuestList[1] = 17;
-        Data.MyCurrentStateNumber = 6;
+        Data.MyCurrentStageNumber = 6;
 
         EngineLoop.Pause(true);
         Restart();
@@ -67,7 +67,7 @@ public class SaveLoadTests : MainSceneSetup
         Assert.Equal(new[] { "3:12", "5:1" }, Materials.ItemList.Select(m => m.Item.SerialNumber + ":" + m.Item.ItemCnt));
         Assert.Equal(3, Singleton<QuestManager>.Instance.StageClearList[2]);
         Assert.Equal(17, Singleton<QuestManager>.Instance.DayQuestList[1]);
-        Assert.Equal(6, Data.MyCurrentStateNumber);
+        Assert.Equal(6, Data.MyCurrentStageNumber);
         Assert.Empty(Errors());
     }
 
