@@ -126,7 +126,7 @@ public class BaseTower : BaseFsm
         }
     }
 
-    public void SettingAbilty(string tc, int enchant, bool ishit = true, int awakenCnt = 0)
+    public void SettingAbilty(string tc, int enchant, bool createBottom = true, int awakenCnt = 0)
     {
         // Unknown names leave the class unchanged, but the same string is still passed to
         // AdjustAbility below.
@@ -141,7 +141,7 @@ public class BaseTower : BaseFsm
 
         // The class must be set before CreateBottom, since the marker prefab is chosen from
         // _twClass.
-        if (ishit) CreateBottom();
+        if (createBottom) CreateBottom();
 
         Ability.EnchantCnt = enchant;
         Ability.AdjustAbility(tc);

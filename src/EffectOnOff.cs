@@ -48,12 +48,12 @@ public class EffectOnOff : BaseUI
         Singleton<SoundManager>.Instance.PlaySound("ClickSound");
     }
 
-    public void UpdateSwitch(bool ishit)
+    public void UpdateSwitch(bool isOn)
     {
         // Found lazily under the main camera, because Camera.main may not be ready during Awake.
         if(_EffectCamera == null)
             _EffectCamera = Camera.main.transform.Find("Effect Camera").gameObject;
-        if(ishit)
+        if(isOn)
         {
             _switch.transform.localPosition = _switchOnPos;
             _label.transform.localPosition = _labelOnPos;

@@ -116,9 +116,9 @@ public class InventoryBtn : BaseUI {
         }
     }
 
-    public void TransUpgToDice(bool ishit)
+    public void TransUpgToDice(bool isUpgrade)
     {
-        _upgradeLabel.text = ishit ? "[FFFFFF]업그레이드" : "[FF00A4]특성 재설정";
+        _upgradeLabel.text = isUpgrade ? "[FFFFFF]업그레이드" : "[FF00A4]특성 재설정";
     }
 
     protected override void Awake()

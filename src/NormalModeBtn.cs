@@ -27,9 +27,9 @@ public class NormalModeBtn : BaseUI
 	// 비활성화때 보이는 지역
 	private Vector3 _oriPos = new Vector3(571.0f, -131.0f, 0.0f);
 
-	public void UpdateBtn(bool ishit)
+	public void UpdateBtn(bool isDungeon)
 	{
-		if(ishit)
+		if(isDungeon)
 		{
 			_dungeon.SetActive(true);
 			_stop.SetActive(false);

@@ -208,10 +208,10 @@ public class NormalModeItem : MonoBehaviour
 	/// Descriptions are filled only for serial numbers 0 and 1; any other item keeps its existing
 	/// text.
 	/// </summary>
-	public void AddItem(MaterialItem item, bool ishit = true)
+	public void AddItem(MaterialItem item, bool setExplan = true)
 	{
 		this._dropItemList.Add(item);
-		if(ishit)
+		if(setExplan)
 		{
 			if(item.SerialNumber == 0)
 			{

@@ -67,7 +67,7 @@ public class QuestBtn : BaseUI
 
     }
 
-    public void UpdateLabel(bool ishit)
+    public void UpdateLabel(bool isSelected)
     {
         // Lazily resolved so UpdateLabel works even if called before Awake ran on this button.
         if(_titleLabel == null)
@@ -77,11 +77,11 @@ public class QuestBtn : BaseUI
         {
             case BtnType.Main :
                 // Orange colour tag marks the tab that is selected, white the other.
-                _titleLabel.text = ishit ? "[FFAE00]메인 퀘스트" : "[FFFFFF]메인 퀘스트";
+                _titleLabel.text = isSelected ? "[FFAE00]메인 퀘스트" : "[FFFFFF]메인 퀘스트";
                 break;
 
             case BtnType.DayDay :
-                _titleLabel.text = ishit ? "[FFAE00]일일 퀘스트" : "[FFFFFF]일일 퀘스트";
+                _titleLabel.text = isSelected ? "[FFAE00]일일 퀘스트" : "[FFFFFF]일일 퀘스트";
                 break;
         }
     }

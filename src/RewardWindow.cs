@@ -73,7 +73,7 @@ public class RewardWindow : BaseUI {
 		}
 	}
 	
-	public void UpdateDpsUI(bool ishit = true)
+	public void UpdateDpsUI(bool updateLabels = true)
 	{
 		List<TowerPlace> temptplist = Singleton<TowerManager>.Instance.GetTPList();
 		
@@ -90,8 +90,8 @@ public class RewardWindow : BaseUI {
 		_uitowerList[8].SettingTower = temptplist[0].MyTower != null ? temptplist[0].MyTower.GetComponent<BaseTower>() : null;
 		_uitowerList[9].SettingTower = temptplist[5].MyTower != null ? temptplist[5].MyTower.GetComponent<BaseTower>() : null;
 
-		// With ishit false only the tower links change and the shown text is left stale.
-		if(ishit)
+		// With updateLabels false only the tower links change and the shown text is left stale.
+		if(updateLabels)
 		{
 			for(int i = 0 ; i < 10 ; i++)
 			{
@@ -163,7 +163,7 @@ public class RewardWindow : BaseUI {
 		UpdateDpsUI();
 	}
 	
-	public void ClearList(bool ishit = false)
+	public void ClearList(bool resetDmg = false)
 	{
 		// Goes backwards so RemoveAt does not shift items not yet visited.
 		for(int i = _rewardList.Count - 1 ; i >= 0 ; i--)
@@ -173,7 +173,7 @@ public class RewardWindow : BaseUI {
 			_rewardList.RemoveAt(i);
 		}
 		
-		if(ishit)
+		if(resetDmg)
 		{
 			for(int i = 0 ; i < _uitowerList.Count ; i++)
 			{

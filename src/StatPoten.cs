@@ -44,7 +44,7 @@ public class StatPoten : BasePoten {
     [SerializeField]
     private GameObject _buff;
     /// <summary>
-    /// Not read or written in the shown code.
+    /// Never read or written.
     /// </summary>
     private GameObject _activeBuff;
 

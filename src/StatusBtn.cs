@@ -59,7 +59,7 @@ public class StatusBtn : BaseUI {
         }
     }
 
-    public void UpdateBtn(bool ishit)
+    public void UpdateBtn(bool isSelected)
     {
         // UpdateBtn can be called before Awake has run, so the label is looked up on demand.
         if (_label == null)
@@ -70,10 +70,10 @@ public class StatusBtn : BaseUI {
             case BtnState.Atk:
                 // The NGUI colour prefix highlights the label of the selected tab. Unselected tabs
                 // use white.
-                _label.text = ishit ? "[FFA400]공격 능력" : "[FFFFFF]공격 능력";
+                _label.text = isSelected ? "[FFA400]공격 능력" : "[FFFFFF]공격 능력";
                 break;
             case BtnState.Etc:
-                _label.text = ishit ? "[FFA400]기타 능력" : "[FFFFFF]기타 능력";
+                _label.text = isSelected ? "[FFA400]기타 능력" : "[FFFFFF]기타 능력";
                 break;
         }
     }

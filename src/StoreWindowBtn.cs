@@ -49,21 +49,21 @@ public class StoreWindowBtn : BaseUI {
 
     }
     /// <summary>
-    /// Highlights the label with [FFAE00] when ishit is true and uses white otherwise. Open and
+    /// Highlights the label with [FFAE00] when isSelected is true and uses white otherwise. Open and
     /// Exit buttons ignore this call, which matters because their _label is null.
     /// </summary>
-    public void UpdateLabel(bool ishit)
+    public void UpdateLabel(bool isSelected)
     {
         switch (_type)
         {
             case useType.GemStore:
-                _label.text = (ishit) ? "[FFAE00]보석 구매" : "[FFFFFF]보석 구매";
+                _label.text = (isSelected) ? "[FFAE00]보석 구매" : "[FFFFFF]보석 구매";
                 break;
             case useType.UnitStore:
-                _label.text = (ishit) ? "[FFAE00]유닛 & 룬 뽑기" : "[FFFFFF]유닛 & 룬 뽑기";
+                _label.text = (isSelected) ? "[FFAE00]유닛 & 룬 뽑기" : "[FFFFFF]유닛 & 룬 뽑기";
                 break;
             case useType.Ad:
-                _label.text = (ishit) ? "[FFAE00]광고 시청" : "[FFFFFF]광고 시청";
+                _label.text = (isSelected) ? "[FFAE00]광고 시청" : "[FFFFFF]광고 시청";
                 break;
         }
     }

@@ -37,10 +37,10 @@ public class ToolTipObject : BaseUI
         }
     }
 
-    void OnPress(bool ishit)
+    void OnPress(bool isPressed)
     {
         // _touch follows the press state. Releasing hides whichever tooltip this object uses.
-        _touch = ishit ? true : false;
+        _touch = isPressed;
         if (!_touch)
         {
             if (!_bigToolTip)
@@ -53,7 +53,7 @@ public class ToolTipObject : BaseUI
             }
         }
         // Player movement is blocked while the press is held and allowed again on release.
-        PlayManager.Instance.Moveable = ishit ? false : true;
+        PlayManager.Instance.Moveable = !isPressed;
     }
 
     protected override void Awake()

@@ -188,14 +188,14 @@ public class TowerManager : Singleton<TowerManager>
     }
 
     //타워들의 색깔을 변경하고 설정가능한지를 표시한다.
-    public void ActiveTowerPlace(bool ishit)
+    public void ActiveTowerPlace(bool isActive)
     {
         for (var i = 0; i < _towerplaceList.Count; i++)
         {
             //현재 타워가 설치되어있지 않은 경우에만, 셋업을 가능하게 함.
             if (_towerplaceList[i].MyTower == null)
             {
-                _towerplaceList[i].ActiveSelectSquare(ishit);
+                _towerplaceList[i].ActiveSelectSquare(isActive);
             }
         }
     }

@@ -24,9 +24,9 @@ public class TowerPlace : MonoBehaviour
     }
     #endregion
     //선택 표시를 켜거나 끈다.
-    public void ActiveSelectSquare(bool ishit)
+    public void ActiveSelectSquare(bool isActive)
     {
-        _selectSquare.SetActive(ishit);
+        _selectSquare.SetActive(isActive);
     }
 
     /// <summary>

@@ -317,17 +317,17 @@ public class UIManager : Singleton<UIManager> {
 
 	/// <summary>
 	/// Closes an end-layer window and restores the dimming of the second layer beneath it, since
-	/// end windows are opened over parent pop-ups. With ishit true, the main-layer fade is shown
+	/// end windows are opened over parent pop-ups. With showMainFade true, the main-layer fade is shown
 	/// instead, for when the second layer is being closed too.
 	/// </summary>
-	public void DeActiveEndPopUp(string uikey, bool ishit = false){
+	public void DeActiveEndPopUp(string uikey, bool showMainFade = false){
 		ExportUI ("Fade").SetActive (false);
 		ExportUI ("Fade2").SetActive (true);
 		ExportUI ("Fade3").SetActive (false);
 		ExportUI (uikey).SetActive (false);
 		_usingEndPopUp = false;
 
-		if (ishit) {
+		if (showMainFade) {
 			ExportUI ("Fade2").SetActive (false);
 			ExportUI ("Fade").SetActive (true);
 		}
@@ -361,16 +361,16 @@ public class UIManager : Singleton<UIManager> {
 		_usingParentPopUp = true;
 	}
 	/// <summary>
-	/// Returns dimming to the main layer underneath. With ishit true, the main fade is hidden as
+	/// Returns dimming to the main layer underneath. With hideMainFade true, the main fade is hidden as
 	/// well, for when no main pop-up remains open.
 	/// </summary>
-	public void DeActiveParentPopUp(string uikey, bool ishit = false){
+	public void DeActiveParentPopUp(string uikey, bool hideMainFade = false){
 		ExportUI ("Fade").SetActive (true);
 		ExportUI ("Fade2").SetActive (false);
 		ExportUI (uikey).SetActive (false);
 		_usingParentPopUp = false;
 
-		if (ishit) {
+		if (hideMainFade) {
 			ExportUI ("Fade").SetActive (false);
 		}
 	}
