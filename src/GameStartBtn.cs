@@ -68,15 +68,15 @@ public class GameStartBtn : MonoBehaviour {
             yield return null;
         }
 
-        int lateIndex = www.text.IndexOf("softwareVersion");
+        int index = www.text.IndexOf("softwareVersion");
 
-        if(lateIndex != -1)
+        if(index != -1)
         {
-            string Xml = www.text.Substring(lateIndex,30);
-            int subIndex = Xml.IndexOf(" ");
-            string curVerson = Xml.Substring(subIndex + 1, 3);
+            string versionText = www.text.Substring(index,30);
+            int spaceIndex = versionText.IndexOf(" ");
+            string playStoreVersion = versionText.Substring(spaceIndex + 1, 3);
 
-            if(curVerson == "2.0")
+            if(playStoreVersion == "2.0")
             {
                 start = true;
                 _text.text += "!";

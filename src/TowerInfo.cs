@@ -458,9 +458,9 @@ public class TowerInfo : BaseUI {
 		// plus flat × speed × HitCnt. For example, with SkillPer 1, HitCnt 1, atk 100, speed 2,
 		// 50% crit at 1.0, multi 0 and flat 10, the result is 200 × 1.5 + 20 = 320.
 		double dps = tower.SkillPer * tower.HitCnt * tower.Ability.FixedAtkDmg * tower.Ability.FixedAtkSpd;
-		double fdps = 1 + (tower.Ability.FixedCriPer * 0.01 * tower.Ability.FixedCriDmg);
-		double fdps2 = (1 + (tower.Ability.FixedMultiAtkDmg*tower.HitCnt));
-		finalDps = "\n\n[C700FF]▷ DPS : " + ((dps*fdps*fdps2) + (tower.Ability.FixedPlusAtkDmg * tower.Ability.FixedAtkSpd * tower.HitCnt)).ToString("F0");
+		double critFactor = 1 + (tower.Ability.FixedCriPer * 0.01 * tower.Ability.FixedCriDmg);
+		double multiFactor = (1 + (tower.Ability.FixedMultiAtkDmg*tower.HitCnt));
+		finalDps = "\n\n[C700FF]▷ DPS : " + ((dps*critFactor*multiFactor) + (tower.Ability.FixedPlusAtkDmg * tower.Ability.FixedAtkSpd * tower.HitCnt)).ToString("F0");
 		
 
 		// The element bonus line uses the stat key named after the element. Any other element
